@@ -1,0 +1,38 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace com.dramemex.EcrPosDriver
+{
+	
+	public class DecisionChooseMerchantProfile : com.dramemex.EcrPosDriver.NotificationMessage
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal DecisionChooseMerchantProfile(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(com.dramemex.EcrPosDriver.NotificationType.DECISION_CHOOSE_MERCHANT_PROFILE, message, displayType, value, driver)
+		{
+			// -1 means no profile chosen yet, which sendResponse refuses.
+			auxiliaryData = new java.lang.Integer(- 1);
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual void setChoosenMerchantProfile(int profile)
+		{
+			auxiliaryData = new java.lang.Integer(profile);
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual void sendResponse()
+		{
+			// Accepts 1 to 99 only. The number's decimal text may be at most two characters, so
+			// 100 fails.
+			if (((java.lang.Integer) auxiliaryData).intValue() <= 0 || java.lang.String.instancehelper_length(java.lang.String.valueOf(((java.lang.Integer) auxiliaryData).intValue())) > 2)
+			{
+				throw new global::com.dramemex.EcrPosDriver.ResponseInvalidException("Profile must be greater than 0 and maximum 2 digits.");
+			}
+			else
+			{
+				sendResponseInternal();
+				return ;
+			}
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace com.dramemex.EcrPosDriver
+{
+	[Serializable]
+	public sealed class DisplayType : java.lang.Enum
+	{
+		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_CARDHOLDER_AND_CLERK { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_CARDHOLDER_AND_CLERK", 0, "DISPLAY_CARDHOLDER_AND_CLERK");
+
+		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_CARDHOLDER { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_CARDHOLDER", 1, "DISPLAY_CARDHOLDER");
+
+		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_CLERK { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_CLERK", 2, "DISPLAY_CLERK");
+
+		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_NONE { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_NONE", 3, "DISPLAY_NONE");
+
+		private static global::com.dramemex.EcrPosDriver.DisplayType[] allValues;
+		
+		private string asciiCode;
+
+		internal string getAsciiCode()
+		{
+			return this.asciiCode;
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private DisplayType(string name, int ordinal, string asciiCode) : base(name, ordinal)
+		{
+			this.asciiCode = asciiCode;
+			GC.KeepAlive(this);
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static global::com.dramemex.EcrPosDriver.DisplayType[] values()
+		{
+			// Returns a copy. Changing it leaves the shared array intact.
+			return (global::com.dramemex.EcrPosDriver.DisplayType[]) allValues.Clone();
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static global::com.dramemex.EcrPosDriver.DisplayType valueOf(string name)
+		{
+			return (global::com.dramemex.EcrPosDriver.DisplayType) global::java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<global::com.dramemex.EcrPosDriver.DisplayType>.Value, name);
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override string toString()
+		{
+			return getAsciiCode();
+		}
+		
+		static DisplayType()
+		{
+			// Runs after the property initializers, so no entry is null. Order must follow the
+			// ordinals 0 to 3.
+			allValues = new DisplayType[]{DISPLAY_CARDHOLDER_AND_CLERK, DISPLAY_CARDHOLDER, DISPLAY_CLERK, DISPLAY_NONE};
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Postgresql.FileBrowser.Common
+{
+    public interface IStoredProcedure
+    {
+        string[] Params { get; }
+    }
+}

@@ -1,0 +1,38 @@
+namespace Postgresql.FileBrowser.Common
+{
+    using Npgsql;
+
+    internal static class NpgsqlDataReaderExtension
+    {
+        public static object Get(this NpgsqlDataReader reader, string collumnName)
+        {
+            return Get(reader, reader.GetOrdinal(collumnName));
+        }
+
+        public static object Get(this NpgsqlDataReader reader, int ordinal)
+        {
+            if (!reader.IsDBNull(ordinal))
+            {
+                switch (reader.GetPostgresType(ordinal).Name)
+                {
+                    case "integer":
+                        return reader.GetInt16(ordinal);
+                    case "character varying":
+                        return reader.GetString(ordinal);
+                    case "timestamp":
+                        return reader.GetDateTime(ordinal);
+                    case "oid":
+                        return reader.GetFieldValue<uint>(ordinal);
+                    case "boolean":
+                        return reader.GetBoolean(ordinal);
+                    case "bigint":
+                        return reader.GetInt64(ordinal);
+                    case "text":
+                        return reader.GetString(ordinal);
+                }
+            }
+
+            return null;
+        }
+    }
+}
