@@ -1,0 +1,7 @@
+#!/bin/bash
+# Installs and starts what the tests need, then builds and runs every test.
+set -e
+cd "$(dirname "$0")/.."
+bash scripts/setup.sh
+export MONO_IOMAP=all
+xvfb-run -a dotnet test Backend.sln
