@@ -327,7 +327,18 @@ namespace Postgresql.FileBrowser
 
         private void wyślijFolderToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            using (var dialog = new OpenFileDialog { Multiselect = true })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    foreach (var file in dialog.FileNames)
+                    {
+                        Program.Repository.UploadFiles(file, _selectedDir.Path);
+                    }
 
+                    RefreshAll(selectDir: true);
+                }
+            }
         }
 
         private void plikiToolStripMenuItem_Click(object sender, EventArgs e)

@@ -97,7 +97,10 @@ namespace Postgresql.FileBrowser
             Application.ThreadException += Application_ThreadException;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
-            Application.Run(new Form1());
+            using (ConfigureWatcher())
+            {
+                Application.Run(new Form1());
+            }
         }
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
@@ -121,7 +124,7 @@ namespace Postgresql.FileBrowser
             LogManager.Configuration = config;
         }
 
-        static void ConfigureWatcher()
+        static FileSystemWatcher ConfigureWatcher()
         {
             FileSystemWatcher watcher = new FileSystemWatcher()
             {
@@ -151,6 +154,7 @@ namespace Postgresql.FileBrowser
                     File.WriteAllText($"{e.FullPath}.md5", FileExtension.MD5(e.FullPath));
                 }
             };
+            return watcher;
         }
     }
 }
