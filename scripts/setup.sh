@@ -17,9 +17,10 @@ fi
 cluster=$(pg_lsclusters -h | head -1)
 version=$(echo "$cluster" | awk '{print $1}')
 name=$(echo "$cluster" | awk '{print $2}')
-pg_ctlcluster "$version" "$name" start 2>/dev/null || true
+pg_ctlcluster "$version" "$name" start >/dev/null 2>&1 || true
 until pg_isready -q -h localhost; do sleep 1; done
 
+export PGOPTIONS="-c client_min_messages=warning"
 psql_admin() { su postgres -c "psql -v ON_ERROR_STOP=1 -q $*"; }
 psql_admin "-d postgres" <<'SQL'
 DO $$ BEGIN
@@ -33,15 +34,15 @@ create_db() {
     if [ -z "$(psql_admin "-d postgres -tAc \"SELECT 1 FROM pg_database WHERE datname = '$1'\"")" ]; then
         psql_admin "-d postgres -c 'CREATE DATABASE $1 OWNER varicouser'"
     fi
-    shift_db=$1
+    db=$1
     shift
     for f in "$@"; do
-        su postgres -c "psql -v ON_ERROR_STOP=1 -q -d $shift_db" < "$f"
-        psql_admin "-d $shift_db -c 'GRANT ALL ON ALL TABLES IN SCHEMA public TO varicouser; GRANT ALL ON ALL SEQUENCES IN SCHEMA public TO varicouser'"
+        su postgres -c "psql -v ON_ERROR_STOP=1 -q -d $db" < "$f"
     done
+    psql_admin "-d $db -c 'GRANT ALL ON ALL TABLES IN SCHEMA public TO varicouser; GRANT ALL ON ALL SEQUENCES IN SCHEMA public TO varicouser'"
 }
 
 create_db valdaza_o__ 005_PostgresqlFileBrowserCommon/sql/inst.sql
 for suffix in ${@:-demo test}; do
-    create_db "valdaza_o_$suffix" 005_PostgresqlFileBrowserCommon/sql/files.sql
+    create_db "valdaza_o_$suffix" 005_PostgresqlFileBrowserCommon/sql/files.sql 006_SQLNotifyApp/sql/reports.sql
 done

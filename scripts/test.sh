@@ -4,4 +4,4 @@ set -e
 cd "$(dirname "$0")/.."
 bash scripts/setup.sh
 export MONO_IOMAP=all
-xvfb-run -a dotnet test Backend.sln
+timeout 2400 xvfb-run -a dotnet test Backend.sln

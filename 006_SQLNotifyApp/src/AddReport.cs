@@ -76,8 +76,8 @@ namespace SQLNotify.App
             this.Enabled = false;
             dataGridView1.Columns.Clear();
             var source = await ReportWindowsService.ExecuteSQLAsync(tbSQL.Text);
-            // Copies each row into an ExpandoObject keyed by column name, so the grid columns can
-            // bind by DataPropertyName.
+            // Copies each row into an ExpandoObject keyed by column name for the template preview;
+            // the grid gets each row's values in column order.
             var view = source.Select(x =>
             {
                 var row = ((Dictionary<string, object>)x);
@@ -95,7 +95,8 @@ namespace SQLNotify.App
             dataGridView1.Columns.AddRange(getDataGridViewColumns(source.First()));
 
             _source = (List<object>)view;
-            dataGridView1.DataSource = _source;
+            foreach (IDictionary<String, Object> row in _source)
+                dataGridView1.Rows.Add(row.Values.ToArray());
 
             btTestTemplate.Enabled = true;
             this.Enabled = true;

@@ -18,6 +18,13 @@ namespace SQLNotify.App
         private readonly IRepository _repository;
         private readonly Settings _settings;
 
+        public BackendWorker(NpgsqlConnection db, IRepository repository, Settings settings)
+        {
+            _db = db;
+            _repository = repository;
+            _settings = settings;
+        }
+
         /// <summary>
         /// Reports run one after another; an exception in one is logged and the remaining reports
         /// still run.

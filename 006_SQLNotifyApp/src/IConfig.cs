@@ -1,0 +1,7 @@
+namespace SQLNotify.App
+{
+    public interface IConfig
+    {
+        ValdazaConnection DatabaseConnection { get; }
+    }
+}
