@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")/.."
 
-PACKAGES="mono-complete xvfb xauth postgresql"
+PACKAGES="mono-complete xvfb xauth postgresql ca-certificates-mono"
 missing=""
 for p in $PACKAGES; do
     dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
@@ -46,3 +46,5 @@ create_db valdaza_o__ 005_PostgresqlFileBrowserCommon/sql/inst.sql
 for suffix in ${@:-demo test}; do
     create_db "valdaza_o_$suffix" 005_PostgresqlFileBrowserCommon/sql/files.sql 006_SQLNotifyApp/sql/reports.sql
 done
+
+bash scripts/smtp.sh
