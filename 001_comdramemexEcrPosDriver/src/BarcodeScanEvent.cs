@@ -21,7 +21,7 @@ namespace com.dramemex.EcrPosDriver
 		}
 
 		/// <summary>
-		/// Passes no text, DisplayType.NONE and zero to the base, because this event has nothing to
+		/// Passes no text, DisplayType.DISPLAY_NONE and zero to the base, because this event has nothing to
 		/// show.
 		/// </summary>
 		[LineNumberTable(new byte[]
@@ -30,7 +30,7 @@ namespace com.dramemex.EcrPosDriver
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal BarcodeScanEvent(string barcode, EcrPosDriver posDriver)
-			: base(NotificationType.BARCODE_SCAN, null, DisplayType.NONE, 0, posDriver)
+			: base(NotificationType.BARCODE_SCAN, null, DisplayType.DISPLAY_NONE, 0, posDriver)
 		{
 			this.barcode = barcode;
 		}

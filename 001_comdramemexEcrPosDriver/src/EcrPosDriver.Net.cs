@@ -61,7 +61,7 @@ namespace com.dramemex.EcrPosDriver
 				}
 
 				int num2;
-				if (tagId.isPolcardTag())
+				if (tagId.isLanranixTag())
 				{
 					int num4 = responseTlv[num++] << 8;
 					num2 = num4 + responseTlv[num++];
@@ -255,7 +255,7 @@ namespace com.dramemex.EcrPosDriver
 					num++;
 				}
 
-				if (tagId.isPolcardTag())
+				if (tagId.isLanranixTag())
 				{
 					int num4 = responseTlv[num++] << 8;
 					num2 = num4 + responseTlv[num++];

@@ -96,37 +96,37 @@ namespace com.dramemex.EcrPosDriver
 				object auxData = notificationMessage.getAuxiliaryData();
 				string responseCode = null;
 				string responseBody = null;
-				if (type == NotificationType.CARD_ENTRY_ACK)
+				if (type == NotificationType.DECISION_YES_NO)
 				{
 					responseCode = "01";
 					responseBody = ((java.lang.Integer) auxData).toString();
 				}
-				if (type == NotificationType.OPTION_SELECTION)
+				if (type == NotificationType.DECISION_CHOOSE_OPTION)
 				{
 					responseCode = "02";
 					responseBody = ((java.lang.Integer) auxData).toString();
 				}
-				if (type == NotificationType.SECURITY_CODE_ENTRY)
+				if (type == NotificationType.DECISION_AUTHORIZATION_CODE)
 				{
 					responseCode = "03";
 					responseBody = (string) auxData;
 				}
-				if (type == NotificationType.DATE_ENTRY)
+				if (type == NotificationType.DECISION_COMMERCIAL_CODE)
 				{
 					responseCode = "04";
 					responseBody = (string) auxData;
 				}
-				if (type == NotificationType.AMOUNT_ENTRY)
+				if (type == NotificationType.DECISION_AMOUNT)
 				{
 					responseCode = "05";
 					responseBody = ((java.lang.Integer) auxData).toString();
 				}
-				if (type == NotificationType.NUMERIC_ENTRY)
+				if (type == NotificationType.DECISION_CHOOSE_MERCHANT_PROFILE)
 				{
 					responseCode = "06";
 					responseBody = ((java.lang.Integer) auxData).toString();
 				}
-				if (type == NotificationType.CONTACTLESS_STOP)
+				if (type == NotificationType.DECISION_ANY_KEY)
 				{
 					responseCode = "07";
 					responseBody = "0";
@@ -177,7 +177,7 @@ namespace com.dramemex.EcrPosDriver
 				return ;
 			}
 			long timerValueNsArg = this.worker.getTimeout();
-			if (this.client.getType() == IConnection.ConnectionType.SERIAL)
+			if (this.client.getType() == IConnection.ConnectionType.CHAR)
 			{
 				if (this.deviceInactivityTimeout > 0)
 				{
@@ -191,7 +191,7 @@ namespace com.dramemex.EcrPosDriver
 			}
 			else
 			{
-				if (this.client.getType() == IConnection.ConnectionType.NETWORK)
+				if (this.client.getType() == IConnection.ConnectionType.PACKET)
 				{
 					if (this.messageResponseTimeout > 0)
 					{
@@ -220,7 +220,7 @@ namespace com.dramemex.EcrPosDriver
 
 		private void  confirmReceivedData()
 		{
-			if (this.client.getType() == IConnection.ConnectionType.NETWORK)
+			if (this.client.getType() == IConnection.ConnectionType.PACKET)
 			{
 				int byte06 = 6;
 				try
@@ -317,7 +317,7 @@ namespace com.dramemex.EcrPosDriver
 			this.mPublicKey = null;
 			this.mPrivateKey = null;
 			this.mPublicKeyBytes = null;
-			if (encMode != EncryptionMode.NONE)
+			if (encMode != EncryptionMode.ENCRYPTION_NONE)
 			{
 				logger.log(java.util.logging.Level.INFO, "Generating RSA key pair...");
 				try
@@ -366,7 +366,7 @@ namespace com.dramemex.EcrPosDriver
 			java.lang.StringBuilder helloMessage = new java.lang.StringBuilder();
 			string prefix = "|2841011|";
 			helloMessage.append(prefix);
-			if (this.encryptionMode != EncryptionMode.NONE)
+			if (this.encryptionMode != EncryptionMode.ENCRYPTION_NONE)
 			{
 				helloMessage.append("1");
 			}
@@ -375,30 +375,30 @@ namespace com.dramemex.EcrPosDriver
 				helloMessage.append("0");
 			}
 			helloMessage.append("|");
-			if (this.encryptionMode == EncryptionMode.DES)
+			if (this.encryptionMode == EncryptionMode.ENCRYPTION_DES)
 			{
 				helloMessage.append("0");
 			}
-			if (this.encryptionMode == EncryptionMode.DES_EDE)
+			if (this.encryptionMode == EncryptionMode.ENCRYPTION_3DES)
 			{
 				helloMessage.append("1");
 			}
-			if (this.encryptionMode == EncryptionMode.AES)
+			if (this.encryptionMode == EncryptionMode.ENCRYPTION_AES)
 			{
 				helloMessage.append("2");
 			}
 			helloMessage.append("|");
-			if (this.encryptionMode != EncryptionMode.NONE)
+			if (this.encryptionMode != EncryptionMode.ENCRYPTION_NONE)
 			{
 				helloMessage.append("0128");
 			}
 			helloMessage.append("|");
-			if (this.encryptionMode != EncryptionMode.NONE)
+			if (this.encryptionMode != EncryptionMode.ENCRYPTION_NONE)
 			{
 				helloMessage.append(java.lang.String.format("%04d", new object[]{java.lang.Integer.valueOf(this.mPublicKeyBytes.Length)}));
 			}
 			helloMessage.append("|");
-			if (this.encryptionMode != EncryptionMode.NONE)
+			if (this.encryptionMode != EncryptionMode.ENCRYPTION_NONE)
 			{
 				for (int i = 0; i < this.mPublicKeyBytes.Length; i++)
 				{
@@ -409,7 +409,7 @@ namespace com.dramemex.EcrPosDriver
 			worker.setExpectedResponse("2840000");
 			sendData(helloMessage.toString());
 			EcrPosPacket response = waitForResponse();
-			string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(response.payload, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
+			string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(response.data, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
 			if (!java.lang.String.instancehelper_equals(fields[0], "2840000") || !java.lang.String.instancehelper_equals(fields[1], "0"))
 			{
 				logger.log(java.util.logging.Level.SEVERE, "POS session init failed.");
@@ -418,7 +418,7 @@ namespace com.dramemex.EcrPosDriver
 			logger.log(java.util.logging.Level.INFO, "POS session estabilished.");
 			this.posId = fields[4];
 			logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("POS ID: ").append(this.posId).toString());
-			if (this.encryptionMode != EncryptionMode.NONE)
+			if (this.encryptionMode != EncryptionMode.ENCRYPTION_NONE)
 			{
 				logger.log(java.util.logging.Level.INFO, "Setting up symmetric crypto...");
 				java.lang.Integer.parseInt(fields[2]);
@@ -440,7 +440,7 @@ namespace com.dramemex.EcrPosDriver
 				{
 					java.lang.Throwable.instancehelper_printStackTrace(e);
 				}
-				if (this.encryptionMode == EncryptionMode.DES)
+				if (this.encryptionMode == EncryptionMode.ENCRYPTION_DES)
 				{
 					javax.crypto.spec.SecretKeySpec symKey = new javax.crypto.spec.SecretKeySpec(decodedSymKey, "DES");
 					try
@@ -462,7 +462,7 @@ namespace com.dramemex.EcrPosDriver
 						java.lang.Throwable.instancehelper_printStackTrace(e);
 					}
 				}
-				if (this.encryptionMode == EncryptionMode.DES_EDE)
+				if (this.encryptionMode == EncryptionMode.ENCRYPTION_3DES)
 				{
 					javax.crypto.spec.SecretKeySpec symKey = new javax.crypto.spec.SecretKeySpec(decodedSymKey, "DESede");
 					try
@@ -484,7 +484,7 @@ namespace com.dramemex.EcrPosDriver
 						java.lang.Throwable.instancehelper_printStackTrace(e);
 					}
 				}
-				if (this.encryptionMode == EncryptionMode.AES)
+				if (this.encryptionMode == EncryptionMode.ENCRYPTION_AES)
 				{
 					javax.crypto.spec.SecretKeySpec symKey = new javax.crypto.spec.SecretKeySpec(decodedSymKey, "AES");
 					try
@@ -600,14 +600,14 @@ namespace com.dramemex.EcrPosDriver
 				worker.setExpectedResponse("2820200");
 				EcrPosPacket cmdPkt = sendData(cmdBuilder.toString());
 				EcrPosPacket respPkt = waitForResponse();
-				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.payload, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
+				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.data, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
 				if (!java.lang.String.instancehelper_equals(fields[0], "2820200"))
 				{
 					logger.log(java.util.logging.Level.SEVERE, "Incorrect response.");
 					throw new ConnectionException("Incorrect response.");
 				}
 				string reportText = "";
-				ReportType rt = ReportType.BUSINESS_DAY_CLOSED;
+				ReportType rt = ReportType.UNKNOWN;
 				for (int i = 0; i < ReportType.values().Length; i++)
 				{
 					if (java.lang.String.instancehelper_equals(fields[1], ReportType.values()[i].toString()))
@@ -672,7 +672,7 @@ namespace com.dramemex.EcrPosDriver
 			frame.append("|");
 			if (transaction.getTrackData() != null)
 			{
-				if (this.encryptionMode != EncryptionMode.NONE)
+				if (this.encryptionMode != EncryptionMode.ENCRYPTION_NONE)
 				{
 					byte[] encData = null;
 					try
@@ -718,7 +718,7 @@ namespace com.dramemex.EcrPosDriver
 			if (transaction.getMaxCashbackAmount() > -1)
 				frame.append(java.lang.String.format("%012d", new object[]{java.lang.Integer.valueOf(transaction.getMaxCashbackAmount())}));
 			frame.append("|");
-			if (transaction.getTransactionType() == TransactionType.OFFLINE_SALE || transaction.getTransactionType() == TransactionType.OFFLINE_REFUND || transaction.getTransactionType() == TransactionType.TOPUP || transaction.getTransactionType() == TransactionType.TOPUP_RELOAD)
+			if (transaction.getTransactionType() == TransactionType.PREAUTHORIZATION_COMPLETION || transaction.getTransactionType() == TransactionType.CANCEL_PREAUTHORIZATION || transaction.getTransactionType() == TransactionType.INCREASE_PREAUTHORIZATION || transaction.getTransactionType() == TransactionType.REDUCE_PREAUTHORIZATION)
 			{
 				frame.append(transaction.getAuthorizationCode());
 			}
@@ -915,7 +915,7 @@ namespace com.dramemex.EcrPosDriver
 				worker.setExpectedResponse("2880300");
 				EcrPosPacket cmdPkt = sendData(cmdBuilder.toString());
 				EcrPosPacket respPkt = waitForResponse();
-				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.payload, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
+				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.data, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
 				if (!java.lang.String.instancehelper_equals(fields[0], "2880300"))
 				{
 					logger.log(java.util.logging.Level.SEVERE, "Incorrect response.");
@@ -963,7 +963,7 @@ namespace com.dramemex.EcrPosDriver
 				worker.setExpectedResponse("2880400");
 				EcrPosPacket cmdPkt = sendData(cmdBuilder.toString());
 				EcrPosPacket respPkt = waitForResponse();
-				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.payload, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
+				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.data, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
 				if (!java.lang.String.instancehelper_equals(fields[0], "2880400"))
 				{
 					logger.log(java.util.logging.Level.SEVERE, "Incorrect response.");
@@ -997,12 +997,12 @@ namespace com.dramemex.EcrPosDriver
 
 		public PromptReport getMerchantProfiles()
 		{
-			return getPromptReport(ReportType.GET_PROFILES);
+			return getPromptReport(ReportType.MERCHANT_PROFILES_LIST);
 		}
 
 		public PromptReport getLastTransactionUploadStatus()
 		{
-			return getPromptReport(ReportType.UPLOAD_STATUS);
+			return getPromptReport(ReportType.LAST_TRANSACTION_UPLOAD_STATUS);
 		}
 
 		public BarcodeScan scanBarcode()
@@ -1023,7 +1023,7 @@ namespace com.dramemex.EcrPosDriver
 				worker.setExpectedResponse("2851000");
 				EcrPosPacket cmdPkt = sendData(cmdBuilder.toString());
 				EcrPosPacket respPkt = waitForResponse();
-				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.payload, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
+				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.data, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
 				if (!java.lang.String.instancehelper_equals(fields[0], "2851000"))
 				{
 					logger.log(java.util.logging.Level.SEVERE, "Incorrect response.");
@@ -1203,7 +1203,7 @@ namespace com.dramemex.EcrPosDriver
 				worker.setExpectedResponse("2810000");
 				EcrPosPacket reversalCmdPkt = sendData(buildStartExtendedFrame(reversedTransaction, true));
 				EcrPosPacket respPkt = waitForResponse();
-				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.payload, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
+				string[] fields = java.lang.String.instancehelper_split(java.lang.String.instancehelper_substring(java.lang.String.newhelper(respPkt.data, java.nio.charset.StandardCharsets.US_ASCII), 1), "\\|");
 				if (!java.lang.String.instancehelper_equals(fields[0], "2810000"))
 				{
 					logger.log(java.util.logging.Level.SEVERE, "Incorrect response.");
@@ -1348,12 +1348,12 @@ namespace com.dramemex.EcrPosDriver
 					{
 						pkt = outer.client.receive();
 						if (pkt != null)
-							pktString = java.lang.String.newhelper(pkt.payload, java.nio.charset.StandardCharsets.US_ASCII);
+							pktString = java.lang.String.newhelper(pkt.data, java.nio.charset.StandardCharsets.US_ASCII);
 					}
 					catch (NetworkException e)
 					{
 						logger.log(java.util.logging.Level.SEVERE, java.lang.Throwable.instancehelper_getMessage(e));
-						EcrPosEvent errorEvent = new EcrPosEvent(EcrPosEventType.COMMUNICATION_ERROR, parent, outer.transaction, java.lang.Throwable.instancehelper_getMessage(e));
+						EcrPosEvent errorEvent = new EcrPosEvent(EcrPosEventType.EVENT_CONNECTION_ERROR, parent, outer.transaction, java.lang.Throwable.instancehelper_getMessage(e));
 						parent.sendEventToListeners(errorEvent);
 					}
 					if (pktString != null)
@@ -1378,8 +1378,8 @@ namespace com.dramemex.EcrPosDriver
 								barcode = fields[2];
 								logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("barcode: ").append(barcode).toString());
 							}
-							NotificationMessage notificationMessageArg = NotificationMessage.createNotification(NotificationType.BARCODE, barcode, DisplayType.STANDARD, 0, parent);
-							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.TXN_MSG, parent, outer.transaction, notificationMessageArg, null);
+							NotificationMessage notificationMessageArg = NotificationMessage.createNotification(NotificationType.BARCODE_SCAN, barcode, DisplayType.DISPLAY_CARDHOLDER_AND_CLERK, 0, parent);
+							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_NOTIFICATION_MESSAGE, parent, outer.transaction, notificationMessageArg, null);
 							parent.sendEventToListeners(ev);
 						}
 						else if (java.lang.String.instancehelper_equals(fields[0], "2810000") && outer.transaction != null)
@@ -1423,7 +1423,7 @@ namespace com.dramemex.EcrPosDriver
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("CardReadType: ").append(cardReadTypeArg.name()).toString());
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("AuthorizationResult: ").append(authorizationResultArg.name()).toString());
 							AuthorizationResponse authResponseArg = new AuthorizationResponse(cardReadTypeArg, authorizationResultArg, tlvBlockArg, null, pkt);
-							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.TXN_FINISH, parent, outer.transaction, null, authResponseArg);
+							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_TRANSACTION_FINISHED, parent, outer.transaction, null, authResponseArg);
 							parent.sendEventToListeners(ev);
 							outer.transaction = null;
 							outer.transactionAborted = false;
@@ -1440,10 +1440,10 @@ namespace com.dramemex.EcrPosDriver
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("Text: ").append(text).toString());
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("DisplayType: ").append(displayType.name()).toString());
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("Notification timeout: ").append(java.lang.Integer.toString(notificationTimeout)).toString());
-							if (outer.transaction != null || notificationType == NotificationType.SIGN_ACK)
+							if (outer.transaction != null || notificationType == NotificationType.BARCODE_SCAN)
 							{
 								NotificationMessage notificationMessageArg = NotificationMessage.createNotification(notificationType, text, displayType, notificationTimeout, parent);
-								EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.TXN_MSG, parent, outer.transaction, notificationMessageArg, null);
+								EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_NOTIFICATION_MESSAGE, parent, outer.transaction, notificationMessageArg, null);
 								parent.sendEventToListeners(ev);
 							}
 							outer.ResetTimeout();
@@ -1451,12 +1451,12 @@ namespace com.dramemex.EcrPosDriver
 						else if (java.lang.String.instancehelper_equals(fields[0], "2820110"))
 						{
 							logger.log(java.util.logging.Level.INFO, "Notification message received.");
-							DisplayType displayType = DisplayType.STANDARD;
-							NotificationType notificationType = NotificationType.IN_PROGRESS;
+							DisplayType displayType = DisplayType.DISPLAY_CARDHOLDER_AND_CLERK;
+							NotificationType notificationType = NotificationType.DISPLAY_MESSAGE;
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("NotificationType: ").append(notificationType.name()).toString());
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("DisplayType: ").append(displayType.name()).toString());
 							NotificationMessage notificationMessageArg = NotificationMessage.createNotification(notificationType, null, displayType, 0, parent);
-							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.TXN_MSG, parent, outer.transaction, notificationMessageArg, null);
+							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_NOTIFICATION_MESSAGE, parent, outer.transaction, notificationMessageArg, null);
 							parent.sendEventToListeners(ev);
 							outer.ResetTimeout();
 						}
@@ -1472,7 +1472,7 @@ namespace com.dramemex.EcrPosDriver
 						else if (java.lang.String.instancehelper_equals(fields[0], "2830010"))
 						{
 							logger.log(java.util.logging.Level.INFO, "POS error.");
-							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.POS_ERROR, parent, outer.transaction, null);
+							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_POS_ERROR, parent, outer.transaction, null);
 							parent.sendEventToListeners(ev);
 							outer.transaction = null;
 							outer.transactionAborted = false;
@@ -1483,7 +1483,7 @@ namespace com.dramemex.EcrPosDriver
 					long delta = now - startTime;
 					if (outer.client != null)
 					{
-						if (outer.client.getType() == IConnection.ConnectionType.SERIAL)
+						if (outer.client.getType() == IConnection.ConnectionType.CHAR)
 						{
 							if ((outer.deviceInactivityTimeout > 0) && (timeout > 0))
 							{
@@ -1491,7 +1491,7 @@ namespace com.dramemex.EcrPosDriver
 								if (timeout <= 0L)
 								{
 									logger.log(java.util.logging.Level.INFO, "Connection timed out!");
-									EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.CONNECTION_ERROR, parent, outer.transaction, "timeout");
+									EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_CONNECTION_ERROR, parent, outer.transaction, "timeout");
 									parent.sendEventToListeners(ev);
 									outer.transaction = null;
 									outer.transactionAborted = false;
@@ -1500,13 +1500,13 @@ namespace com.dramemex.EcrPosDriver
 								}
 							}
 						}
-						else if (outer.client.getType() == IConnection.ConnectionType.NETWORK && (outer.messageResponseTimeout > 0) && (timeout > 0))
+						else if (outer.client.getType() == IConnection.ConnectionType.PACKET && (outer.messageResponseTimeout > 0) && (timeout > 0))
 						{
 							timeout = timeout - delta;
 							if (timeout <= 0L)
 							{
 								logger.log(java.util.logging.Level.INFO, "Connection timed out!");
-								EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.CONNECTION_ERROR, parent, outer.transaction, "timeout");
+								EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_CONNECTION_ERROR, parent, outer.transaction, "timeout");
 								parent.sendEventToListeners(ev);
 								outer.transaction = null;
 								outer.transactionAborted = false;

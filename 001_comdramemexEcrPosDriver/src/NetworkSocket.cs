@@ -71,7 +71,7 @@ namespace com.dramemex.EcrPosDriver
 						EcrPosPacket p = (EcrPosPacket)packetsOut.removeFirst();
 						try
 						{
-							outputStream.write(p.cp);
+							outputStream.write(p.wrap(IConnection.ConnectionType.PACKET));
 						}
 						catch (IOException)
 						{
@@ -302,7 +302,7 @@ namespace com.dramemex.EcrPosDriver
 							EcrPosPacket packet;
 							try
 							{
-								packet = new EcrPosPacket(IConnection.ConnectionType.cz, buffer.toByteArray());
+								packet = new EcrPosPacket(IConnection.ConnectionType.PACKET, buffer.toByteArray());
 							}
 							catch (IllegalArgumentException iae)
 							{
@@ -316,7 +316,7 @@ namespace com.dramemex.EcrPosDriver
 							{
 								// A frame takes the wrapping bytes plus the payload length. Any
 								// bytes past that are kept as the start of the next packet.
-								int length = EcrPosPacket.getPacketWrappingLength(IConnection.ConnectionType.cz) + packet.getPacketLength();
+								int length = EcrPosPacket.getPacketWrappingLength(IConnection.ConnectionType.PACKET) + packet.getPacketLength();
 								if (length == buffer.size())
 								{
 									buffer.reset();
@@ -428,7 +428,7 @@ namespace com.dramemex.EcrPosDriver
 						EcrPosPacket packet = (EcrPosPacket)this.packets.removeFirst();
 						try
 						{
-							owner.outputStream.write(packet.wrap(IConnection.ConnectionType.cz));
+							owner.outputStream.write(packet.wrap(IConnection.ConnectionType.PACKET));
 							owner.outputStream.flush();
 						}
 						catch (SocketException se)

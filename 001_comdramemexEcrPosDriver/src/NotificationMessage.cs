@@ -95,12 +95,12 @@ namespace com.dramemex.EcrPosDriver
 		}
 
 		/// <summary>
-		/// The cast holds only because createNotification builds a DecisionYesNo for ee. A subclass
+		/// The cast holds only because createNotification builds a DecisionYesNo for DECISION_YES_NO. A subclass
 		/// built with a different type would make it throw InvalidCastException.
 		/// </summary>
 		public virtual DecisionYesNo getDecisionYesNo()
 		{
-			if (type == NotificationType.ee)
+			if (type == NotificationType.DECISION_YES_NO)
 			{
 				return (DecisionYesNo)this;
 			}
@@ -109,7 +109,7 @@ namespace com.dramemex.EcrPosDriver
 
 		public virtual DecisionAmount getDecisionAmount()
 		{
-			if (type == NotificationType.ef)
+			if (type == NotificationType.DECISION_AMOUNT)
 			{
 				return (DecisionAmount)this;
 			}
@@ -118,7 +118,7 @@ namespace com.dramemex.EcrPosDriver
 
 		public virtual DecisionCommercialCode getDecisionCommertialCode()
 		{
-			if (type == NotificationType.eg)
+			if (type == NotificationType.DECISION_COMMERCIAL_CODE)
 			{
 				return (DecisionCommercialCode)this;
 			}
@@ -127,7 +127,7 @@ namespace com.dramemex.EcrPosDriver
 
 		public virtual DecisionAuthorizationCode getDecisionAuthorizationCode()
 		{
-			if (type == NotificationType.eh)
+			if (type == NotificationType.DECISION_AUTHORIZATION_CODE)
 			{
 				return (DecisionAuthorizationCode)this;
 			}
@@ -136,7 +136,7 @@ namespace com.dramemex.EcrPosDriver
 
 		public virtual DecisionChooseOption getDecisionChooseOption()
 		{
-			if (type == NotificationType.ei)
+			if (type == NotificationType.DECISION_CHOOSE_OPTION)
 			{
 				return (DecisionChooseOption)this;
 			}
@@ -145,7 +145,7 @@ namespace com.dramemex.EcrPosDriver
 
 		public virtual DecisionChooseMerchantProfile getDecisionChooseMerhcantProfile()
 		{
-			if (type == NotificationType.ej)
+			if (type == NotificationType.DECISION_CHOOSE_MERCHANT_PROFILE)
 			{
 				return (DecisionChooseMerchantProfile)this;
 			}
@@ -154,11 +154,18 @@ namespace com.dramemex.EcrPosDriver
 
 		public virtual DecisionAnyKey getDecisionAnyKey()
 		{
-			if (type == NotificationType.ek)
+			if (type == NotificationType.DECISION_ANY_KEY)
 			{
 				return (DecisionAnyKey)this;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Runs this class's static setup; subclasses call it from their own.
+		/// </summary>
+		internal static void initializeClass()
+		{
 		}
 
 		static NotificationMessage()
@@ -178,14 +185,14 @@ namespace com.dramemex.EcrPosDriver
 			static SwitchMap()
 			{
 				notificationTypeCases = new int[NotificationType.values().Length];
-				notificationTypeCases[NotificationType.ee.ordinal()] = 1;
-				notificationTypeCases[NotificationType.ef.ordinal()] = 2;
-				notificationTypeCases[NotificationType.eg.ordinal()] = 3;
-				notificationTypeCases[NotificationType.eh.ordinal()] = 4;
-				notificationTypeCases[NotificationType.ei.ordinal()] = 5;
-				notificationTypeCases[NotificationType.ej.ordinal()] = 6;
-				notificationTypeCases[NotificationType.ek.ordinal()] = 7;
-				notificationTypeCases[NotificationType.em.ordinal()] = 8;
+				notificationTypeCases[NotificationType.DECISION_YES_NO.ordinal()] = 1;
+				notificationTypeCases[NotificationType.DECISION_AMOUNT.ordinal()] = 2;
+				notificationTypeCases[NotificationType.DECISION_COMMERCIAL_CODE.ordinal()] = 3;
+				notificationTypeCases[NotificationType.DECISION_AUTHORIZATION_CODE.ordinal()] = 4;
+				notificationTypeCases[NotificationType.DECISION_CHOOSE_OPTION.ordinal()] = 5;
+				notificationTypeCases[NotificationType.DECISION_CHOOSE_MERCHANT_PROFILE.ordinal()] = 6;
+				notificationTypeCases[NotificationType.DECISION_ANY_KEY.ordinal()] = 7;
+				notificationTypeCases[NotificationType.BARCODE_SCAN.ordinal()] = 8;
 			}
 		}
 	}

@@ -28,7 +28,7 @@ namespace com.dramemex.EcrPosDriver
 
 		public virtual IConnection.ConnectionType getType()
 		{
-			return IConnection.ConnectionType.SERIAL;
+			return IConnection.ConnectionType.CHAR;
 		}
 
 		public virtual void connect()

@@ -88,7 +88,7 @@ namespace com.dramemex.EcrPosDriver
                     {
                         // A failed write drops only this packet, and the remaining packets are
                         // still tried.
-                        this.outputStream.write(packet.cp);
+                        this.outputStream.write(packet.wrap(IConnection.ConnectionType.CHAR));
                     }
                     catch (IOException)
                     {
@@ -294,7 +294,7 @@ namespace com.dramemex.EcrPosDriver
                         // A pass that reads nothing queues no packet.
                         if (byteArrayOutputStream.size() > 0)
                         {
-                            EcrPosPacket ecrPosPacket = new EcrPosPacket(IConnection.ConnectionType.da, byteArrayOutputStream.toByteArray());
+                            EcrPosPacket ecrPosPacket = new EcrPosPacket(IConnection.ConnectionType.CHAR, byteArrayOutputStream.toByteArray());
                             this.serialSocket.lockIn.@lock();
                             try
                             {
@@ -393,7 +393,7 @@ namespace com.dramemex.EcrPosDriver
                         EcrPosPacket packet = (EcrPosPacket)this.packets.removeFirst();
                         try
                         {
-                            this.serialSocket.outputStream.write(packet.cp);
+                            this.serialSocket.outputStream.write(packet.wrap(IConnection.ConnectionType.CHAR));
                             // Flushed after each packet so it leaves before the next one is
                             // written.
                             this.serialSocket.outputStream.flush();

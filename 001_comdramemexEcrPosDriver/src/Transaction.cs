@@ -311,7 +311,7 @@ namespace com.dramemex.EcrPosDriver
 					// For these four transaction types the authorization code is mandatory and
 					// must be six letters or digits. For every other type it is neither checked
 					// nor logged.
-					if (this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.@il || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.it || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.iu || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.iw)
+					if (this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.REDUCE_PREAUTHORIZATION || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.PREAUTHORIZATION_COMPLETION || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.INCREASE_PREAUTHORIZATION || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.CANCEL_PREAUTHORIZATION)
 					{
 						if (authorizationCode == null || global::java.lang.String.instancehelper_isEmpty(authorizationCode) || global::java.lang.String.instancehelper_length(authorizationCode) != 6 || !Util.isAlphanumeric(authorizationCode).booleanValue())
 						{
