@@ -683,7 +683,7 @@ namespace com.dramemex.EcrPosDriver
 					{
 						java.lang.Throwable.instancehelper_printStackTrace(e);
 					}
-					string trackDataEnc = java.lang.String.newhelper(encData, java.nio.charset.StandardCharsets.US_ASCII);
+					string trackDataEnc = Util.byteArrayToHexString(encData);
 					frame.append(java.lang.String.format("%03d", new object[]{java.lang.Integer.valueOf(java.lang.String.instancehelper_length(trackDataEnc))}));
 					frame.append("|");
 					frame.append(trackDataEnc);
