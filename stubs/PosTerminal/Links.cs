@@ -21,13 +21,22 @@ namespace PosTerminal
 
         protected abstract byte[] Frame(byte[] payload);
 
+        /// <summary>Sends the payload; a link the driver has closed drops it.</summary>
         public void Send(string payload)
         {
             lock (_sendLock)
             {
                 var frame = Frame(Encoding.ASCII.GetBytes(payload));
-                Stream.Write(frame, 0, frame.Length);
-                Stream.Flush();
+                try
+                {
+                    Stream.Write(frame, 0, frame.Length);
+                    Stream.Flush();
+                }
+                catch (Exception x) when (x is IOException || x is ObjectDisposedException)
+                {
+                    Console.WriteLine("-- link closed, not sent: " + payload);
+                    return;
+                }
                 Console.WriteLine("-> " + payload);
                 Pause();
             }

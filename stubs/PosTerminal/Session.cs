@@ -375,7 +375,8 @@ namespace PosTerminal
 
         public void Skip(byte tag)
         {
-            Position += Header(tag);
+            var length = Header(tag);
+            Position += length;
         }
 
         public byte[] Integer()
