@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")/.."
 
-PACKAGES="mono-complete xvfb xauth postgresql ca-certificates-mono"
+PACKAGES="mono-complete xvfb xauth postgresql ca-certificates-mono socat"
 missing=""
 for p in $PACKAGES; do
     dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"

@@ -17,11 +17,14 @@ namespace com.fazecast.jSerialComm
         public const int TIMEOUT_NONBLOCKING = 0;
 
         private readonly System.IO.Ports.SerialPort _port;
-        private java.io.StreamAdapter _streams;
+        private readonly java.io.StreamAdapter _streams;
+        private readonly Device _device;
 
         private SerialPort(string name)
         {
             _port = new System.IO.Ports.SerialPort(name);
+            _device = new Device(_port);
+            _streams = new java.io.StreamAdapter(_device, () => _device.Available);
         }
 
         /// <summary>The port by its system name or path, for example /dev/ttyS0 or COM3.</summary>
@@ -40,9 +43,7 @@ namespace com.fazecast.jSerialComm
         {
             try
             {
-                if (!_port.IsOpen)
-                    _port.Open();
-                _streams = new java.io.StreamAdapter(new NonBlockingStream(_port), () => _port.BytesToRead);
+                _device.Open();
                 return true;
             }
             catch (Exception x) when (x is System.IO.IOException || x is UnauthorizedAccessException || x is ArgumentException || x is InvalidOperationException)
@@ -53,12 +54,12 @@ namespace com.fazecast.jSerialComm
 
         public bool isOpen()
         {
-            return _port.IsOpen;
+            return _device.IsOpen;
         }
 
         public bool closePort()
         {
-            _port.Close();
+            _device.Close();
             return true;
         }
 
@@ -86,25 +87,64 @@ namespace com.fazecast.jSerialComm
             }
         }
 
-        /// <summary>Null while the port is not open, as jSerialComm gives.</summary>
+        /// <summary>The port's streams; on a port that is not open they raise IOException.</summary>
         public java.io.InputStream getInputStream()
         {
-            return _port.IsOpen ? _streams?.Input() : null;
+            return _streams.Input();
         }
 
         public java.io.OutputStream getOutputStream()
         {
-            return _port.IsOpen ? _streams?.Output() : null;
+            return _streams.Output();
         }
 
-        /// <summary>The port's stream read without waiting: what has arrived, 0 bytes when nothing has.</summary>
-        private sealed class NonBlockingStream : System.IO.Stream
+        /// <summary>
+        /// The port's bytes, read without waiting: what has arrived, 0 bytes when nothing has. A
+        /// pseudo-terminal (no modem-control lines, which System.IO.Ports sets on open) is opened
+        /// as a plain device whose bytes a background reader collects.
+        /// </summary>
+        private sealed class Device : System.IO.Stream
         {
             private readonly System.IO.Ports.SerialPort _port;
+            private readonly System.Collections.Concurrent.ConcurrentQueue<byte> _received = new System.Collections.Concurrent.ConcurrentQueue<byte>();
+            private System.IO.FileStream _pty;
 
-            public NonBlockingStream(System.IO.Ports.SerialPort port)
+            public Device(System.IO.Ports.SerialPort port)
             {
                 _port = port;
+            }
+
+            public bool IsOpen => _port.IsOpen || _pty != null;
+
+            public int Available => _pty != null ? _received.Count : _port.BytesToRead;
+
+            public void Open()
+            {
+                if (IsOpen)
+                    return;
+                try
+                {
+                    _port.Open();
+                }
+                catch (System.IO.IOException) when (System.IO.File.Exists(_port.PortName))
+                {
+                    var pty = new System.IO.FileStream(_port.PortName, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite, 1);
+                    _pty = pty;
+                    new System.Threading.Thread(() =>
+                    {
+                        var buffer = new byte[256];
+                        try
+                        {
+                            int count;
+                            while ((count = pty.Read(buffer, 0, buffer.Length)) > 0)
+                                for (var i = 0; i < count; i++)
+                                    _received.Enqueue(buffer[i]);
+                        }
+                        catch (Exception x) when (x is System.IO.IOException || x is ObjectDisposedException)
+                        {
+                        }
+                    }) { IsBackground = true }.Start();
+                }
             }
 
             public override bool CanRead => true;
@@ -123,23 +163,44 @@ namespace com.fazecast.jSerialComm
 
             public override int Read(byte[] buffer, int offset, int count)
             {
-                var available = _port.BytesToRead;
-                return available == 0 ? 0 : _port.Read(buffer, offset, Math.Min(count, available));
+                CheckOpen();
+                if (_pty == null)
+                {
+                    var available = _port.BytesToRead;
+                    return available == 0 ? 0 : _port.Read(buffer, offset, Math.Min(count, available));
+                }
+                var read = 0;
+                while (read < count && _received.TryDequeue(out var b))
+                    buffer[offset + read++] = b;
+                return read;
             }
 
             public override void Write(byte[] buffer, int offset, int count)
             {
-                _port.Write(buffer, offset, count);
+                CheckOpen();
+                if (_pty == null)
+                    _port.Write(buffer, offset, count);
+                else
+                    _pty.Write(buffer, offset, count);
             }
 
             public override void Flush()
             {
+                CheckOpen();
+                _pty?.Flush();
             }
 
             public override void Close()
             {
                 _port.Close();
-                base.Close();
+                _pty?.Dispose();
+                _pty = null;
+            }
+
+            private void CheckOpen()
+            {
+                if (!IsOpen)
+                    throw new InvalidOperationException("The port is not open.");
             }
 
             public override long Seek(long offset, System.IO.SeekOrigin origin)
