@@ -89,3 +89,63 @@ namespace Postgresql.FileBrowser.Tests
         }
     }
 }
+
+namespace Postgresql.FileBrowser.Tests
+{
+    public class SendFilesTests
+    {
+        /// <summary>Mono's file dialog: the chosen path typed into its file name box, then "Open".</summary>
+        private static void ChooseInNextFileDialog(string path)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (form == null)
+                    return;
+                timer.Stop();
+                var controls = All(form).ToList();
+                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            };
+            timer.Start();
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (var inner in All(child))
+                    yield return inner;
+            }
+        }
+
+        [Fact]
+        public void SendFilesUploadsTheChosenFileIntoTheSelectedFolder()
+        {
+            using (var work = new WorkFolder())
+            {
+                work.Write("docs/old.txt", "old");
+                var chosen = work.Write("new.txt", "new");
+                Program.Configuration = new Configuration();
+                Program.Repository = WorkFolder.Repository();
+                Program.Repository.UploadFiles(Path.Combine(work.Dir, "docs"), "/");
+
+                using (var form = new Form1())
+                {
+                    form.Show();
+                    var tree = (TreeView)form.GetType().GetField("twDir", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                    ChooseInNextFileDialog(chosen);
+
+                    form.GetType().GetMethod("wyślijFolderToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+
+                    var list = (ListView)form.GetType().GetField("lstDBFiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    Assert.Equal(new[] { "new", "old" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                }
+                Assert.Contains("/docs/new.txt", Program.Repository.GetAll().Select(f => f.Path));
+            }
+        }
+    }
+}
