@@ -94,18 +94,34 @@ namespace Postgresql.FileBrowser.Tests
 {
     public class SendFilesTests
     {
-        /// <summary>Mono's file dialog: the chosen path typed into its file name box, then "Open".</summary>
+        /// <summary>
+        /// Mono's file dialog: the chosen path typed into its file name box, then "Open". A note
+        /// it shows on the way (such as a remembered folder that is gone) is closed with "OK".
+        /// </summary>
         private static void ChooseInNextFileDialog(string path)
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            var opened = false;
+            var ticks = 0;
             timer.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (form == null)
+                var modal = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList();
+                if (modal.Count == 0 || ++ticks > 150)
+                {
+                    if (opened || ticks > 150)
+                        timer.Stop();
                     return;
-                timer.Stop();
-                var controls = All(form).ToList();
-                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                }
+                var note = modal.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (note != null)
+                {
+                    All(note).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    return;
+                }
+                var controls = All(modal.Last()).ToList();
+                var name = controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                name.Text = path;
+                opened = true;
                 controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             };
             timer.Start();
@@ -126,6 +142,9 @@ namespace Postgresql.FileBrowser.Tests
         {
             using (var work = new WorkFolder())
             {
+                // Mono's file dialog reopens the folder it remembers from its last use, which an
+                // earlier run of this test has deleted.
+                System.IO.File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono", "mwf_config"));
                 work.Write("docs/old.txt", "old");
                 var chosen = work.Write("new.txt", "new");
                 Program.Configuration = new Configuration();

@@ -155,6 +155,8 @@ namespace SQLNotify.App.Tests
         public void ExportWritesTheDefinitionAsJson()
         {
             Fill("exported");
+            // Mono's file dialog reopens the folder it remembers from its last use, which may be gone.
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono", "mwf_config"));
             var path = Path.Combine(_work.Dir, "report.json");
             Dialogs.Answer("Save", form => Dialogs.All(form).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path);
 
