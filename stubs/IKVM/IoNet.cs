@@ -274,11 +274,6 @@ namespace java.io
         {
             _writer.WriteLine(java.lang.String.valueOf(obj));
         }
-
-        public void print(string text)
-        {
-            _writer.Write(text);
-        }
     }
 }
 
@@ -331,16 +326,6 @@ namespace java.net
         public string Host { get; }
 
         public int Port { get; }
-
-        public string getHostName()
-        {
-            return Host;
-        }
-
-        public int getPort()
-        {
-            return Port;
-        }
     }
 
     /// <summary>A TCP client socket on System.Net.Sockets.</summary>
@@ -398,21 +383,6 @@ namespace java.net
             _socket = socket;
             var stream = new NetworkStream(socket, true);
             _streams = new java.io.StreamAdapter(stream, () => _socket.Available);
-        }
-
-        public bool isConnected()
-        {
-            return _socket != null;
-        }
-
-        public bool isClosed()
-        {
-            return _socket == null && _streams != null;
-        }
-
-        public void setSoTimeout(int timeout)
-        {
-            _socket.ReceiveTimeout = timeout;
         }
 
         public java.io.InputStream getInputStream()

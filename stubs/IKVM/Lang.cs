@@ -52,11 +52,6 @@ namespace java.lang
         void run();
     }
 
-    public interface Comparable
-    {
-        int compareTo(object obj);
-    }
-
     public sealed class Class : Object
     {
         private static readonly global::System.Collections.Concurrent.ConcurrentDictionary<Type, Class> Classes = new global::System.Collections.Concurrent.ConcurrentDictionary<Type, Class>();
@@ -79,11 +74,6 @@ namespace java.lang
             return Type.FullName.Replace('+', '$');
         }
 
-        public string getSimpleName()
-        {
-            return Type.Name;
-        }
-
         public override string toString()
         {
             return (Type.IsInterface ? "interface " : "class ") + getName();
@@ -92,7 +82,7 @@ namespace java.lang
 
     /// <summary>Base of Java enums: the constants are the public static properties of the subclass.</summary>
     [Serializable]
-    public abstract class Enum : Object, Comparable
+    public abstract class Enum : Object
     {
         private readonly string _name;
         private readonly int _ordinal;
@@ -177,11 +167,6 @@ namespace java.lang
             return _message;
         }
 
-        public global::System.Exception getCause()
-        {
-            return InnerException;
-        }
-
         public void printStackTrace()
         {
             System.err.println(ToString());
@@ -206,16 +191,6 @@ namespace java.lang
         public static string instancehelper_getMessage(global::System.Exception x)
         {
             return x is Throwable t ? t.getMessage() : x.Message;
-        }
-
-        public static global::System.Exception instancehelper_getCause(global::System.Exception x)
-        {
-            return x.InnerException;
-        }
-
-        public static string instancehelper_toString(global::System.Exception x)
-        {
-            return ToJavaString(x);
         }
 
         public static void instancehelper_printStackTrace(global::System.Exception x)
@@ -326,10 +301,8 @@ namespace java.lang
         public abstract long longValue();
     }
 
-    public sealed class Integer : Number, Comparable
+    public sealed class Integer : Number
     {
-        public const int MAX_VALUE = int.MaxValue;
-        public const int MIN_VALUE = int.MinValue;
 
         private readonly int _value;
 
@@ -373,11 +346,6 @@ namespace java.lang
             return value.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        public static string toHexString(int value)
-        {
-            return value.ToString("x");
-        }
-
         public override int intValue()
         {
             return _value;
@@ -414,46 +382,6 @@ namespace java.lang
         }
     }
 
-    public sealed class Long : Number
-    {
-        private readonly long _value;
-
-        public Long(long value)
-        {
-            _value = value;
-        }
-
-        public static Long valueOf(long value)
-        {
-            return new Long(value);
-        }
-
-        public override int intValue()
-        {
-            return (int)_value;
-        }
-
-        public override long longValue()
-        {
-            return _value;
-        }
-
-        public override string toString()
-        {
-            return _value.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
-        }
-
-        public override bool equals(object obj)
-        {
-            return obj is Long other && other._value == _value;
-        }
-
-        public override int hashCode()
-        {
-            return (int)(_value ^ (long)((ulong)_value >> 32));
-        }
-    }
-
     /// <summary>Java's signed byte; the driver passes .NET bytes, taken as their bit pattern.</summary>
     public sealed class Byte : Number
     {
@@ -472,11 +400,6 @@ namespace java.lang
         public static Byte valueOf(sbyte value)
         {
             return new Byte(value);
-        }
-
-        public byte byteValue()
-        {
-            return unchecked((byte)_value);
         }
 
         public override int intValue()
@@ -520,11 +443,6 @@ namespace java.lang
         public static Boolean valueOf(bool value)
         {
             return value ? TRUE : FALSE;
-        }
-
-        public static bool parseBoolean(string text)
-        {
-            return text != null && text.Equals("true", StringComparison.OrdinalIgnoreCase);
         }
 
         public bool booleanValue()
@@ -642,33 +560,9 @@ namespace java.lang
             return this;
         }
 
-        public StringBuilder insert(int offset, string text)
-        {
-            _builder.Insert(offset, text);
-            return this;
-        }
-
         public int length()
         {
             return _builder.Length;
-        }
-
-        public char charAt(int index)
-        {
-            return _builder[index];
-        }
-
-        public void setLength(int length)
-        {
-            _builder.Length = length;
-        }
-
-        public StringBuilder reverse()
-        {
-            var chars = _builder.ToString().ToCharArray();
-            global::System.Array.Reverse(chars);
-            _builder.Clear().Append(chars);
-            return this;
         }
 
         public override string toString()
@@ -754,11 +648,6 @@ namespace java.lang
             return obj is string other && string.Equals(text, other, StringComparison.Ordinal);
         }
 
-        public static bool instancehelper_equalsIgnoreCase(string text, string other)
-        {
-            return other != null && string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
-        }
-
         public static char instancehelper_charAt(string text, int index)
         {
             if (index < 0 || index >= text.Length)
@@ -776,21 +665,6 @@ namespace java.lang
             if (begin < 0 || end > text.Length || begin > end)
                 throw new StringIndexOutOfBoundsException(begin < 0 ? begin : end > text.Length ? end : end - begin);
             return text.Substring(begin, end - begin);
-        }
-
-        public static int instancehelper_indexOf(string text, string value)
-        {
-            return text.IndexOf(value, StringComparison.Ordinal);
-        }
-
-        public static bool instancehelper_startsWith(string text, string prefix)
-        {
-            return text.StartsWith(prefix, StringComparison.Ordinal);
-        }
-
-        public static bool instancehelper_contains(string text, object value)
-        {
-            return text.Contains(value.ToString());
         }
 
         /// <summary>Java's split: a regular expression, trailing empty strings dropped.</summary>
@@ -819,21 +693,6 @@ namespace java.lang
         public static string instancehelper_toUpperCase(string text)
         {
             return text.ToUpperInvariant();
-        }
-
-        public static string instancehelper_toLowerCase(string text)
-        {
-            return text.ToLowerInvariant();
-        }
-
-        public static string instancehelper_replace(string text, string oldValue, string newValue)
-        {
-            return text.Replace(oldValue, newValue);
-        }
-
-        public static char[] instancehelper_toCharArray(string text)
-        {
-            return text.ToCharArray();
         }
 
         public static byte[] instancehelper_getBytes(string text)
@@ -968,11 +827,6 @@ namespace java.lang
         {
             return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         }
-
-        public static void arraycopy(object src, int srcPos, object dest, int destPos, int length)
-        {
-            IKVM.Runtime.ByteCodeHelper.arraycopy_primitive_1((Array)src, srcPos, (Array)dest, destPos, length);
-        }
     }
 
     /// <summary>A Java thread on a .NET thread; interrupt wakes a sleep or join with InterruptedException.</summary>
@@ -980,7 +834,6 @@ namespace java.lang
     {
         private readonly Runnable _target;
         private readonly global::System.Threading.Thread _thread;
-        private volatile bool _interrupted;
 
         public Thread()
             : this(null)
@@ -1019,30 +872,9 @@ namespace java.lang
             _thread.Start();
         }
 
-        public void setDaemon(bool daemon)
-        {
-            _thread.IsBackground = daemon;
-        }
-
-        public void setName(string name)
-        {
-            _thread.Name = name;
-        }
-
-        public bool isAlive()
-        {
-            return _thread.IsAlive;
-        }
-
         public void interrupt()
         {
-            _interrupted = true;
             _thread.Interrupt();
-        }
-
-        public bool isInterrupted()
-        {
-            return _interrupted;
         }
 
         public void join()

@@ -224,10 +224,6 @@ namespace ikvm.@internal
     /// <summary>Identifies the caller of a caller-sensitive method.</summary>
     public abstract class CallerID
     {
-        public Type getCallerType()
-        {
-            return GetType().DeclaringType;
-        }
     }
 
     /// <summary>Java serialization of an object's instance fields into .NET serialization data.</summary>

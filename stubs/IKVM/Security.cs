@@ -72,11 +72,6 @@ namespace java.security
     public class SecureRandom : java.lang.Object
     {
         private readonly RandomNumberGenerator _generator = RandomNumberGenerator.Create();
-
-        public void nextBytes(byte[] bytes)
-        {
-            _generator.GetBytes(bytes);
-        }
     }
 
     /// <summary>An RSA key; the public one encodes as X.509 SubjectPublicKeyInfo, as Java's does.</summary>

@@ -17,9 +17,6 @@ namespace java.util
 
     public interface ListIterator : Iterator
     {
-        bool hasPrevious();
-
-        object previous();
     }
 
     public interface Collection
@@ -227,19 +224,6 @@ namespace java.util
                 return _list.Items[_cursor++];
             }
 
-            public bool hasPrevious()
-            {
-                return _cursor > 0;
-            }
-
-            public object previous()
-            {
-                if (!hasPrevious())
-                    throw new NoSuchElementException();
-                _last = --_cursor;
-                return _list.Items[_cursor];
-            }
-
             public void remove()
             {
                 if (_last < 0)
@@ -298,28 +282,9 @@ namespace java.util
             Items.Add(element);
         }
 
-        public object getFirst()
-        {
-            if (Items.Count == 0)
-                throw new NoSuchElementException();
-            return Items[0];
-        }
-
-        public object getLast()
-        {
-            if (Items.Count == 0)
-                throw new NoSuchElementException();
-            return Items[Items.Count - 1];
-        }
-
         public object removeFirst()
         {
             return Take(0);
-        }
-
-        public object removeLast()
-        {
-            return Take(Items.Count - 1);
         }
     }
 
@@ -340,16 +305,6 @@ namespace java.util
             if (element == null)
                 throw new java.lang.NullPointerException();
             return base.add(element);
-        }
-
-        public object pollFirst()
-        {
-            return Items.Count == 0 ? null : Take(0);
-        }
-
-        public object peekFirst()
-        {
-            return Items.Count == 0 ? null : Items[0];
         }
     }
 
@@ -443,25 +398,6 @@ namespace java.util
             Array.Copy(original, from, copy, 0, Math.Min(original.Length - from, copy.Length));
             return copy;
         }
-
-        public static byte[] copyOf(byte[] original, int length)
-        {
-            return copyOfRange(original, 0, length);
-        }
-
-        public static void fill(byte[] a, byte value)
-        {
-            for (var i = 0; i < a.Length; i++)
-                a[i] = value;
-        }
-
-        public static List asList(params object[] items)
-        {
-            var list = new ArrayList();
-            foreach (var item in items)
-                list.add(item);
-            return list;
-        }
     }
 
     [Serializable]
@@ -482,11 +418,6 @@ namespace java.util
         public virtual long getTime()
         {
             return _millis;
-        }
-
-        public virtual void setTime(long millis)
-        {
-            _millis = millis;
         }
 
         protected DateTime ToLocal()
@@ -537,20 +468,11 @@ namespace java.util.concurrent
             _nanos = nanos;
         }
 
-        public static TimeUnit NANOSECONDS { get; } = new TimeUnit("NANOSECONDS", 0, 1L);
-
-        public static TimeUnit MILLISECONDS { get; } = new TimeUnit("MILLISECONDS", 2, 1000000L);
-
         public static TimeUnit SECONDS { get; } = new TimeUnit("SECONDS", 3, 1000000000L);
 
         public long toNanos(long duration)
         {
             return Scale(duration, _nanos);
-        }
-
-        public long toMillis(long duration)
-        {
-            return Scale(duration, _nanos) / 1000000L;
         }
 
         /// <summary>Saturates at the long range, as Java's TimeUnit does.</summary>
@@ -571,8 +493,6 @@ namespace java.util.concurrent.locks
     {
         void @lock();
 
-        bool tryLock();
-
         void unlock();
     }
 
@@ -583,11 +503,6 @@ namespace java.util.concurrent.locks
         public void @lock()
         {
             System.Threading.Monitor.Enter(_monitor);
-        }
-
-        public bool tryLock()
-        {
-            return System.Threading.Monitor.TryEnter(_monitor);
         }
 
         public void unlock()
@@ -620,14 +535,9 @@ namespace java.util.logging
 
         internal int Value { get; }
 
-        public static readonly Level OFF = new Level("OFF", int.MaxValue);
         public static readonly Level SEVERE = new Level("SEVERE", 1000);
         public static readonly Level WARNING = new Level("WARNING", 900);
         public static readonly Level INFO = new Level("INFO", 800);
-        public static readonly Level CONFIG = new Level("CONFIG", 700);
-        public static readonly Level FINE = new Level("FINE", 500);
-        public static readonly Level FINEST = new Level("FINEST", 300);
-        public static readonly Level ALL = new Level("ALL", int.MinValue);
 
         public string getName()
         {
@@ -671,14 +581,9 @@ namespace java.util.logging
             return _name;
         }
 
-        public void setLevel(Level level)
-        {
-            _level = level;
-        }
-
         public bool isLoggable(Level level)
         {
-            return level.Value >= _level.Value && _level != Level.OFF;
+            return level.Value >= _level.Value;
         }
 
         public void log(Level level, string message)
@@ -690,26 +595,6 @@ namespace java.util.logging
         public void log(Level level, string message, Exception thrown)
         {
             log(level, message + Environment.NewLine + thrown);
-        }
-
-        public void info(string message)
-        {
-            log(Level.INFO, message);
-        }
-
-        public void warning(string message)
-        {
-            log(Level.WARNING, message);
-        }
-
-        public void severe(string message)
-        {
-            log(Level.SEVERE, message);
-        }
-
-        public void fine(string message)
-        {
-            log(Level.FINE, message);
         }
     }
 }

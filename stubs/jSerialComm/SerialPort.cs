@@ -6,12 +6,6 @@ namespace com.fazecast.jSerialComm
 {
     public sealed class SerialPort : java.lang.Object
     {
-        public const int NO_PARITY = 0;
-        public const int ODD_PARITY = 1;
-        public const int EVEN_PARITY = 2;
-        public const int MARK_PARITY = 3;
-        public const int SPACE_PARITY = 4;
-        public const int ONE_STOP_BIT = 1;
         public const int ONE_POINT_FIVE_STOP_BITS = 2;
         public const int TWO_STOP_BITS = 3;
         public const int TIMEOUT_NONBLOCKING = 0;
@@ -33,11 +27,6 @@ namespace com.fazecast.jSerialComm
             return new SerialPort(portDescriptor);
         }
 
-        public string getSystemPortName()
-        {
-            return _port.PortName;
-        }
-
         /// <summary>False when the port cannot be opened.</summary>
         public bool openPort()
         {
@@ -50,11 +39,6 @@ namespace com.fazecast.jSerialComm
             {
                 return false;
             }
-        }
-
-        public bool isOpen()
-        {
-            return _device.IsOpen;
         }
 
         public bool closePort()
@@ -78,6 +62,7 @@ namespace com.fazecast.jSerialComm
                 _port.StopBits = newStopBits == TWO_STOP_BITS ? System.IO.Ports.StopBits.Two
                     : newStopBits == ONE_POINT_FIVE_STOP_BITS ? System.IO.Ports.StopBits.OnePointFive
                     : System.IO.Ports.StopBits.One;
+                // jSerialComm numbers parity as System.IO.Ports does: none, odd, even, mark, space.
                 _port.Parity = (System.IO.Ports.Parity)newParity;
                 return true;
             }
