@@ -50,10 +50,14 @@ namespace EcrPosDriver.Tests
             return events;
         }
 
+        private static Tag Find(TlvBlock block, string tag)
+        {
+            return Enumerable.Range(0, block.getTagCount()).Select(i => (Tag)block.getTags().get(i)).Single(t => t.getId().toString() == tag);
+        }
+
         private static string Hex(TlvBlock block, string tag)
         {
-            var tags = Enumerable.Range(0, block.getTagCount()).Select(i => (Tag)block.getTags().get(i));
-            return tags.Single(t => t.getId().toString() == tag).getDataAsHexString(false);
+            return Find(block, tag).getDataAsHexString(false);
         }
 
         [Theory]
@@ -76,7 +80,7 @@ namespace EcrPosDriver.Tests
             Assert.Equal(AuthorizationResult.APPROVAL, response.getAuthorizationResult());
             Assert.Equal(CardReadType.MAGNETIC_CARD_IN_MAGSTRIPE_READER, response.getCardReadType());
             Assert.Equal("000000002500", Hex(response.getTlvBlock(), "9F02"));
-            Assert.Equal(";4761739001010119=25122011143804400000?", System.Text.Encoding.ASCII.GetString(Hex(response.getTlvBlock(), "57").Select((c, i) => new { c, i }).GroupBy(x => x.i / 2).Select(g => Convert.ToByte(new string(g.Select(x => x.c).ToArray()), 16)).ToArray()));
+            Assert.Equal(";4761739001010119=25122011143804400000?", Find(response.getTlvBlock(), "57").getDataAsAsciiString(false));
             Assert.False(_driver.isProcessingTransaction());
 
             _driver.disconnectFromPos();
