@@ -91,8 +91,8 @@ namespace com.fazecast.jSerialComm
         private sealed class Device : System.IO.Stream
         {
             private readonly System.IO.Ports.SerialPort _port;
-            private readonly System.Collections.Concurrent.ConcurrentQueue<byte> _received = new System.Collections.Concurrent.ConcurrentQueue<byte>();
-            private System.IO.FileStream _pty;
+            private readonly System.Collections.Generic.Queue<byte> _received = new System.Collections.Generic.Queue<byte>();
+            private volatile System.IO.FileStream _pty;
 
             public Device(System.IO.Ports.SerialPort port)
             {
@@ -101,7 +101,16 @@ namespace com.fazecast.jSerialComm
 
             public bool IsOpen => _port.IsOpen || _pty != null;
 
-            public int Available => _pty != null ? _received.Count : _port.BytesToRead;
+            public int Available
+            {
+                get
+                {
+                    if (_pty == null)
+                        return _port.BytesToRead;
+                    lock (_received)
+                        return _received.Count;
+                }
+            }
 
             public void Open()
             {
@@ -117,13 +126,24 @@ namespace com.fazecast.jSerialComm
                     _pty = pty;
                     new System.Threading.Thread(() =>
                     {
-                        var buffer = new byte[256];
+                        // A read still waiting when the device closes would take the bytes meant
+                        // for the next opening of the same device, so it reads only what poll
+                        // says has arrived, while this opening lasts. One read goes in whole.
+                        var ready = new PollFd { Fd = pty.SafeFileHandle.DangerousGetHandle().ToInt32(), Events = 1 };
+                        var buffer = new byte[4096];
                         try
                         {
-                            int count;
-                            while ((count = pty.Read(buffer, 0, buffer.Length)) > 0)
-                                for (var i = 0; i < count; i++)
-                                    _received.Enqueue(buffer[i]);
+                            while (_pty == pty)
+                            {
+                                if (poll(ref ready, 1, 100) <= 0 || _pty != pty)
+                                    continue;
+                                var count = pty.Read(buffer, 0, buffer.Length);
+                                if (count <= 0)
+                                    break;
+                                lock (_received)
+                                    for (var i = 0; i < count; i++)
+                                        _received.Enqueue(buffer[i]);
+                            }
                         }
                         catch (Exception x) when (x is System.IO.IOException || x is ObjectDisposedException)
                         {
@@ -155,8 +175,9 @@ namespace com.fazecast.jSerialComm
                     return available == 0 ? 0 : _port.Read(buffer, offset, Math.Min(count, available));
                 }
                 var read = 0;
-                while (read < count && _received.TryDequeue(out var b))
-                    buffer[offset + read++] = b;
+                lock (_received)
+                    while (read < count && _received.Count > 0)
+                        buffer[offset + read++] = _received.Dequeue();
                 return read;
             }
 
@@ -181,6 +202,17 @@ namespace com.fazecast.jSerialComm
                 _pty?.Dispose();
                 _pty = null;
             }
+
+            [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+            private struct PollFd
+            {
+                public int Fd;
+                public short Events;
+                public short Revents;
+            }
+
+            [System.Runtime.InteropServices.DllImport("libc")]
+            private static extern int poll(ref PollFd fds, uint count, int timeout);
 
             private void CheckOpen()
             {
