@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using com.dramemex.EcrPosDriver;
@@ -64,6 +65,24 @@ namespace EcrPosDriver.Tests
 
             var log = new DirectoryInfo(logs).GetFiles("*.log").OrderBy(f => f.LastWriteTime).Last();
             Assert.Contains("CNcrPosDriver:CNcrPosDriver_CreateTransactionSync(localhost, 500)", File.ReadAllText(log.FullName));
+        }
+
+        [Fact]
+        public void TheExampleSellsWithOnlyTheWrapperBesideIt()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EcrPosSale/bin/Debug/net48/EcrPosSale.exe"), Path.Combine(dir, "EcrPosSale.exe"));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EcrPosDriver.dll"), Path.Combine(dir, "EcrPosDriver.dll"));
+
+            string Sale(int amount)
+            {
+                using (var sale = Process.Start(new ProcessStartInfo("mono", "EcrPosSale.exe localhost:" + _terminal.Port + " " + amount) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true }))
+                    return sale.StandardOutput.ReadToEnd().Trim();
+            }
+
+            Assert.Equal("0: OK", Sale(1000));
+            Assert.StartsWith("103: ", Sale(1001));
+            Directory.Delete(dir, true);
         }
 
         [Fact]
