@@ -1422,7 +1422,7 @@ namespace com.dramemex.EcrPosDriver
 							}
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("CardReadType: ").append(cardReadTypeArg.name()).toString());
 							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("AuthorizationResult: ").append(authorizationResultArg.name()).toString());
-							AuthorizationResponse authResponseArg = new AuthorizationResponse(cardReadTypeArg, authorizationResultArg, tlvBlockArg, null, pkt);
+							AuthorizationResponse authResponseArg = new AuthorizationResponse(cardReadTypeArg, authorizationResultArg, tlvBlockArg, (EcrPosPacket) ((TrackedOperation) outer.transaction).getHistory().get(0), pkt);
 							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_TRANSACTION_FINISHED, parent, outer.transaction, null, authResponseArg);
 							parent.sendEventToListeners(ev);
 							outer.transaction = null;

@@ -159,7 +159,8 @@ namespace PosTerminal
 
         private void StartTransaction(string[] fields)
         {
-            if (_transaction != null && _transaction.IsAlive)
+            // A transaction that has sent its last frame may still wait out the link's pause.
+            if (_transaction != null && !_transaction.Join(1000))
                 return;
             _aborted = false;
             _decisionAnswer = null;

@@ -81,6 +81,10 @@ namespace EcrPosDriver.Tests
             Assert.Equal(CardReadType.MAGNETIC_CARD_IN_MAGSTRIPE_READER, response.getCardReadType());
             Assert.Equal("000000002500", Hex(response.getTlvBlock(), "9F02"));
             Assert.Equal(";4761739001010119=25122011143804400000?", Find(response.getTlvBlock(), "57").getDataAsAsciiString(false));
+            var history = response.getHistory();
+            Assert.Equal(2, history.size());
+            Assert.StartsWith("|2811111|", System.Text.Encoding.ASCII.GetString(((EcrPosPacket)history.get(0)).data));
+            Assert.StartsWith("|2810000|", System.Text.Encoding.ASCII.GetString(((EcrPosPacket)history.get(1)).data));
             Assert.False(_driver.isProcessingTransaction());
 
             _driver.disconnectFromPos();

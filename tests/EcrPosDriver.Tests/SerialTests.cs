@@ -67,7 +67,7 @@ namespace EcrPosDriver.Tests
         }
 
         [Fact]
-        public void ASaleAndAReportRunOverTheSerialLine()
+        public void TwoSalesBackToBackAndAReportRunOverTheSerialLine()
         {
             _driver.connectToPosViaSerialPort(_line.EcrEnd, EncryptionMode.ENCRYPTION_3DES);
             Assert.Equal("POS-0001", _driver.getConnectedPosId());
@@ -76,11 +76,16 @@ namespace EcrPosDriver.Tests
             var events = _events.Until(EcrPosEventType.EVENT_TRANSACTION_FINISHED);
             while (_driver.isProcessingTransaction())
                 Thread.Sleep(20);
+            Sale(701);
+            var second = _events.Until(EcrPosEventType.EVENT_TRANSACTION_FINISHED);
+            while (_driver.isProcessingTransaction())
+                Thread.Sleep(20);
             var report = _driver.getTransactionsReport();
             _driver.disconnectFromPos();
 
             Assert.Equal(EcrPosEventType.EVENT_NOTIFICATION_MESSAGE, events[0].getEventType());
             Assert.Equal(AuthorizationResult.APPROVAL, events[events.Length - 1].getAuthorizationResponse().getAuthorizationResult());
+            Assert.Equal(AuthorizationResult.REFUSAL, second[second.Length - 1].getAuthorizationResponse().getAuthorizationResult());
             Assert.True(report.getTransactionsCount() >= 1);
             Assert.False(_driver.isConnectedToPos());
         }
