@@ -239,7 +239,11 @@ namespace com.dramemex.EcrPosDriver
 
 		private void historyAdd(EcrPosPacket x)
 		{
-			this.history.addLast(x);
+			lock (this.history)
+			{
+				this.history.addLast(x);
+				historyCheckQuota();
+			}
 			if (this.transaction != null)
 			{
 				if (this.transaction.getEcrTransactionId() == null || java.lang.String.instancehelper_equals(this.transaction.getEcrTransactionId(), x.getTransactionID()))
@@ -247,7 +251,6 @@ namespace com.dramemex.EcrPosDriver
 					((TrackedOperation) this.transaction).historyAdd(x);
 				}
 			}
-			historyCheckQuota();
 		}
 
 		private EcrPosPacket sendData(string data)
@@ -566,6 +569,7 @@ namespace com.dramemex.EcrPosDriver
 					catch (System.Exception ignored) when (ikvm.runtime.Util.mapException(ignored) is java.lang.Exception)
 					{
 					}
+					throw new ConnectionException(java.lang.Throwable.instancehelper_getMessage(e));
 				}
 			}
 		}
@@ -1116,7 +1120,15 @@ namespace com.dramemex.EcrPosDriver
 				transaction.bindToEcrPosDriver(this);
 				this.transaction = transaction;
 				transaction.dispatch();
-				sendData(buildStartExtendedFrame(transaction, false));
+				try
+				{
+					sendData(buildStartExtendedFrame(transaction, false));
+				}
+				catch (ConnectionException)
+				{
+					this.transaction = null;
+					throw;
+				}
 			}
 		}
 
@@ -1149,25 +1161,28 @@ namespace com.dramemex.EcrPosDriver
 				try
 				{
 					sendData(cmdBuilder.toString());
+					this.transactionAborted = true;
 				}
 				catch (ConnectionException e)
 				{
 					java.lang.Throwable.instancehelper_printStackTrace(e);
 				}
-				this.transactionAborted = true;
 			}
 		}
 
 		public java.util.List getHistory(int numLastItems)
 		{
 			java.util.LinkedList result = new java.util.LinkedList();
-			if (numLastItems > this.history.size())
+			lock (this.history)
 			{
-				numLastItems = this.history.size();
-			}
-			for (java.util.ListIterator it = this.history.listIterator(this.history.size() - numLastItems); it.hasNext(); )
-			{
-				result.addFirst(new EcrPosPacket((EcrPosPacket) it.next()));
+				if (numLastItems > this.history.size())
+				{
+					numLastItems = this.history.size();
+				}
+				for (java.util.ListIterator it = this.history.listIterator(this.history.size() - numLastItems); it.hasNext(); )
+				{
+					result.addFirst(new EcrPosPacket((EcrPosPacket) it.next()));
+				}
 			}
 			return result;
 		}
@@ -1177,12 +1192,15 @@ namespace com.dramemex.EcrPosDriver
 			if (txnIdFilter == null)
 				return null;
 			java.util.LinkedList result = new java.util.LinkedList();
-			for (java.util.Iterator it = this.history.iterator(); it.hasNext(); )
+			lock (this.history)
 			{
-				EcrPosPacket om = (EcrPosPacket) it.next();
-				if (java.lang.String.instancehelper_equals(txnIdFilter, om.getTransactionID()))
+				for (java.util.Iterator it = this.history.iterator(); it.hasNext(); )
 				{
-					result.addLast(new EcrPosPacket(om));
+					EcrPosPacket om = (EcrPosPacket) it.next();
+					if (java.lang.String.instancehelper_equals(txnIdFilter, om.getTransactionID()))
+					{
+						result.addLast(new EcrPosPacket(om));
+					}
 				}
 			}
 			return result;
@@ -1385,45 +1403,56 @@ namespace com.dramemex.EcrPosDriver
 						else if (java.lang.String.instancehelper_equals(fields[0], "2810000") && outer.transaction != null)
 						{
 							logger.log(java.util.logging.Level.INFO, "Transaction finished.");
-							int id = java.lang.Integer.parseInt(fields[2]) - 1;
-							if (id < 0)
-								id = 9;
-							CardReadType cardReadTypeArg = CardReadType.values()[id];
-							AuthorizationResult authorizationResultArg = null;
-							for (int i = 0; i < AuthorizationResult.values().Length; i++)
+							EcrPosEvent ev;
+							try
 							{
-								if (java.lang.String.instancehelper_equals(fields[3], AuthorizationResult.values()[i].toString()))
+								int id = java.lang.Integer.parseInt(fields[2]) - 1;
+								if (id < 0)
+									id = 9;
+								CardReadType cardReadTypeArg = CardReadType.values()[id];
+								AuthorizationResult authorizationResultArg = null;
+								for (int i = 0; i < AuthorizationResult.values().Length; i++)
 								{
-									authorizationResultArg = AuthorizationResult.values()[i];
-									break;
-								}
-							}
-							TlvBlock tlvBlockArg = null;
-							if (fields.Length >= 6 && (fields[4] != null))
-							{
-								int tlvLen = java.lang.Integer.parseInt(fields[4]);
-								if (fields[5] != null && java.lang.String.instancehelper_length(fields[5]) == tlvLen)
-								{
-									try
+									if (java.lang.String.instancehelper_equals(fields[3], AuthorizationResult.values()[i].toString()))
 									{
-										TlvBlock.initialize();
-										tlvBlockArg = new TlvBlock(hexStringToByteArray(fields[5]));
-										logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("TLVBlock: ").append(tlvBlockArg.getTagCount()).append(" tags").toString());
-									}
-									catch (System.Exception e) when (ikvm.runtime.Util.mapException(e) is java.lang.Exception)
-									{
-										logger.log(java.util.logging.Level.SEVERE, new java.lang.StringBuilder().append("TLV block parse error: ").append(java.lang.Throwable.instancehelper_getMessage(e)).toString());
+										authorizationResultArg = AuthorizationResult.values()[i];
+										break;
 									}
 								}
-								else
+								TlvBlock tlvBlockArg = null;
+								if (fields.Length >= 6 && (fields[4] != null))
 								{
-									logger.log(java.util.logging.Level.SEVERE, new java.lang.StringBuilder().append("TLV block received with improper length (expected: ").append(tlvLen).append("[B])").toString());
+									int tlvLen = java.lang.Integer.parseInt(fields[4]);
+									if (fields[5] != null && java.lang.String.instancehelper_length(fields[5]) == tlvLen)
+									{
+										try
+										{
+											TlvBlock.initialize();
+											tlvBlockArg = new TlvBlock(hexStringToByteArray(fields[5]));
+											logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("TLVBlock: ").append(tlvBlockArg.getTagCount()).append(" tags").toString());
+										}
+										catch (System.Exception e) when (ikvm.runtime.Util.mapException(e) is java.lang.Exception)
+										{
+											logger.log(java.util.logging.Level.SEVERE, new java.lang.StringBuilder().append("TLV block parse error: ").append(java.lang.Throwable.instancehelper_getMessage(e)).toString());
+										}
+									}
+									else
+									{
+										logger.log(java.util.logging.Level.SEVERE, new java.lang.StringBuilder().append("TLV block received with improper length (expected: ").append(tlvLen).append("[B])").toString());
+									}
 								}
+								logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("CardReadType: ").append(cardReadTypeArg.name()).toString());
+								logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("AuthorizationResult: ").append(authorizationResultArg.name()).toString());
+								AuthorizationResponse authResponseArg = new AuthorizationResponse(cardReadTypeArg, authorizationResultArg, tlvBlockArg, (EcrPosPacket) ((TrackedOperation) outer.transaction).getHistory().get(0), pkt);
+								ev = new EcrPosEvent(EcrPosEventType.EVENT_TRANSACTION_FINISHED, parent, outer.transaction, null, authResponseArg);
 							}
-							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("CardReadType: ").append(cardReadTypeArg.name()).toString());
-							logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("AuthorizationResult: ").append(authorizationResultArg.name()).toString());
-							AuthorizationResponse authResponseArg = new AuthorizationResponse(cardReadTypeArg, authorizationResultArg, tlvBlockArg, (EcrPosPacket) ((TrackedOperation) outer.transaction).getHistory().get(0), pkt);
-							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_TRANSACTION_FINISHED, parent, outer.transaction, null, authResponseArg);
+							catch (System.Exception e) when (ikvm.runtime.Util.mapException(e) is java.lang.Exception)
+							{
+								// A finish frame that cannot be read (a malformed number, an unknown card read type or
+								// result) ends the transaction as a POS error.
+								logger.log(java.util.logging.Level.SEVERE, new java.lang.StringBuilder().append("Finish message parse error: ").append(java.lang.Throwable.instancehelper_getMessage(e)).toString());
+								ev = new EcrPosEvent(EcrPosEventType.EVENT_POS_ERROR, parent, outer.transaction, null);
+							}
 							parent.sendEventToListeners(ev);
 							outer.transaction = null;
 							outer.transactionAborted = false;
@@ -1491,6 +1520,7 @@ namespace com.dramemex.EcrPosDriver
 								if (timeout <= 0L)
 								{
 									logger.log(java.util.logging.Level.INFO, "Connection timed out!");
+									outer.client.disconnect();
 									EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_CONNECTION_ERROR, parent, outer.transaction, "timeout");
 									parent.sendEventToListeners(ev);
 									outer.transaction = null;
@@ -1506,6 +1536,7 @@ namespace com.dramemex.EcrPosDriver
 							if (timeout <= 0L)
 							{
 								logger.log(java.util.logging.Level.INFO, "Connection timed out!");
+								outer.client.disconnect();
 								EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_CONNECTION_ERROR, parent, outer.transaction, "timeout");
 								parent.sendEventToListeners(ev);
 								outer.transaction = null;

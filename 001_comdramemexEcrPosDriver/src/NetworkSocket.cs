@@ -286,11 +286,13 @@ namespace com.dramemex.EcrPosDriver
 						byte[] tempBuf = new byte[4096];
 						int numRead;
 						// Keeps reading while more bytes are already available, so a burst that
-						// arrives in several chunks is parsed as a whole.
+						// arrives in several chunks is parsed as a whole. End of stream means the
+						// peer has closed the connection.
 						do
 						{
 							if ((numRead = owner.inputStream.read(tempBuf)) == -1)
 							{
+								disconnected = true;
 								break;
 							}
 							buffer.write(tempBuf, 0, numRead);

@@ -36,7 +36,11 @@ namespace com.dramemex.EcrPosDriver
 			if (this.socket == null)
 			{
 				com.fazecast.jSerialComm.SerialPort serialPort = com.fazecast.jSerialComm.SerialPort.getCommPort(this.port);
-				serialPort.openPort();
+				if (!serialPort.openPort())
+				{
+					string s = "Cannot open the serial port.";
+					throw new IOException(s);
+				}
 				serialPort.setComPortTimeouts(0, 0, 0);
 				serialPort.setComPortParameters(this.baudRate, this.dataBits, this.stopBits, this.parity);
 				try

@@ -314,11 +314,16 @@ namespace com.dramemex.EcrPosDriver
                     {
                         connectionLost = true;
                     }
+                    catch (SerialPortIOException)
+                    {
+                        // The port has been unplugged or has disappeared.
+                        connectionLost = true;
+                    }
                     catch (IOException ex)
                     {
                         IOException ioException = ex;
-                        // Errors while running are logged and the loop retries. During shutdown
-                        // they come from the closed streams and are not logged.
+                        // Other errors while running are logged and the loop retries. During
+                        // shutdown they come from the closed streams and are not logged.
                         if (this.serialSocket.running)
                             ioException.printStackTrace();
                     }

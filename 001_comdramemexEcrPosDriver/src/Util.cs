@@ -161,10 +161,7 @@ namespace com.dramemex.EcrPosDriver
 			{
 				return null;
 			}
-			string format = "%02X";
-			object[] args = new object[1];
-			args[0] = new java.math.BigInteger(1, java.lang.String.instancehelper_getBytes(text, java.nio.charset.StandardCharsets.US_ASCII));
-			return java.lang.String.format(format, args);
+			return byteArrayToHexString(java.lang.String.instancehelper_getBytes(text, java.nio.charset.StandardCharsets.US_ASCII));
 		}
 
 		/// <summary>

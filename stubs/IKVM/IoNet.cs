@@ -1,6 +1,6 @@
-// Stand-in for the Java class library's java.io, java.net, java.nio.charset, java.sql and
-// java.math as IKVM presents them: only what the payment-terminal driver calls, done on the
-// .NET base library.
+// Stand-in for the Java class library's java.io, java.net, java.nio.charset and java.sql as
+// IKVM presents them: only what the payment-terminal driver calls, done on the .NET base
+// library.
 using System;
 using System.Runtime.Serialization;
 
@@ -473,72 +473,6 @@ namespace java.sql
             var local = ToLocal();
             var fraction = (local.Millisecond / 1000.0).ToString("0.0##", System.Globalization.CultureInfo.InvariantCulture).Substring(1);
             return local.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + fraction;
-        }
-    }
-}
-
-namespace java.math
-{
-    public class BigInteger : java.lang.Number
-    {
-        public BigInteger(int signum, byte[] magnitude)
-        {
-            if (signum < -1 || signum > 1)
-                throw new java.lang.NumberFormatException("Invalid signum value");
-            var littleEndian = new byte[magnitude.Length + 1];
-            for (var i = 0; i < magnitude.Length; i++)
-                littleEndian[i] = magnitude[magnitude.Length - 1 - i];
-            var value = new System.Numerics.BigInteger(littleEndian);
-            if (signum == 0 && !value.IsZero)
-                throw new java.lang.NumberFormatException("signum-magnitude mismatch");
-            Value = signum < 0 ? -value : value;
-        }
-
-        public BigInteger(string text)
-        {
-            Value = System.Numerics.BigInteger.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
-        }
-
-        public System.Numerics.BigInteger Value { get; }
-
-        public override int intValue()
-        {
-            return (int)(Value & uint.MaxValue);
-        }
-
-        public override long longValue()
-        {
-            return (long)(Value & ulong.MaxValue);
-        }
-
-        /// <summary>Digits in the radix (2 to 36), with a minus sign when negative.</summary>
-        public string toString(int radix)
-        {
-            if (Value.IsZero)
-                return "0";
-            var magnitude = System.Numerics.BigInteger.Abs(Value);
-            var digits = new System.Text.StringBuilder();
-            while (!magnitude.IsZero)
-            {
-                digits.Insert(0, "0123456789abcdefghijklmnopqrstuvwxyz"[(int)(magnitude % radix)]);
-                magnitude /= radix;
-            }
-            return (Value.Sign < 0 ? "-" : "") + digits;
-        }
-
-        public override string toString()
-        {
-            return Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
-        }
-
-        public override bool equals(object obj)
-        {
-            return obj is BigInteger other && other.Value == Value;
-        }
-
-        public override int hashCode()
-        {
-            return Value.GetHashCode();
         }
     }
 }

@@ -742,11 +742,11 @@ namespace java.lang
                 switch (conversion)
                 {
                     case 'd':
-                        text = arg is java.math.BigInteger big ? big.toString() : Integral(arg, m.Value).ToString(global::System.Globalization.CultureInfo.InvariantCulture);
+                        text = Integral(arg, m.Value).ToString(global::System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case 'x':
                     case 'X':
-                        text = arg is java.math.BigInteger bigHex ? bigHex.toString(16) : Hex(arg, m.Value);
+                        text = Hex(arg, m.Value);
                         if (conversion == 'X')
                             text = text.ToUpperInvariant();
                         break;

@@ -1,5 +1,6 @@
 // Stand-in for jSerialComm (com.fazecast.jSerialComm): the SerialPort members that the
-// payment-terminal driver calls, on System.IO.Ports.SerialPort.
+// payment-terminal driver calls, on System.IO.Ports.SerialPort, and the SerialPortIOException
+// that a read raises once the port has gone.
 using System;
 
 namespace com.fazecast.jSerialComm
@@ -93,6 +94,7 @@ namespace com.fazecast.jSerialComm
             private readonly System.IO.Ports.SerialPort _port;
             private readonly System.Collections.Generic.Queue<byte> _received = new System.Collections.Generic.Queue<byte>();
             private volatile System.IO.FileStream _pty;
+            private volatile bool _gone;
 
             public Device(System.IO.Ports.SerialPort port)
             {
@@ -124,6 +126,7 @@ namespace com.fazecast.jSerialComm
                 {
                     var pty = new System.IO.FileStream(_port.PortName, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite, 1);
                     _pty = pty;
+                    _gone = false;
                     new System.Threading.Thread(() =>
                     {
                         // A read still waiting when the device closes would take the bytes meant
@@ -148,6 +151,8 @@ namespace com.fazecast.jSerialComm
                         catch (Exception x) when (x is System.IO.IOException || x is ObjectDisposedException)
                         {
                         }
+                        // The other end went away (the device hung up) while this opening lasted.
+                        _gone = _pty == pty;
                     }) { IsBackground = true }.Start();
                 }
             }
@@ -171,13 +176,22 @@ namespace com.fazecast.jSerialComm
                 CheckOpen();
                 if (_pty == null)
                 {
-                    var available = _port.BytesToRead;
-                    return available == 0 ? 0 : _port.Read(buffer, offset, Math.Min(count, available));
+                    try
+                    {
+                        var available = _port.BytesToRead;
+                        return available == 0 ? 0 : _port.Read(buffer, offset, Math.Min(count, available));
+                    }
+                    catch (System.IO.IOException x)
+                    {
+                        throw new SerialPortIOException(x.Message);
+                    }
                 }
                 var read = 0;
                 lock (_received)
                     while (read < count && _received.Count > 0)
                         buffer[offset + read++] = _received.Dequeue();
+                if (read == 0 && _gone)
+                    throw new SerialPortIOException("The port has been disconnected.");
                 return read;
             }
 
@@ -230,5 +244,11 @@ namespace com.fazecast.jSerialComm
                 throw new NotSupportedException();
             }
         }
+    }
+
+    /// <summary>A read or write on a port that has been closed or has disappeared.</summary>
+    public class SerialPortIOException : java.io.IOException
+    {
+        public SerialPortIOException(string message) : base(message) { }
     }
 }

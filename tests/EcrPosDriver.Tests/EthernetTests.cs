@@ -1,5 +1,9 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using com.dramemex.EcrPosDriver;
 using Xunit;
 
@@ -102,10 +106,17 @@ namespace EcrPosDriver.Tests
             using (var silent = new Terminal("--silent"))
             {
                 _driver.setMessageResponseTimeout(1);
-                _driver.connectToPosViaEthernet("localhost", silent.Port, EncryptionMode.ENCRYPTION_NONE, 2000);
+                Assert.Throws<ConnectionException>(() => _driver.connectToPosViaEthernet("localhost", silent.Port, EncryptionMode.ENCRYPTION_NONE, 2000));
                 Finished(EcrPosEventType.EVENT_CONNECTION_ERROR, e => e.getErrorMessage() == "timeout");
                 Assert.False(_driver.isConnectedToPos());
             }
+            var closing = new Terminal();
+            _driver.connectToPosViaEthernet("localhost", closing.Port, EncryptionMode.ENCRYPTION_NONE, 2000);
+            closing.Dispose();
+            var end = DateTime.Now.AddSeconds(5);
+            while (_driver.isConnectedToPos() && DateTime.Now < end)
+                System.Threading.Thread.Sleep(50);
+            Assert.False(_driver.isConnectedToPos());
         }
 
         [Fact]
@@ -257,6 +268,53 @@ namespace EcrPosDriver.Tests
             Finished(EcrPosEventType.EVENT_CONNECTION_ERROR, e => e.getErrorMessage() == "timeout");
 
             Assert.False(_driver.isProcessingTransaction());
+            Assert.False(_driver.isConnectedToPos());
+            Assert.Throws<NotConnectedToPosException>(() => _driver.getTransactionsReport());
+        }
+
+        [Fact]
+        public void AFinishFrameWithAnUnknownResultEndsTheTransactionAsAPosError()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var terminal = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    string Receive()
+                    {
+                        var header = new byte[2];
+                        stream.Read(header, 0, 2);
+                        var payload = new byte[header[0] << 8 | header[1]];
+                        for (var read = 0; read < payload.Length; )
+                            read += stream.Read(payload, read, payload.Length - read);
+                        return Encoding.ASCII.GetString(payload);
+                    }
+                    void Answer(string request, string payload)
+                    {
+                        while (!Receive().StartsWith(request))
+                        {
+                        }
+                        var frame = new[] { (byte)(payload.Length >> 8), (byte)payload.Length }.Concat(Encoding.ASCII.GetBytes(payload)).ToArray();
+                        stream.Write(frame, 0, frame.Length);
+                    }
+                    Answer("|2841011|", "|2840000|0|||POS-0002|");
+                    Answer("|2811111|", "|2810000|0|3|7777|");
+                    Answer("|2881211|", "|2880400|0|1|0|");
+                    Receive();
+                }
+            });
+            _driver.connectToPosViaEthernet("localhost", ((IPEndPoint)listener.LocalEndpoint).Port, EncryptionMode.ENCRYPTION_NONE, 2000);
+
+            _driver.dispatchTransactionAsync(Sale(100));
+            Finished(EcrPosEventType.EVENT_POS_ERROR);
+
+            Assert.False(_driver.isProcessingTransaction());
+            Assert.Equal(0, _driver.getTransactionsReport().getTransactionsCount());
+            _driver.disconnectFromPos();
+            terminal.Wait(5000);
+            listener.Stop();
         }
     }
 }

@@ -48,6 +48,13 @@ namespace EcrPosDriver.Tests
         }
 
         [Fact]
+        public void AsciiToHexGivesTwoDigitsForEveryByte()
+        {
+            Assert.Equal("", Util.asciiToHex(""));
+            Assert.Equal("024142", Util.asciiToHex("\u0002AB"));
+        }
+
+        [Fact]
         public void TlvBlockReadsOneAndTwoByteTagsWithShortLongAndVendorLengths()
         {
             TlvBlock.initialize();

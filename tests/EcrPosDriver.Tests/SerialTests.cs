@@ -102,6 +102,24 @@ namespace EcrPosDriver.Tests
         }
 
         [Fact]
+        public void APortThatDisappearsEndsTheConnection()
+        {
+            var line = new SerialLine();
+            try
+            {
+                _driver.connectToPosViaSerialPort(line.EcrEnd, EncryptionMode.ENCRYPTION_NONE);
+            }
+            finally
+            {
+                line.Dispose();
+            }
+            var end = DateTime.Now.AddSeconds(5);
+            while (_driver.isConnectedToPos() && DateTime.Now < end)
+                Thread.Sleep(50);
+            Assert.False(_driver.isConnectedToPos());
+        }
+
+        [Fact]
         public void APortThatDoesNotExistGivesTheDriversError()
         {
             Assert.Throws<ConnectionException>(() => _driver.connectToPosViaSerialPort(_line.EcrEnd + "-missing", EncryptionMode.ENCRYPTION_NONE));
