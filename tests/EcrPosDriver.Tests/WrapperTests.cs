@@ -35,18 +35,19 @@ namespace EcrPosDriver.Tests
         [Fact]
         public void EachRefusalReachesItsExceptionAndCode()
         {
+            // One driver for them all: each transaction reports its own result.
+            var driver = new NEcrPosDriver("localhost:" + _terminal.Port).Connect();
             for (var k = 1; k < AuthorizationResult.values().Length; k++)
             {
                 var result = AuthorizationResult.values()[k];
                 var expected = (NEcrPosException)typeof(NEcrPosException).GetField(result.name()).GetValue(null);
 
-                var driver = new NEcrPosDriver("localhost:" + _terminal.Port).Connect();
-
                 var thrown = Assert.Throws<NEcrPosException>(() => driver.CreateTransation(new NTransaction("SALE") { TransactionAmount = 2000 + k }).MakeTransation());
-                driver.Disconnect();
 
                 Assert.Same(expected, thrown);
             }
+            driver.CreateTransation(new NTransaction("SALE") { TransactionAmount = 2000 }).MakeTransation();
+            driver.Disconnect();
         }
 
         [Fact]
@@ -54,13 +55,20 @@ namespace EcrPosDriver.Tests
         {
             var logs = Path.Combine(Path.GetTempPath(), "Valdaza", "EcrPosDriver");
 
+            int Open() => System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
+                .Count(c => c.RemoteEndPoint.Port == _terminal.Port && c.State == System.Net.NetworkInformation.TcpState.Established);
+            var open = Open();
+
             Assert.Equal(0, CNcrPosDriver.CNcrPosDriver_CreateTransactionSync("localhost:" + _terminal.Port, 500));
             Assert.Equal(103, CNcrPosDriver.CNcrPosDriver_CreateTransactionSync("localhost:" + _terminal.Port, 501));
+            Assert.Equal(open, Open());
             Assert.Equal(NEcrPosException.REFUSAL.Message, CNcrPosDriver.CNcrPosDriver_GetErrorMessage(103));
             Assert.Equal(100, CNcrPosDriver.CNcrPosDriver_CreateTransactionSync("localhost:1", 500));
             Assert.Equal(NEcrPosException.ConnectToPosViaEthernetException.Message, CNcrPosDriver.CNcrPosDriver_GetErrorMessage(100));
             Assert.Equal(400, CNcrPosDriver.CNcrPosDriver_CreateTransactionSync("localhost", 500));
             Assert.Equal("Index was outside the bounds of the array.", CNcrPosDriver.CNcrPosDriver_GetErrorMessage(400));
+            Assert.Equal(400, CNcrPosDriver.CNcrPosDriver_CreateTransactionSync("localhost:port", 500));
+            Assert.Equal("Input string was not in a correct format.", CNcrPosDriver.CNcrPosDriver_GetErrorMessage(400));
             Assert.Equal("", CNcrPosDriver.CNcrPosDriver_GetErrorMessage(7));
 
             var log = new DirectoryInfo(logs).GetFiles("*.log").OrderBy(f => f.LastWriteTime).Last();

@@ -155,6 +155,10 @@ namespace EcrPosDriver.NET.Lib
             // sent to the terminal.
             t.validate();
 
+            // The listener still holds the outcome of an earlier transaction on this driver.
+            _listener.Error = null;
+            _listener.IsFinished = false;
+
             //Dispatch transaction through EcrPosDriver
             _driver.dispatchTransactionAsync(t);
 

@@ -143,9 +143,9 @@ namespace EcrPosDriver.NET.Lib
                 {
 
                     // A connection or terminal error ends the wait and is reported as the
-                    // connection error, code 100.
+                    // connection error, code 100. Error is set first, as above.
+                    Error = NEcrPosException.ConnectToPosViaEthernetException;
                     IsFinished = true;
-                    Error = NEcrPosException.ConnectToPosViaEthernetException;       
                 }
             }
             catch (Exception)

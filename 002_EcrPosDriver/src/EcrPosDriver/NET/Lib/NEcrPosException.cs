@@ -46,7 +46,7 @@ namespace EcrPosDriver.NET.Lib
             "Przerwanie transakcji podczas finalizacji [UNABLE_TO_COMPLETE_TRANSACTION].", code: 107);
 
         public static NEcrPosException MULTIMERCHANT_CONF_INCORRECT_OR_SELECTED_MERCHANT_PROFILE_UNSUPPORTED = new NEcrPosException(
-            "Nieprawidłowa konfiguracja lub profil sprzedaży nie został zatwierdzony [MULTIMERCHANT_CONF_INCORRECT_OR_SELECTED_MERCHANT_PROFILE_UNSUPPORTED].", code: 107);
+            "Nieprawidłowa konfiguracja lub profil sprzedaży nie został zatwierdzony [MULTIMERCHANT_CONF_INCORRECT_OR_SELECTED_MERCHANT_PROFILE_UNSUPPORTED].", code: 118);
 
         public static NEcrPosException TERMINAL_BATCH_FULL = new NEcrPosException(
             "Terminal jest przepełniony [TERMINAL_BATCH_FULL].", code: 108);

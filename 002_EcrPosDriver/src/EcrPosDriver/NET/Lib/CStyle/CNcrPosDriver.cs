@@ -33,11 +33,10 @@ namespace EcrPosDriver.NET.Lib.CStyle
 
             try
             {
-                // driver is assigned only after the whole chain completes. If any step throws, it
-                // stays null and finally does not disconnect.
+                // driver is assigned once connected, so finally disconnects after a failed sale too.
                 driver =  new NEcrPosDriver(host)
-                    .Connect()
-                    .CreateTransation(new NTransaction("SALE") { TransactionAmount = amount})
+                    .Connect();
+                driver.CreateTransation(new NTransaction("SALE") { TransactionAmount = amount})
                     .MakeTransation();            
             }
             catch(NEcrPosException ex)
@@ -45,6 +44,7 @@ namespace EcrPosDriver.NET.Lib.CStyle
                 Logger.WriteLine($"[NEcrPosException]CNcrPosDriver:CNcrPosDriver_CreateTransactionSync({ex.Message})");
 
                 //Save exception for read error msq
+                exceptions.RemoveAll(e => e.ErrorCode == ex.ErrorCode);
                 exceptions.Add(ex);
 
                 return ex.ErrorCode;   
@@ -54,13 +54,15 @@ namespace EcrPosDriver.NET.Lib.CStyle
                 Logger.WriteLine($"[Exception]CNcrPosDriver:CNcrPosDriver_CreateTransactionSync({ex.Message})");
 
                 //Save exception for read error msq
+                exceptions.RemoveAll(e => e.ErrorCode == 400);
                 exceptions.Add(new NEcrPosException(ex.Message, code: 400));
 
                 return 400;
             }
             finally
             {
-                if(driver != null)
+                // A link that the terminal or a timeout has already closed needs no disconnect.
+                if(driver != null && ((com.dramemex.EcrPosDriver.EcrPosDriver)driver.GetNativeDriver()).isConnectedToPos())
                 {
                     driver.Disconnect();
                 }
@@ -79,8 +81,8 @@ namespace EcrPosDriver.NET.Lib.CStyle
         {
             Logger.WriteLine($"CNcrPosDriver:CNcrPosDriver_GetErrorMessage({code})");
 
-            // Returns the first recorded exception with this code. The list is never cleared, so
-            // for a repeated code the earliest message wins.
+            // Returns the recorded exception with this code; each failure replaces the one before
+            // it with the same code, so this is the latest.
             NEcrPosException exception = exceptions.Where(e => e.ErrorCode == code).FirstOrDefault();
 
             if(exception != null)
