@@ -251,9 +251,11 @@ namespace Postgresql.FileBrowser
             }
 
             // Set before DoDragDrop so that a drag dropped back onto this list is not uploaded
-            // again; lstDBFiles_DragDrop skips the upload while it is true and then clears it.
+            // again; lstDBFiles_DragDrop skips the upload while it is true. DoDragDrop returns
+            // when the drag ends, wherever it was dropped, so the flag is cleared then.
             _internalDrop = true;
             DoDragDrop(new DataObject(DataFormats.FileDrop, listOfFiles.ToArray()), DragDropEffects.Copy);
+            _internalDrop = false;
         }
 
         private void ReloadFiles()

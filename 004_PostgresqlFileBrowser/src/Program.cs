@@ -72,7 +72,16 @@ namespace Postgresql.FileBrowser
                         {
                             if (upOpt.Pid.HasValue)
                             {
-                                Process.GetProcessById(upOpt.Pid.Value);
+                                // The installer runs once that program has ended. HasExited is polled
+                                // because Mono's WaitForExit does not wait for a process that is not
+                                // this one's child.
+                                using (var process = Process.GetProcessById(upOpt.Pid.Value))
+                                {
+                                    while (!process.HasExited)
+                                    {
+                                        System.Threading.Thread.Sleep(100);
+                                    }
+                                }
                             }
                             if (upOpt.Run)
                             {

@@ -20,7 +20,7 @@ namespace Postgresql.FileBrowser.Common
             return this.Execute(() =>
             {
                 var manager = new NpgsqlLargeObjectManager(this._connection);
-                var source = manager.OpenRead(oid);
+                using (var source = manager.OpenRead(oid))
                 using (var dest = new MemoryStream())
                 {
                     source.CopyTo(dest);
@@ -41,8 +41,7 @@ namespace Postgresql.FileBrowser.Common
                 if (!isDir)
                 {
                     var manager = new NpgsqlLargeObjectManager(this._connection);
-                    var destination = manager.OpenReadWrite(newFile.Loid);
-
+                    using (var destination = manager.OpenReadWrite(newFile.Loid))
                     using (var source = new FileStream(localPath, FileMode.Open, FileAccess.Read))
                     {
                         source.CopyTo(destination);

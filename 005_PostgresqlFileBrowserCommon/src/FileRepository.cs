@@ -98,7 +98,7 @@ namespace Postgresql.FileBrowser.Common
             if (File.GetAttributes(localPath).HasFlag(FileAttributes.Directory))
             {
                 var dirName = new DirectoryInfo(localPath).Name;
-                remoteDir = remoteDir + "/" + dirName;
+                remoteDir = remoteDir.TrimEnd('/') + "/" + dirName;
 
                 foreach (var dir in Directory.GetDirectories(localPath))
                 {

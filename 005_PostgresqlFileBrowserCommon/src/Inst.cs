@@ -9,7 +9,7 @@ namespace Postgresql.FileBrowser.Common
     {
         [Column("_id")]
         [Key]
-        public short Id { get; set; }
+        public int Id { get; set; }
 
         [Column("_addstamp")]
         public DateTime? AddStamp { get; set; }

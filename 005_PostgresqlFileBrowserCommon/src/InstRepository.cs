@@ -34,7 +34,7 @@ namespace Postgresql.FileBrowser.Common
                 if (file!=null)
                 {
                     File.WriteAllText("temp.txt", instPath);
-                    Directory.CreateDirectory(Path.GetDirectoryName(instPath));
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(instPath)));
                     File.WriteAllBytes(instPath, file);
                     return true;
                 }

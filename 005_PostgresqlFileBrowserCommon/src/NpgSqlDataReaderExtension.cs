@@ -16,7 +16,7 @@ namespace Postgresql.FileBrowser.Common
                 switch (reader.GetPostgresType(ordinal).Name)
                 {
                     case "integer":
-                        return reader.GetInt16(ordinal);
+                        return reader.GetInt32(ordinal);
                     case "character varying":
                         return reader.GetString(ordinal);
                     case "timestamp":

@@ -98,7 +98,7 @@ namespace Postgresql.FileBrowser.Common
                 var properties = typeof(T).GetProperties();
                 this.CreateCommand(properties, string.Format("Delete From {0} Where {1}={2}", this.GetTableName<T>(), this.GetKeyName<T>(), id), false).ExecuteNonQuery();
                 return null;
-            }, null);
+            }, null, inTransaction, inTransaction);
         }
 
         public T Insert<T>(T value, bool inTransaction = true)
@@ -110,7 +110,7 @@ namespace Postgresql.FileBrowser.Common
         {
             return this.Execute(() =>
             {
-                var args = procedure.Params.Select(p => p == null ? null : p.Replace("'", "''")).ToArray().ToFormatString(", ", "'@element'");
+                var args = procedure.Params.Select(p => p == null ? "null" : "'" + p.Replace("'", "''") + "'").ToArray().ToFormatString(", ");
                 var procedureName = this.GetProcedureName(procedure.GetType());
                 return new NpgsqlCommand(string.Format("select {0}({1})", procedureName, args), this._connection).ExecuteScalar();
             }, null, inTransaction, inTransaction);

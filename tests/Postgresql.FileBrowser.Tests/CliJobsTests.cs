@@ -83,6 +83,12 @@ namespace Postgresql.FileBrowser.Tests
             _work.Write("src/a.txt", "alpha");
             _work.Write("src/sub/deep/b.txt", "beta");
             var single = _work.Write("one.txt", "single");
+            using (var connection = new NpgsqlConnection(new Configuration().ConnectionString))
+            {
+                // Ids past the 16-bit range.
+                connection.Open();
+                new NpgsqlCommand("select setval('files__id_seq', greatest(nextval('files__id_seq'), 40000))", connection).ExecuteScalar();
+            }
 
             _work.Run("upload", "-s", Path.Combine(_work.Dir, "src"), "-d", "/");
             _work.Run("upload", "-s", single, "-d", "/src/sub");
@@ -142,6 +148,11 @@ namespace Postgresql.FileBrowser.Tests
             _work.Run("tryUpdateProgram", "-v", "9.1", "-d", "=" + Path.Combine(_work.Dir, "inst", "setup.exe") + " ");
 
             Assert.Equal("wanted", File.ReadAllText(Path.Combine(_work.Dir, "inst", "setup.exe")));
+            using (var running = Process.Start(new ProcessStartInfo("sleep", "3") { UseShellExecute = false }))
+            {
+                _work.Run("tryUpdateProgram", "-v", "9.1", "-d", Path.Combine(_work.Dir, "inst", "setup.exe"), "-p", running.Id.ToString());
+                Assert.True(running.HasExited);
+            }
         }
 
         [Fact]
