@@ -72,33 +72,41 @@ namespace SQLNotify.App
         private async void BtTestSQL_Click(object sender, EventArgs e)
         {
             // Disabling the whole form stops a second action from starting while the query is
-            // awaited.
+            // awaited; a failing query is shown and the form enabled again.
             this.Enabled = false;
-            dataGridView1.Columns.Clear();
-            var source = await ReportWindowsService.ExecuteSQLAsync(tbSQL.Text);
-            // Copies each row into an ExpandoObject keyed by column name for the template preview;
-            // the grid gets each row's values in column order.
-            var view = source.Select(x =>
+            try
             {
-                var row = ((Dictionary<string, object>)x);
-                dynamic r = new ExpandoObject();
-                foreach (var key in row.Keys)
+                dataGridView1.Columns.Clear();
+                var source = await ReportWindowsService.ExecuteSQLAsync(tbSQL.Text);
+                // Copies each row into an ExpandoObject keyed by column name for the template preview;
+                // the grid gets each row's values in column order.
+                var view = source.Select(x =>
                 {
-                    ((IDictionary<String, Object>)r).Add(key, row[key]);
-                }
+                    var row = ((Dictionary<string, object>)x);
+                    dynamic r = new ExpandoObject();
+                    foreach (var key in row.Keys)
+                    {
+                        ((IDictionary<String, Object>)r).Add(key, row[key]);
+                    }
 
-                return r;
-            }).ToList();
+                    return r;
+                }).ToList();
 
-            // Columns come from the first row's keys, so First needs at least one row, and every
-            // row is assumed to share those keys.
-            dataGridView1.Columns.AddRange(getDataGridViewColumns(source.First()));
+                // Columns come from the first row's keys, and every row is assumed to share those
+                // keys; a query without rows leaves the grid empty.
+                if (source.Count > 0)
+                    dataGridView1.Columns.AddRange(getDataGridViewColumns(source.First()));
 
-            _source = (List<object>)view;
-            foreach (IDictionary<String, Object> row in _source)
-                dataGridView1.Rows.Add(row.Values.ToArray());
+                _source = (List<object>)view;
+                foreach (IDictionary<String, Object> row in _source)
+                    dataGridView1.Rows.Add(row.Values.ToArray());
 
-            btTestTemplate.Enabled = true;
+                btTestTemplate.Enabled = true;
+            }
+            catch (Exception exception)
+            {
+                exception.Show();
+            }
             this.Enabled = true;
         }
 
@@ -121,16 +129,23 @@ namespace SQLNotify.App
         private async void BtTestTemplate_Click(object sender, EventArgs e)
         {
             this.Enabled = false;
-            var file = await ReportWindowsService.CreateHtmlTemplate(_source, tbTemplate.Text);
-            wbTemplateViewer.Navigate(file);
+            try
+            {
+                var file = await ReportWindowsService.CreateHtmlTemplate(_source, tbTemplate.Text);
+                wbTemplateViewer.Navigate(file);
+            }
+            catch (Exception exception)
+            {
+                exception.Show();
+            }
             this.Enabled = true;
         }
 
         private void LinkPreview_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // GetTempFileName returns a rooted path, so Combine yields it unchanged. The file
-            // opened is "<tmp name>.tmp.html" with the default .html handler.
-            string filename = Path.Combine(Path.GetTempPath(), Path.GetTempFileName() + ".html");
+            // The file opened is "<random name>.html" in the temporary folder, with the default
+            // .html handler.
+            string filename = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".html");
             File.WriteAllText(filename, wbTemplateViewer.DocumentText);
             System.Diagnostics.Process.Start(filename);
         }
@@ -175,11 +190,11 @@ namespace SQLNotify.App
         private void TbDuration_TextChanged(object sender, EventArgs e)
         {
             // Strips non-digits, then reparses to drop leading zeros, e.g. "0a12" → "012" → "12".
-            // An empty result is left empty.
+            // An empty result, or one too large for an int, is left as it is.
             tbDuration.Text = new Regex(@"[^\d]").Replace(tbDuration.Text, "");
-            if (tbDuration.Text.Length > 0)
+            if (int.TryParse(tbDuration.Text, out int duration))
             {
-                tbDuration.Text = int.Parse(tbDuration.Text).ToString();
+                tbDuration.Text = duration.ToString();
             }
             // Reassigning Text resets the caret, so it is moved back to the end.
             tbDuration.SelectionStart = tbDuration.Text.Length;
@@ -201,24 +216,32 @@ namespace SQLNotify.App
         private void BtExport_Click(object sender, EventArgs e)
         {
             // Export writes the current field values into _report before the dialog opens. A
-            // cancelled export still leaves them copied.
-            _report.Name = tbName.Text;
-            _report.Email = tbEmail.Text;
-            _report.SQL = tbSQL.Text;
-            _report.Template = tbTemplate.Text;
-            _report.Duration = int.Parse(tbDuration.Text);
-            _report.Active = cbActive.Checked;
-            _report.Title = tbTitle.Text;
-
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.Filter = "json files (*.json)|*.json";
-            saveFileDialog1.FilterIndex = 2;
-            saveFileDialog1.RestoreDirectory = true;
-
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            // cancelled export still leaves them copied; a duration that is not a number is shown
+            // as an error and nothing is exported.
+            try
             {
-                string jsonString = JsonConvert.SerializeObject(_report, Formatting.Indented);
-                File.WriteAllText(saveFileDialog1.FileName, jsonString);
+                _report.Name = tbName.Text;
+                _report.Email = tbEmail.Text;
+                _report.SQL = tbSQL.Text;
+                _report.Template = tbTemplate.Text;
+                _report.Duration = int.Parse(tbDuration.Text);
+                _report.Active = cbActive.Checked;
+                _report.Title = tbTitle.Text;
+
+                SaveFileDialog saveFileDialog1 = new SaveFileDialog();
+                saveFileDialog1.Filter = "json files (*.json)|*.json";
+                saveFileDialog1.FilterIndex = 2;
+                saveFileDialog1.RestoreDirectory = true;
+
+                if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                {
+                    string jsonString = JsonConvert.SerializeObject(_report, Formatting.Indented);
+                    File.WriteAllText(saveFileDialog1.FileName, jsonString);
+                }
+            }
+            catch (Exception exception)
+            {
+                exception.Show();
             }
         }
 

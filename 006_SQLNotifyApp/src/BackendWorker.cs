@@ -80,8 +80,9 @@ namespace SQLNotify.App
                 var recipientsTemplate = Handlebars.Compile(report.Email);
                 var recipients = recipientsTemplate(row);
 
-                // The rendered recipient list is split on ';' and each address is trimmed.
-                IEnumerable<string> recs = recipients.Split(';').Select(t => t.Trim());
+                // The rendered recipient list is split on ';', each address is trimmed and empty
+                // parts (a trailing or doubled ';') are skipped.
+                IEnumerable<string> recs = recipients.Split(';').Select(t => t.Trim()).Where(t => t != "");
 
                 MailMessage mail = new MailMessage
                 {
@@ -104,7 +105,9 @@ namespace SQLNotify.App
                     EnableSsl = true
                 };
 
-                smtp.Send(mail);
+                using (mail)
+                using (smtp)
+                    smtp.Send(mail);
                 // The audit is written only after Send returns, so a failed send leaves the row to
                 // be retried on the next run; that exception also stops the remaining rows of this
                 // report.

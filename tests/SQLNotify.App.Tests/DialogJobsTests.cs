@@ -83,6 +83,24 @@ namespace SQLNotify.App.Tests
         }
 
         [Fact]
+        public void TestingASqlWithoutRowsEmptiesTheGridAndAFailingOneShowsItsError()
+        {
+            Fill("orders");
+            var grid = _dialog.Field<KryptonDataGridView>("dataGridView1");
+            _dialog.Field<SQLFastColoredTextBox>("tbSQL").Text = "select customer from dialog_orders where false";
+
+            _dialog.Invoke("BtTestSQL_Click");
+            Dialogs.WaitFor(() => _dialog.Enabled);
+            Assert.Equal(0, grid.Rows.Count);
+
+            _dialog.Field<SQLFastColoredTextBox>("tbSQL").Text = "select * from missing_table";
+            var message = Dialogs.Answer("OK");
+            _dialog.Invoke("BtTestSQL_Click");
+            Dialogs.WaitFor(() => _dialog.Enabled && message() != null);
+            Assert.Contains("missing_table", message());
+        }
+
+        [Fact]
         public void DurationKeepsOnlyDigitsWithoutLeadingZeros()
         {
             var duration = _dialog.Field<KryptonMaskedTextBox>("tbDuration");
@@ -165,6 +183,11 @@ namespace SQLNotify.App.Tests
             var exported = JsonConvert.DeserializeObject<Report>(File.ReadAllText(path));
             Assert.Equal("exported", exported.Name);
             Assert.Equal(3, exported.Duration);
+
+            _dialog.Field<KryptonMaskedTextBox>("tbDuration").Text = "";
+            var message = Dialogs.Answer("OK");
+            _dialog.Invoke("BtExport_Click");
+            Dialogs.WaitFor(() => message() != null);
         }
     }
 }

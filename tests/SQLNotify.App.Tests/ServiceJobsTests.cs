@@ -57,13 +57,13 @@ namespace SQLNotify.App.Tests
             Execute("insert into notify_orders values (@id, @customer, @placed)", ("id", id), ("customer", customer), ("placed", placed));
         }
 
-        private Report AddReport(string sql = "select id, customer, placed from notify_orders order by id", int duration = 0, bool active = true)
+        private Report AddReport(string sql = "select id, customer, placed from notify_orders order by id", int duration = 0, bool active = true, string email = "{{customer}}@localhost; office@localhost")
         {
             var report = new Report
             {
                 Name = "orders",
                 SQL = sql,
-                Email = "{{customer}}@localhost; office@localhost",
+                Email = email,
                 Title = "Order {{id}}",
                 Template = "<p>{{customer}} {{@date placed \"yyyy/MM/dd\"}}</p>",
                 Duration = duration,
@@ -102,7 +102,7 @@ namespace SQLNotify.App.Tests
         [Fact]
         public void EachRowIsMailedToItsRenderedRecipientsInsideTheBaseTemplate()
         {
-            AddReport();
+            AddReport(email: "{{customer}}@localhost;; office@localhost;");
 
             Run();
 
@@ -113,7 +113,7 @@ namespace SQLNotify.App.Tests
                 ("jan@localhost", "Order 2", "<html><body><p>jan 2026/12/02</p></body></html>"),
                 ("office@localhost", "Order 2", "<html><body><p>jan 2026/12/02</p></body></html>"),
             }, Mails(4));
-            Assert.Equal("anna@localhost; office@localhost", _repository.Reports.Single().AuditReports.First().Recipients);
+            Assert.Equal("anna@localhost;; office@localhost;", _repository.Reports.Single().AuditReports.First().Recipients);
         }
 
         [Fact]
