@@ -1,0 +1,68 @@
+using System.Runtime.CompilerServices;
+using System.Threading;
+using java.util;
+
+namespace com.dramemex.EcrPosDriver
+{
+	public class TrackedOperation : java.lang.Object
+	{
+		[IKVM.Attributes.Signature("Ljava/util/LinkedList<Lcom/dramemex/EcrPosDriver/EcrPosPacket;>;")]
+		private readonly LinkedList localHistory;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected internal virtual void historyAdd(EcrPosPacket newPacket)
+		{
+			LinkedList obj;
+			Monitor.Enter(obj = this.localHistory);
+			try
+			{
+				this.localHistory.addLast(newPacket);
+			}
+			finally
+			{
+				Monitor.Exit(obj);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal TrackedOperation()
+		{
+			this.localHistory = new LinkedList();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal TrackedOperation(EcrPosPacket newPacket, EcrPosPacket newRequestPacket)
+		{
+			this.localHistory = new LinkedList();
+			historyAdd(newPacket);
+			historyAdd(newRequestPacket);
+		}
+
+		[IKVM.Attributes.Signature("()Ljava/util/List<Lcom/dramemex/EcrPosDriver/EcrPosPacket;>;")]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual List getHistory()
+		{
+			LinkedList localHistory;
+			Monitor.Enter(localHistory = this.localHistory);
+			LinkedList result;
+			try
+			{
+				LinkedList list = new LinkedList();
+				Iterator iterator = this.localHistory.iterator();
+				while (iterator.hasNext())
+				{
+					EcrPosPacket p = (EcrPosPacket)iterator.next();
+					list.addLast(new EcrPosPacket(p));
+				}
+
+				result = list;
+			}
+			finally
+			{
+				Monitor.Exit(localHistory);
+			}
+
+			return result;
+		}
+	}
+}
