@@ -7,11 +7,11 @@ namespace com.dramemex.EcrPosDriver
 	{
 		private static TransactionFactory instance = null;
 
-		private static CallerID ic;
+		private static CallerID callerId;
 
 		private static readonly java.util.logging.Logger logger;
 
-		public static void ie()
+		public static void initializeClass()
 		{
 		}
 
@@ -24,12 +24,11 @@ namespace com.dramemex.EcrPosDriver
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synchronized)]
 		public static TransactionFactory getInstance()
 		{
-			java.lang.Class obj = ClassLiteral<TransactionFactory>.Value;
 			// Locking the class object lets concurrent first callers create and log only one
 			// instance.
-			lock (obj)
+			lock (ClassLiteral<TransactionFactory>.Value)
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					logger.log(java.util.logging.Level.INFO, "Creating new TransactionFactory instance.");
 					instance = new TransactionFactory();
@@ -47,24 +46,24 @@ namespace com.dramemex.EcrPosDriver
 			return new Transaction(transactionType);
 		}
 
-		internal static CallerID ig()
+		internal static CallerID getCallerId()
 		{
-			if ((object)ic == null)
+			if (callerId == null)
 			{
-				ic = new i();
+				callerId = new FactoryCallerID();
 			}
-			return ic;
+			return callerId;
 		}
 
 		static TransactionFactory()
 		{
 			// Runs once before first use, naming the logger after the class's Java name.
-			logger = java.util.logging.Logger.getLogger(ClassLiteral<TransactionFactory>.Value.getName(), ig());
+			logger = java.util.logging.Logger.getLogger(ClassLiteral<TransactionFactory>.Value.getName(), getCallerId());
 		}
 
-		private sealed class i : CallerID
+		private sealed class FactoryCallerID : CallerID
 		{
-			internal i()
+			internal FactoryCallerID()
 			{
 			}
 		}
