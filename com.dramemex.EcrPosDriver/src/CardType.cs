@@ -6,11 +6,11 @@ namespace com.dramemex.EcrPosDriver
 	[Serializable]
 	public sealed class CardType : java.lang.Enum
 	{
-		public static global::com.dramemex.EcrPosDriver.CardType FLEET_CARD { get; } = new global::com.dramemex.EcrPosDriver.CardType("FLEET_CARD", 0, "F");
+		public static CardType FLEET_CARD { get; } = new CardType("FLEET_CARD", 0, "F");
 
-		public static global::com.dramemex.EcrPosDriver.CardType LOYALTY_CARD { get; } = new global::com.dramemex.EcrPosDriver.CardType("LOYALTY_CARD", 1, "L");
+		public static CardType LOYALTY_CARD { get; } = new CardType("LOYALTY_CARD", 1, "L");
 
-		private static global::com.dramemex.EcrPosDriver.CardType[] allValues;
+		private static CardType[] allValues;
 
 		private string asciiCode;
 
@@ -27,16 +27,16 @@ namespace com.dramemex.EcrPosDriver
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static global::com.dramemex.EcrPosDriver.CardType[] values()
+		public static CardType[] values()
 		{
 			// Returns a copy so callers cannot replace or reorder the shared constants.
-			return (global::com.dramemex.EcrPosDriver.CardType[]) allValues.Clone();
+			return (CardType[]) allValues.Clone();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static global::com.dramemex.EcrPosDriver.CardType valueOf(string name)
+		public static CardType valueOf(string name)
 		{
-			return (global::com.dramemex.EcrPosDriver.CardType) global::java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<global::com.dramemex.EcrPosDriver.CardType>.Value, name);
+			return (CardType) global::java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<CardType>.Value, name);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

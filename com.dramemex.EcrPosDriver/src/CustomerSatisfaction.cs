@@ -6,13 +6,13 @@ namespace com.dramemex.EcrPosDriver
 	[Serializable]
 	public sealed class CustomerSatisfaction : java.lang.Enum
 	{
-		public static global::com.dramemex.EcrPosDriver.CustomerSatisfaction NEGATIVE { get; } = new global::com.dramemex.EcrPosDriver.CustomerSatisfaction("NEGATIVE", 0, "NEGATIVE");
+		public static CustomerSatisfaction NEGATIVE { get; } = new CustomerSatisfaction("NEGATIVE", 0, "NEGATIVE");
 
-		public static global::com.dramemex.EcrPosDriver.CustomerSatisfaction NEUTRAL { get; } = new global::com.dramemex.EcrPosDriver.CustomerSatisfaction("NEUTRAL", 1, "NEUTRAL");
+		public static CustomerSatisfaction NEUTRAL { get; } = new CustomerSatisfaction("NEUTRAL", 1, "NEUTRAL");
 
-		public static global::com.dramemex.EcrPosDriver.CustomerSatisfaction POSITIVE { get; } = new global::com.dramemex.EcrPosDriver.CustomerSatisfaction("POSITIVE", 2, "POSITIVE");
+		public static CustomerSatisfaction POSITIVE { get; } = new CustomerSatisfaction("POSITIVE", 2, "POSITIVE");
 
-		private static global::com.dramemex.EcrPosDriver.CustomerSatisfaction[] allValues;
+		private static CustomerSatisfaction[] allValues;
 
 		private string asciiCode;
 
@@ -29,16 +29,16 @@ namespace com.dramemex.EcrPosDriver
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static global::com.dramemex.EcrPosDriver.CustomerSatisfaction[] values()
+		public static CustomerSatisfaction[] values()
 		{
 			// Cloned so that changing the result leaves the shared array intact.
-			return (global::com.dramemex.EcrPosDriver.CustomerSatisfaction[]) allValues.Clone();
+			return (CustomerSatisfaction[]) allValues.Clone();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static global::com.dramemex.EcrPosDriver.CustomerSatisfaction valueOf(string name)
+		public static CustomerSatisfaction valueOf(string name)
 		{
-			return (global::com.dramemex.EcrPosDriver.CustomerSatisfaction) global::java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<global::com.dramemex.EcrPosDriver.CustomerSatisfaction>.Value, name);
+			return (CustomerSatisfaction) global::java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<CustomerSatisfaction>.Value, name);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

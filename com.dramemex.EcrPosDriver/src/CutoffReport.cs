@@ -7,16 +7,16 @@ namespace com.dramemex.EcrPosDriver
 	/// End-of-day cutoff result: file number, transaction count and TLV block. The two packets go
 	/// to the base operation.
 	/// </summary>
-	public class CutoffReport : global::com.dramemex.EcrPosDriver.TrackedOperation
+	public class CutoffReport : TrackedOperation
 	{
 		private int transactionFileNumber;
 		
 		private int transactionsCount;
 		
-		private global::com.dramemex.EcrPosDriver.TlvBlock tlvBlock;
+		private TlvBlock tlvBlock;
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal CutoffReport(int transactionFileNumber, int transactionsCount, global::com.dramemex.EcrPosDriver.TlvBlock tlvBlock, global::com.dramemex.EcrPosDriver.EcrPosPacket firstPacket, global::com.dramemex.EcrPosDriver.EcrPosPacket secondPacket) : base(firstPacket, secondPacket)
+		internal CutoffReport(int transactionFileNumber, int transactionsCount, TlvBlock tlvBlock, EcrPosPacket firstPacket, EcrPosPacket secondPacket) : base(firstPacket, secondPacket)
 		{
 			this.transactionFileNumber = transactionFileNumber;
 			this.transactionsCount = transactionsCount;
@@ -35,7 +35,7 @@ namespace com.dramemex.EcrPosDriver
 			return transactionsCount;
 		}
 		
-		public virtual global::com.dramemex.EcrPosDriver.TlvBlock getTlvBlock()
+		public virtual TlvBlock getTlvBlock()
 		{
 			return tlvBlock;
 		}

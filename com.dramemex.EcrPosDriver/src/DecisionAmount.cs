@@ -2,14 +2,14 @@ using System.Runtime.CompilerServices;
 
 namespace com.dramemex.EcrPosDriver
 {
-	public class DecisionAmount : com.dramemex.EcrPosDriver.NotificationMessage
+	public class DecisionAmount : NotificationMessage
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal DecisionAmount(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(com.dramemex.EcrPosDriver.NotificationType.DECISION_AMOUNT, message, displayType, value, driver)
+		internal DecisionAmount(string message, DisplayType displayType, int timeout, EcrPosDriver driver) : base(NotificationType.DECISION_AMOUNT, message, displayType, timeout, driver)
 		{
 			// -1 means no amount yet, so sendResponse refuses until setAmount gives a positive
 			// value.
-			auxiliaryData = new java.lang.Integer(- 1);
+			auxiliaryData = new java.lang.Integer(-1);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -24,7 +24,7 @@ namespace com.dramemex.EcrPosDriver
 			// Zero and negatives are refused. For example, setAmount(0) makes this throw.
 			if (((java.lang.Integer) auxiliaryData).intValue() <= 0)
 			{
-				throw new global::com.dramemex.EcrPosDriver.ResponseInvalidException("Amount must be greater than 0.");
+				throw new ResponseInvalidException("Amount must be greater than 0.");
 			}
 			else
 			{

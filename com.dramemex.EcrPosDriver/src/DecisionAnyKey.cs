@@ -6,10 +6,10 @@ namespace com.dramemex.EcrPosDriver
 	/// Prompt that only needs acknowledging. There is no value to check, so sendResponse always
 	/// sends.
 	/// </summary>
-	public class DecisionAnyKey : com.dramemex.EcrPosDriver.NotificationMessage
+	public class DecisionAnyKey : NotificationMessage
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal DecisionAnyKey(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(global::com.dramemex.EcrPosDriver.NotificationType.DECISION_ANY_KEY, message, displayType, value, driver)
+		internal DecisionAnyKey(string message, DisplayType displayType, int timeout, EcrPosDriver driver) : base(NotificationType.DECISION_ANY_KEY, message, displayType, timeout, driver)
 		{
 		}
 		

@@ -4,10 +4,10 @@ using System.Runtime.CompilerServices;
 namespace com.dramemex.EcrPosDriver
 {
 	
-	public class DecisionAuthorizationCode : com.dramemex.EcrPosDriver.NotificationMessage
+	public class DecisionAuthorizationCode : NotificationMessage
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal DecisionAuthorizationCode(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(com.dramemex.EcrPosDriver.NotificationType.DECISION_AUTHORIZATION_CODE, message, displayType, value, driver)
+		internal DecisionAuthorizationCode(string message, DisplayType displayType, int timeout, EcrPosDriver driver) : base(NotificationType.DECISION_AUTHORIZATION_CODE, message, displayType, timeout, driver)
 		{
 			// Null means no code yet, which sendResponse refuses.
 			auxiliaryData = null;
@@ -25,7 +25,7 @@ namespace com.dramemex.EcrPosDriver
 			// Any characters are accepted.
 			if (auxiliaryData == null || java.lang.String.instancehelper_isEmpty(java.lang.String.instancehelper_trim((string) auxiliaryData)) || java.lang.String.instancehelper_length(java.lang.String.instancehelper_trim((string) auxiliaryData)) > 6)
 			{
-				throw new global::com.dramemex.EcrPosDriver.ResponseInvalidException("Authorization code must be set and cannot be empty or longer than 6 digits.");
+				throw new ResponseInvalidException("Authorization code must be set and cannot be empty or longer than 6 digits.");
 			}
 			else
 			{

@@ -4,13 +4,13 @@ using System.Runtime.CompilerServices;
 namespace com.dramemex.EcrPosDriver
 {
 	
-	public class DecisionChooseMerchantProfile : com.dramemex.EcrPosDriver.NotificationMessage
+	public class DecisionChooseMerchantProfile : NotificationMessage
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal DecisionChooseMerchantProfile(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(com.dramemex.EcrPosDriver.NotificationType.DECISION_CHOOSE_MERCHANT_PROFILE, message, displayType, value, driver)
+		internal DecisionChooseMerchantProfile(string message, DisplayType displayType, int timeout, EcrPosDriver driver) : base(NotificationType.DECISION_CHOOSE_MERCHANT_PROFILE, message, displayType, timeout, driver)
 		{
 			// -1 means no profile chosen yet, which sendResponse refuses.
-			auxiliaryData = new java.lang.Integer(- 1);
+			auxiliaryData = new java.lang.Integer(-1);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -26,7 +26,7 @@ namespace com.dramemex.EcrPosDriver
 			// 100 fails.
 			if (((java.lang.Integer) auxiliaryData).intValue() <= 0 || java.lang.String.instancehelper_length(java.lang.String.valueOf(((java.lang.Integer) auxiliaryData).intValue())) > 2)
 			{
-				throw new global::com.dramemex.EcrPosDriver.ResponseInvalidException("Profile must be greater than 0 and maximum 2 digits.");
+				throw new ResponseInvalidException("Profile must be greater than 0 and maximum 2 digits.");
 			}
 			else
 			{

@@ -4,13 +4,13 @@ using System.Runtime.CompilerServices;
 namespace com.dramemex.EcrPosDriver
 {
 	
-	public class DecisionChooseOption : com.dramemex.EcrPosDriver.NotificationMessage
+	public class DecisionChooseOption : NotificationMessage
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal DecisionChooseOption(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(com.dramemex.EcrPosDriver.NotificationType.DECISION_CHOOSE_OPTION, message, displayType, value, driver)
+		internal DecisionChooseOption(string message, DisplayType displayType, int timeout, EcrPosDriver driver) : base(NotificationType.DECISION_CHOOSE_OPTION, message, displayType, timeout, driver)
 		{
 			// -1 means no option chosen yet, which sendResponse refuses.
-			auxiliaryData = new java.lang.Integer(- 1);
+			auxiliaryData = new java.lang.Integer(-1);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -26,7 +26,7 @@ namespace com.dramemex.EcrPosDriver
 			// fails.
 			if (((java.lang.Integer) auxiliaryData).intValue() <= 0 || java.lang.String.instancehelper_length(java.lang.String.valueOf(((java.lang.Integer) auxiliaryData).intValue())) > 1)
 			{
-				throw new global::com.dramemex.EcrPosDriver.ResponseInvalidException("Option must be greater than 0 and maximum 1 digit.");
+				throw new ResponseInvalidException("Option must be greater than 0 and maximum 1 digit.");
 			}
 			else
 			{

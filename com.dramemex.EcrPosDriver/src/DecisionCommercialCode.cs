@@ -4,10 +4,10 @@ using System.Runtime.CompilerServices;
 namespace com.dramemex.EcrPosDriver
 {
 	
-	public class DecisionCommercialCode : com.dramemex.EcrPosDriver.NotificationMessage
+	public class DecisionCommercialCode : NotificationMessage
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal DecisionCommercialCode(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(com.dramemex.EcrPosDriver.NotificationType.DECISION_COMMERCIAL_CODE, message, displayType, value, driver)
+		internal DecisionCommercialCode(string message, DisplayType displayType, int timeout, EcrPosDriver driver) : base(NotificationType.DECISION_COMMERCIAL_CODE, message, displayType, timeout, driver)
 		{
 			// Null means no code yet, which sendResponse refuses.
 			auxiliaryData = null;
@@ -25,7 +25,7 @@ namespace com.dramemex.EcrPosDriver
 			// accepted.
 			if (auxiliaryData == null || java.lang.String.instancehelper_isEmpty(java.lang.String.instancehelper_trim((string) auxiliaryData)) || java.lang.String.instancehelper_length(java.lang.String.instancehelper_trim((string) auxiliaryData)) > 3)
 			{
-				throw new global::com.dramemex.EcrPosDriver.ResponseInvalidException("Commercial code must be set and cannot be empty or longer than 3 digits.");
+				throw new ResponseInvalidException("Commercial code must be set and cannot be empty or longer than 3 digits.");
 			}
 			else
 			{

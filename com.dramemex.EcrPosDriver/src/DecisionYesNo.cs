@@ -4,13 +4,13 @@ using System.Runtime.CompilerServices;
 namespace com.dramemex.EcrPosDriver
 {
 	
-	public class DecisionYesNo : com.dramemex.EcrPosDriver.NotificationMessage
+	public class DecisionYesNo : NotificationMessage
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal DecisionYesNo(string message, global::com.dramemex.EcrPosDriver.DisplayType displayType, int value, global::com.dramemex.EcrPosDriver.EcrPosDriver driver) : base(com.dramemex.EcrPosDriver.NotificationType.DECISION_YES_NO, message, displayType, value, driver)
+		internal DecisionYesNo(string message, DisplayType displayType, int timeout, EcrPosDriver driver) : base(NotificationType.DECISION_YES_NO, message, displayType, timeout, driver)
 		{
 			// -1 means undecided, so sendResponse refuses until setResponseYesOrNo runs.
-			auxiliaryData = new java.lang.Integer(- 1);
+			auxiliaryData = new java.lang.Integer(-1);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -35,7 +35,7 @@ namespace com.dramemex.EcrPosDriver
 			// Only the unset -1 is refused. Both 0 and 1 pass.
 			if (((java.lang.Integer) auxiliaryData).intValue() < 0)
 			{
-				throw new global::com.dramemex.EcrPosDriver.ResponseInvalidException("Please set decision before sending response.");
+				throw new ResponseInvalidException("Please set decision before sending response.");
 			}
 			else
 			{

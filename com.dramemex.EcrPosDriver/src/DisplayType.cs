@@ -6,15 +6,15 @@ namespace com.dramemex.EcrPosDriver
 	[Serializable]
 	public sealed class DisplayType : java.lang.Enum
 	{
-		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_CARDHOLDER_AND_CLERK { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_CARDHOLDER_AND_CLERK", 0, "DISPLAY_CARDHOLDER_AND_CLERK");
+		public static DisplayType DISPLAY_CARDHOLDER_AND_CLERK { get; } = new DisplayType("DISPLAY_CARDHOLDER_AND_CLERK", 0, "DISPLAY_CARDHOLDER_AND_CLERK");
 
-		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_CARDHOLDER { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_CARDHOLDER", 1, "DISPLAY_CARDHOLDER");
+		public static DisplayType DISPLAY_CARDHOLDER { get; } = new DisplayType("DISPLAY_CARDHOLDER", 1, "DISPLAY_CARDHOLDER");
 
-		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_CLERK { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_CLERK", 2, "DISPLAY_CLERK");
+		public static DisplayType DISPLAY_CLERK { get; } = new DisplayType("DISPLAY_CLERK", 2, "DISPLAY_CLERK");
 
-		public static global::com.dramemex.EcrPosDriver.DisplayType DISPLAY_NONE { get; } = new global::com.dramemex.EcrPosDriver.DisplayType("DISPLAY_NONE", 3, "DISPLAY_NONE");
+		public static DisplayType DISPLAY_NONE { get; } = new DisplayType("DISPLAY_NONE", 3, "DISPLAY_NONE");
 
-		private static global::com.dramemex.EcrPosDriver.DisplayType[] allValues;
+		private static DisplayType[] allValues;
 		
 		private string asciiCode;
 
@@ -31,16 +31,16 @@ namespace com.dramemex.EcrPosDriver
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static global::com.dramemex.EcrPosDriver.DisplayType[] values()
+		public static DisplayType[] values()
 		{
 			// Returns a copy. Changing it leaves the shared array intact.
-			return (global::com.dramemex.EcrPosDriver.DisplayType[]) allValues.Clone();
+			return (DisplayType[]) allValues.Clone();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static global::com.dramemex.EcrPosDriver.DisplayType valueOf(string name)
+		public static DisplayType valueOf(string name)
 		{
-			return (global::com.dramemex.EcrPosDriver.DisplayType) global::java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<global::com.dramemex.EcrPosDriver.DisplayType>.Value, name);
+			return (DisplayType) global::java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<DisplayType>.Value, name);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -75,7 +75,7 @@ namespace com.dramemex.EcrPosDriver
 				{
 					return false;
 				}
-				global::com.dramemex.EcrPosDriver.Tag.TagId other = (global::com.dramemex.EcrPosDriver.Tag.TagId)obj;
+				Tag.TagId other = (Tag.TagId)obj;
 				// Compares contents, so separate arrays with the same bytes are equal.
 				return global::java.util.Arrays.equals(tagId, other.tagId);
 			}

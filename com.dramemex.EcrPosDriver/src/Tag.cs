@@ -5,7 +5,7 @@ namespace com.dramemex.EcrPosDriver
 {
 	public partial class Tag : global::java.lang.Object
 	{
-		private readonly global::com.dramemex.EcrPosDriver.Tag.TagId id;
+		private readonly Tag.TagId id;
 
 		private readonly byte[] data;
 
@@ -13,13 +13,13 @@ namespace com.dramemex.EcrPosDriver
 		/// The array is kept as given, and getData returns that same array, so changes made through
 		/// either reference show in this tag.
 		/// </summary>
-		protected internal Tag(global::com.dramemex.EcrPosDriver.Tag.TagId id, byte[] data)
+		protected internal Tag(Tag.TagId id, byte[] data)
 		{
 			this.id = id;
 			this.data = data;
 		}
 
-		public virtual global::com.dramemex.EcrPosDriver.Tag.TagId getId()
+		public virtual Tag.TagId getId()
 		{
 			return id;
 		}

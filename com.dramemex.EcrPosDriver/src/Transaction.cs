@@ -6,13 +6,13 @@ namespace com.dramemex.EcrPosDriver
 	/// A payment request that is filled in through setters, checked by validate, bound once to a
 	/// driver and then frozen by dispatch. Fields that are never set keep -1 or null.
 	/// </summary>
-	public class Transaction : global::com.dramemex.EcrPosDriver.TrackedOperation
+	public class Transaction : TrackedOperation
 	{
 		private static readonly global::java.util.logging.Logger logger;
 		
-		private readonly global::com.dramemex.EcrPosDriver.TransactionType transactionType;
+		private readonly TransactionType transactionType;
 		
-		private global::com.dramemex.EcrPosDriver.EcrPosDriver ecrPosDriver;
+		private EcrPosDriver ecrPosDriver;
 		
 		private global::java.lang.Boolean dispatched;
 		
@@ -36,7 +36,7 @@ namespace com.dramemex.EcrPosDriver
 		
 		private string magneticCardData;
 		
-		private global::com.dramemex.EcrPosDriver.CardType cardType;
+		private CardType cardType;
 		
 		private string cardOrderType;
 		
@@ -71,7 +71,7 @@ namespace com.dramemex.EcrPosDriver
 			return this.ecrTransactionId;
 		}
 		
-		public virtual global::com.dramemex.EcrPosDriver.TransactionType getTransactionType()
+		public virtual TransactionType getTransactionType()
 		{
 			return this.transactionType;
 		}
@@ -111,7 +111,7 @@ namespace com.dramemex.EcrPosDriver
 			return this.magneticCardData;
 		}
 		
-		public virtual global::com.dramemex.EcrPosDriver.CardType getCardType()
+		public virtual CardType getCardType()
 		{
 			return this.cardType;
 		}
@@ -154,7 +154,7 @@ namespace com.dramemex.EcrPosDriver
 		/// <summary>
 		/// Returns null until bindToEcrPosDriver has succeeded.
 		/// </summary>
-		internal virtual global::com.dramemex.EcrPosDriver.EcrPosDriver getBoundEcrPosDriver()
+		internal virtual EcrPosDriver getBoundEcrPosDriver()
 		{
 			object syncRoot;
 			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
@@ -190,7 +190,7 @@ namespace com.dramemex.EcrPosDriver
 					if (transactionAmount < 0)
 					{
 						global::System.String message = "Transaction amount < 0.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+						throw new TransactionInvalidException(message);
 					}
 				}
 				{
@@ -199,28 +199,28 @@ namespace com.dramemex.EcrPosDriver
 					if (cashbackAmount > transactionAmount)
 					{
 						global::System.String message = "Cashback amount > transaction amount.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+						throw new TransactionInvalidException(message);
 					}
 				}
 				{
 					if (tipAmount > transactionAmount)
 					{
 						global::System.String message = "Tip amount > transaction amount.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+						throw new TransactionInvalidException(message);
 					}
 				}
 				{
 					if (surchargeFeeAmount > transactionAmount)
 					{
 						global::System.String message = "Surcharge fee amount > transaction amount.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+						throw new TransactionInvalidException(message);
 					}
 				}
 				{
 					if (foreignGoodsAmount > transactionAmount)
 					{
 						global::System.String message = "Foreign goods amount > transaction amount.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+						throw new TransactionInvalidException(message);
 					}
 				}
 				{
@@ -232,7 +232,7 @@ namespace com.dramemex.EcrPosDriver
 						if (global::java.lang.String.instancehelper_isEmpty(currencyCode) || global::java.lang.String.instancehelper_length(currencyCode) != 3 || !Util.isNumeric(currencyCode).booleanValue())
 						{
 							global::System.String message = "Invalid currency code.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 					}
 				}
@@ -246,18 +246,18 @@ namespace com.dramemex.EcrPosDriver
 						if (global::java.lang.String.instancehelper_isEmpty(magneticCardData) || global::java.lang.String.instancehelper_length(magneticCardData) != 40 || !Util.isNumeric(magneticCardData).booleanValue())
 						{
 							global::System.String message = "Invalid magnetic card data.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 						if (this.cardType == null)
 						{
 							global::System.String message = "Invalid card type.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Card type: ").append(this.cardType).toString());
 						if (cardOrderType == null || global::java.lang.String.instancehelper_isEmpty(cardOrderType) || global::java.lang.String.instancehelper_length(cardOrderType) != 3 || !Util.isAlpha(cardOrderType).booleanValue())
 						{
 							global::System.String message = "Invalid card order type.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Card order type: ").append(cardOrderType).toString());
 					}
@@ -271,7 +271,7 @@ namespace com.dramemex.EcrPosDriver
 						if (global::java.lang.String.instancehelper_isEmpty(trackData) || global::java.lang.String.instancehelper_length(trackData) > 999)
 						{
 							global::System.String message = "Track data invalid.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 					}
 				}
@@ -283,7 +283,7 @@ namespace com.dramemex.EcrPosDriver
 						if (global::java.lang.String.instancehelper_isEmpty(commercialCode) || global::java.lang.String.instancehelper_length(commercialCode) != 3 || !Util.isNumeric(commercialCode).booleanValue())
 						{
 							global::System.String message = "Invalid commercial code.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 					}
 				}
@@ -295,7 +295,7 @@ namespace com.dramemex.EcrPosDriver
 						if (global::java.lang.String.instancehelper_isEmpty(clerkId) || global::java.lang.String.instancehelper_length(clerkId) != 6 || !Util.isAlphanumeric(clerkId).booleanValue())
 						{
 							global::System.String message = "Invalid clerk id.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 					}
 				}
@@ -304,19 +304,19 @@ namespace com.dramemex.EcrPosDriver
 					if (merchantProfileId > 99)
 					{
 						global::System.String message = "Merchant profile ID must be between 1 and 99.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+						throw new TransactionInvalidException(message);
 					}
 				}
 				{
 					// For these four transaction types the authorization code is mandatory and
 					// must be six letters or digits. For every other type it is neither checked
 					// nor logged.
-					if (this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.REDUCE_PREAUTHORIZATION || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.PREAUTHORIZATION_COMPLETION || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.INCREASE_PREAUTHORIZATION || this.transactionType == global::com.dramemex.EcrPosDriver.TransactionType.CANCEL_PREAUTHORIZATION)
+					if (this.transactionType == TransactionType.REDUCE_PREAUTHORIZATION || this.transactionType == TransactionType.PREAUTHORIZATION_COMPLETION || this.transactionType == TransactionType.INCREASE_PREAUTHORIZATION || this.transactionType == TransactionType.CANCEL_PREAUTHORIZATION)
 					{
 						if (authorizationCode == null || global::java.lang.String.instancehelper_isEmpty(authorizationCode) || global::java.lang.String.instancehelper_length(authorizationCode) != 6 || !Util.isAlphanumeric(authorizationCode).booleanValue())
 						{
 							global::System.String message = "Invalid authorization code.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Authorization code: ").append(authorizationCode).toString());
 					}
@@ -329,7 +329,7 @@ namespace com.dramemex.EcrPosDriver
 						if (global::java.lang.String.instancehelper_isEmpty(ecrTransactionId) || global::java.lang.String.instancehelper_length(ecrTransactionId) < 2 || global::java.lang.String.instancehelper_length(ecrTransactionId) > 6 || !Util.isNumeric(ecrTransactionId).booleanValue())
 						{
 							global::System.String message = "Invalid ECR transaction ID.";
-							throw new global::com.dramemex.EcrPosDriver.TransactionInvalidException(message);
+							throw new TransactionInvalidException(message);
 						}
 					}
 				}
@@ -340,7 +340,7 @@ namespace com.dramemex.EcrPosDriver
 			}
 		}
 		
-		internal virtual void bindToEcrPosDriver(global::com.dramemex.EcrPosDriver.EcrPosDriver driver)
+		internal virtual void bindToEcrPosDriver(EcrPosDriver driver)
 		{
 			object syncRoot;
 			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
@@ -365,7 +365,7 @@ namespace com.dramemex.EcrPosDriver
 				else
 				{
 					global::System.String message = "Transaction object already bound to EcrPosDriver instance.";
-					throw new global::com.dramemex.EcrPosDriver.TransactionBoundToPosException(message);
+					throw new TransactionBoundToPosException(message);
 				}
 			}
 			finally
@@ -397,7 +397,7 @@ namespace com.dramemex.EcrPosDriver
 			}
 		}
 		
-		internal Transaction(global::com.dramemex.EcrPosDriver.TransactionType type)
+		internal Transaction(TransactionType type)
 		{
 			@lock = new global::java.lang.Object();
 			// Unset integer fields hold -1 and unset strings hold null. As a result, validate
@@ -461,7 +461,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.transactionAmount = amount;
@@ -482,7 +482,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.cashbackAmount = amount;
@@ -503,7 +503,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.tipAmount = amount;
@@ -524,7 +524,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.surchargeFeeAmount = amount;
@@ -545,7 +545,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.foreignGoodsAmount = amount;
@@ -566,7 +566,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.currencyCode = code;
@@ -587,7 +587,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.magneticCardData = data;
@@ -598,7 +598,7 @@ namespace com.dramemex.EcrPosDriver
 			}
 		}
 		
-		public virtual void setCardType(global::com.dramemex.EcrPosDriver.CardType type)
+		public virtual void setCardType(CardType type)
 		{
 			object syncRoot;
 			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
@@ -608,7 +608,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.cardType = type;
@@ -629,7 +629,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.cardOrderType = type;
@@ -650,7 +650,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.trackData = data;
@@ -671,7 +671,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.commercialCode = code;
@@ -692,7 +692,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.clerkId = id;
@@ -713,7 +713,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.merchantProfileId = id;
@@ -734,7 +734,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.maxCashbackAmount = amount;
@@ -755,7 +755,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.authorizationCode = code;
@@ -776,7 +776,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.ecrTransactionId = id;
@@ -797,7 +797,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				// The count is stored before the checks below, so a value of 0 or less stays as
@@ -895,7 +895,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				{
@@ -951,7 +951,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				{
@@ -1002,7 +1002,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				{
@@ -1053,7 +1053,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				{
@@ -1107,7 +1107,7 @@ namespace com.dramemex.EcrPosDriver
 					if (dispatched.booleanValue())
 					{
 						global::System.String message = "Transaction object already dispatched.";
-						throw new global::com.dramemex.EcrPosDriver.TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException(message);
 					}
 				}
 				this.auxiliaryData = aux;
@@ -1127,7 +1127,7 @@ namespace com.dramemex.EcrPosDriver
 		{
 			// The logger is named after EcrPosDriver rather than Transaction, so these messages
 			// follow that logger's level and handlers.
-			logger = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<global::com.dramemex.EcrPosDriver.EcrPosDriver>.Value.getName());
+			logger = global::java.util.logging.Logger.getLogger(global::ikvm.@internal.ClassLiteral<EcrPosDriver>.Value.getName());
 		}
 		
 		/// <summary>
@@ -1135,7 +1135,7 @@ namespace com.dramemex.EcrPosDriver
 		/// packets to this transaction's history. The call goes straight to the base
 		/// implementation.
 		/// </summary>
-		protected internal new void historyAdd(global::com.dramemex.EcrPosDriver.EcrPosPacket packet)
+		protected internal new void historyAdd(EcrPosPacket packet)
 		{
 			base.historyAdd(packet);
 		}
