@@ -237,18 +237,18 @@ namespace com.dramemex.EcrPosDriver
 			}
 		}
 
-		private void historyAdd(EcrPosPacket x)
+		private void historyAdd(EcrPosPacket packet)
 		{
 			lock (this.history)
 			{
-				this.history.addLast(x);
+				this.history.addLast(packet);
 				historyCheckQuota();
 			}
 			if (this.transaction != null)
 			{
-				if (this.transaction.getEcrTransactionId() == null || java.lang.String.instancehelper_equals(this.transaction.getEcrTransactionId(), x.getTransactionID()))
+				if (this.transaction.getEcrTransactionId() == null || java.lang.String.instancehelper_equals(this.transaction.getEcrTransactionId(), packet.getTransactionID()))
 				{
-					((TrackedOperation) this.transaction).historyAdd(x);
+					((TrackedOperation) this.transaction).historyAdd(packet);
 				}
 			}
 		}
@@ -1196,10 +1196,10 @@ namespace com.dramemex.EcrPosDriver
 			{
 				for (java.util.Iterator it = this.history.iterator(); it.hasNext(); )
 				{
-					EcrPosPacket om = (EcrPosPacket) it.next();
-					if (java.lang.String.instancehelper_equals(txnIdFilter, om.getTransactionID()))
+					EcrPosPacket packet = (EcrPosPacket) it.next();
+					if (java.lang.String.instancehelper_equals(txnIdFilter, packet.getTransactionID()))
 					{
-						result.addLast(new EcrPosPacket(om));
+						result.addLast(new EcrPosPacket(packet));
 					}
 				}
 			}

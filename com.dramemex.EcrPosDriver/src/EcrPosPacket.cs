@@ -109,25 +109,25 @@ namespace com.dramemex.EcrPosDriver
 			{
 				// Two-byte big-endian length header. For example, bytes 0x01 0x02 announce 258
 				// payload bytes.
-				int num = rawData[0] << 8 | rawData[1];
+				int payloadLength = rawData[0] << 8 | rawData[1];
 				// Bytes beyond header plus announced length are ignored. Fewer bytes than
 				// announced throws.
-				if (length - 2 < num)
+				if (length - 2 < payloadLength)
 				{
-					throw new java.lang.RuntimeException("not enough data received: " + (length - 2) + " < " + num);
+					throw new java.lang.RuntimeException("not enough data received: " + (length - 2) + " < " + payloadLength);
 				}
 
-				this.dataField = new byte[num];
-				ByteCodeHelper.arraycopy_primitive_1(rawData, 2, this.dataField, 0, num);
+				this.dataField = new byte[payloadLength];
+				ByteCodeHelper.arraycopy_primitive_1(rawData, 2, this.dataField, 0, payloadLength);
 				break;
 			}
 			case 2:
 			{
 				// Drops the leading start marker and the trailing end marker and check byte. For
 				// example, length 6 gives 3 payload bytes taken from index 1.
-				int num2 = length - 3;
-				this.dataField = new byte[num2];
-				ByteCodeHelper.arraycopy_primitive_1(rawData, 1, this.dataField, 0, num2);
+				int payloadLength = length - 3;
+				this.dataField = new byte[payloadLength];
+				ByteCodeHelper.arraycopy_primitive_1(rawData, 1, this.dataField, 0, payloadLength);
 				break;
 			}
 			default:
@@ -182,41 +182,41 @@ namespace com.dramemex.EcrPosDriver
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual byte[] wrap(IConnection.ConnectionType type)
 		{
-			byte[] array = null;
+			byte[] frame = null;
 			// Returns null for NONE, because no case matches it.
 			switch (SwitchMap.connectionTypeCases[type.ordinal()])
 			{
 			case 1:
-				array = new byte[2 + this.dataField.Length];
+				frame = new byte[2 + this.dataField.Length];
 				// Length is written high byte first. For example, a 300-byte payload gives 0x01,
 				// 0x2C. Only lengths up to 65535 fit.
-				array[0] = (byte)(this.dataField.Length >> 8 & 255);
-				array[1] = (byte)(this.dataField.Length & 255);
-				ByteCodeHelper.arraycopy_primitive_1(this.dataField, 0, array, 2, this.dataField.Length);
+				frame[0] = (byte)(this.dataField.Length >> 8 & 255);
+				frame[1] = (byte)(this.dataField.Length & 255);
+				ByteCodeHelper.arraycopy_primitive_1(this.dataField, 0, frame, 2, this.dataField.Length);
 				break;
 			case 2:
 				// A one-byte payload goes out bare, with no markers and no check byte.
 				if (this.dataField.Length == 1)
 				{
-					array = new byte[1] { this.dataField[0] };
+					frame = new byte[1] { this.dataField[0] };
 					break;
 				}
 
-				byte[] array2 = new byte[1 + this.dataField.Length];
-				array = new byte[3 + this.dataField.Length];
-				ByteCodeHelper.arraycopy_primitive_1(this.dataField, 0, array2, 0, this.dataField.Length);
-				// The end marker must be in array2 before the check byte is computed. The check
+				byte[] body = new byte[1 + this.dataField.Length];
+				frame = new byte[3 + this.dataField.Length];
+				ByteCodeHelper.arraycopy_primitive_1(this.dataField, 0, body, 0, this.dataField.Length);
+				// The end marker must be in body before the check byte is computed. The check
 				// covers payload plus end marker, not the start marker.
-				array2[array2.Length - 1] = 3;
-				int num = (sbyte)Util.calculateLRC(array2);
+				body[body.Length - 1] = 3;
+				byte lrc = Util.calculateLRC(body);
 				// Frame layout: start marker, payload, end marker, check byte. For example, a
 				// 4-byte payload gives a 7-byte frame.
-				array[0] = 2;
-				ByteCodeHelper.arraycopy_primitive_1(array2, 0, array, 1, array2.Length);
-				array[array.Length - 1] = (byte)num;
+				frame[0] = 2;
+				ByteCodeHelper.arraycopy_primitive_1(body, 0, frame, 1, body.Length);
+				frame[frame.Length - 1] = lrc;
 				break;
 			}
-			return array;
+			return frame;
 		}
 
 		[Modifiers(Modifiers.Public | Modifiers.Final)]
@@ -271,9 +271,9 @@ namespace com.dramemex.EcrPosDriver
 			ikvm.@internal.Serialization.writeObject(this, info);
 		}
 
-		void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo p0, System.Runtime.Serialization.StreamingContext p1)
+		void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
-            this.GetObjectData(p0, p1);
+            this.GetObjectData(info, context);
 		}
 
 		[HideFromJava]
@@ -314,9 +314,9 @@ namespace com.dramemex.EcrPosDriver
 				{
 					connectionTypeCases[IConnection.ConnectionType.charType.ordinal()] = 2;
 				}
-                catch (Exception ex3)
+                catch (Exception ex)
 				{
-					if (ByteCodeHelper.MapException<java.lang.NoSuchFieldError>(ex3, ByteCodeHelper.MapFlags.Unused) == null)
+					if (ByteCodeHelper.MapException<java.lang.NoSuchFieldError>(ex, ByteCodeHelper.MapFlags.Unused) == null)
 					{
 						throw;
 					}

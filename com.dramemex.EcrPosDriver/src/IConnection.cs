@@ -120,6 +120,6 @@ namespace com.dramemex.EcrPosDriver
 
 		// Declares NetworkException for failures while writing.
 		[Throws(new string[] { "com.dramemex.EcrPosDriver.NetworkException" })]
-		void send(EcrPosPacket epp);
+		void send(EcrPosPacket packet);
 	}
 }

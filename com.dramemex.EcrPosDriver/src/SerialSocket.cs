@@ -144,7 +144,7 @@ namespace com.dramemex.EcrPosDriver
         }
 
         /// <exception cref="NetworkException"></exception>
-        internal virtual void send(EcrPosPacket write)
+        internal virtual void send(EcrPosPacket packet)
         {
             // Only queues the packet, and the writer sends it on its next pass, within about 100
             // ms. A null packet is ignored without error.
@@ -153,7 +153,7 @@ namespace com.dramemex.EcrPosDriver
                 string message = "Connection closed.";
                 throw new NetworkException(message);
             }
-            if (write == null)
+            if (packet == null)
             {
                 return;
             }
@@ -161,7 +161,7 @@ namespace com.dramemex.EcrPosDriver
             this.lockOut.@lock();
             try
             {
-                this.packetsOut.add(write);
+                this.packetsOut.add(packet);
             }
             finally
             {
@@ -281,14 +281,14 @@ namespace com.dramemex.EcrPosDriver
                         // keeps appending, so a 3000-byte burst becomes one 3000-byte packet.
                         int capacity = 1024;
                         ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream(capacity);
-                        byte[] numArray = new byte[capacity];
+                        byte[] buffer = new byte[capacity];
                         int length;
                         do
                         {
                             // End of stream ends this burst but is not treated as a lost link.
-                            if ((length = this.serialSocket.inputStream.read(numArray)) == -1)
+                            if ((length = this.serialSocket.inputStream.read(buffer)) == -1)
                                 break;
-                            byteArrayOutputStream.write(numArray, 0, length);
+                            byteArrayOutputStream.write(buffer, 0, length);
                         }
                         while (this.serialSocket.inputStream.available() > 0);
                         // A pass that reads nothing queues no packet.

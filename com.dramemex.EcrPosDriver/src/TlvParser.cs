@@ -12,71 +12,69 @@ namespace com.dramemex.EcrPosDriver
 		protected internal static List findAllTags(byte[] responseTlv, Map lookup)
 		{
 			validateBlock(responseTlv);
-			ArrayList arrayList = new ArrayList();
-			int num = 0;
-			while (num < responseTlv.Length)
+			ArrayList tags = new ArrayList();
+			int index = 0;
+			while (index < responseTlv.Length)
 			{
 				Tag.TagId tagId;
-				if ((responseTlv[num] & 0x1F) == 0x1F)
+				if ((responseTlv[index] & 0x1F) == 0x1F)
 				{
-					if (num >= responseTlv.Length - 1)
+					if (index >= responseTlv.Length - 1)
 					{
 						throw new InvalidParameterException("not enough data for the tag");
 					}
-					tagId = new Tag.TagId(new byte[] { responseTlv[num], responseTlv[num + 1] }, false);
+					tagId = new Tag.TagId(new byte[] { responseTlv[index], responseTlv[index + 1] }, false);
 					if (lookup.containsKey(tagId.toString()))
 					{
 						tagId = (Tag.TagId)lookup.get(tagId.toString());
 					}
 
-					num += 2;
+					index += 2;
 				}
-				else if ((responseTlv[num] & 0x80) != 0x80 &&
-				         ((responseTlv[num] & 0x1A) == 0x1A || (responseTlv[num] & 0x1B) == 0x1B ||
-				          (responseTlv[num] & 0x1C) == 0x1C))
+				else if ((responseTlv[index] & 0x80) != 0x80 &&
+				         ((responseTlv[index] & 0x1A) == 0x1A || (responseTlv[index] & 0x1B) == 0x1B ||
+				          (responseTlv[index] & 0x1C) == 0x1C))
 				{
-					if (num >= responseTlv.Length - 1)
+					if (index >= responseTlv.Length - 1)
 					{
 						throw new InvalidParameterException("not enough data for the tag");
 					}
-					tagId = new Tag.TagId(new byte[] { responseTlv[num], responseTlv[num + 1] }, true);
+					tagId = new Tag.TagId(new byte[] { responseTlv[index], responseTlv[index + 1] }, true);
 					if (lookup.containsKey(tagId.toString()))
 					{
 						tagId = (Tag.TagId)lookup.get(tagId.toString());
 					}
-					num += 2;
+					index += 2;
 				}
 				else
 				{
 					tagId = new Tag.TagId(new byte[]
 					{
-						responseTlv[num]
+						responseTlv[index]
 					}, false);
 					if (lookup.containsKey(tagId.toString()))
 					{
 						tagId = (Tag.TagId)lookup.get(tagId.toString());
 					}
-					num++;
+					index++;
 				}
 
-				int num2;
+				int length;
 				if (tagId.isLanranixTag())
 				{
-					int num4 = responseTlv[num++] << 8;
-					num2 = num4 + responseTlv[num++];
+					length = (responseTlv[index++] << 8) + responseTlv[index++];
 				}
-				else if ((responseTlv[num] & 0x80) == 0x80)
+				else if ((responseTlv[index] & 0x80) == 0x80)
 				{
-					if ((responseTlv[num] & 0x81) == 0x81)
+					if ((responseTlv[index] & 0x81) == 0x81)
 					{
-						num++;
-						num2 = responseTlv[num++];
+						index++;
+						length = responseTlv[index++];
 					}
-					else if ((responseTlv[num] & 0x82) == 0x82)
+					else if ((responseTlv[index] & 0x82) == 0x82)
 					{
-						num++;
-						int num7 = responseTlv[num++] << 8;
-						num2 = num7 + responseTlv[num++];
+						index++;
+						length = (responseTlv[index++] << 8) + responseTlv[index++];
 					}
 					else
 					{
@@ -85,21 +83,19 @@ namespace com.dramemex.EcrPosDriver
 				}
 				else
 				{
-					num2 = responseTlv[num++] & 0x7F;
+					length = responseTlv[index++] & 0x7F;
 				}
 
-				if (tagId == null || num + num2 > responseTlv.Length)
+				if (tagId == null || index + length > responseTlv.Length)
 				{
 					throw new InvalidParameterException("not enough data for the tag data");
 				}
 
-				ArrayList arrayList2 = arrayList;
-				Tag obj2 = new Tag(tagId, Arrays.copyOfRange(responseTlv, num, num + num2));
-				arrayList2.add(obj2);
-				num += num2;
+				tags.add(new Tag(tagId, Arrays.copyOfRange(responseTlv, index, index + length)));
+				index += length;
 			}
 
-			return arrayList;
+			return tags;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -110,59 +106,57 @@ namespace com.dramemex.EcrPosDriver
 				throw new InvalidParameterException("no data provided");
 			}
 
-			int num = 0;
-			while (num < receivedTlv.Length)
+			int index = 0;
+			while (index < receivedTlv.Length)
 			{
-				int sw = 0;
-				if ((receivedTlv[num] & 0x1F) == 0x1F)
+				int lanranixTag = 0;
+				if ((receivedTlv[index] & 0x1F) == 0x1F)
 				{
-					if (num >= receivedTlv.Length - 1)
+					if (index >= receivedTlv.Length - 1)
 					{
 						throw new InvalidParameterException("not enough data for the tag");
 					}
 
-					num += 2;
+					index += 2;
 				}
-				else if ((receivedTlv[num] & 0x80) != 0x80 &&
-				         ((receivedTlv[num] & 0x1A) == 0x1A || (receivedTlv[num] & 0x1B) == 0x1B ||
-				          (receivedTlv[num] & 0x1C) == 0x1C))
+				else if ((receivedTlv[index] & 0x80) != 0x80 &&
+				         ((receivedTlv[index] & 0x1A) == 0x1A || (receivedTlv[index] & 0x1B) == 0x1B ||
+				          (receivedTlv[index] & 0x1C) == 0x1C))
 				{
-					if (num >= receivedTlv.Length - 1)
+					if (index >= receivedTlv.Length - 1)
 					{
 						throw new InvalidParameterException("not enough data for the tag");
 					}
 
-					num += 2;
-					sw = 1;
+					index += 2;
+					lanranixTag = 1;
 				}
 				else
 				{
-					num++;
+					index++;
 				}
 
-				if (num >= receivedTlv.Length)
+				if (index >= receivedTlv.Length)
 				{
 					throw new InvalidParameterException("not enough data for the tag length");
 				}
 
-				int num2;
-				if (sw != 0)
+				int length;
+				if (lanranixTag != 0)
 				{
-					int num4 = receivedTlv[num++] << 8;
-					num2 = num4 + receivedTlv[num++];
+					length = (receivedTlv[index++] << 8) + receivedTlv[index++];
 				}
-				else if ((receivedTlv[num] & 0x80) == 0x80)
+				else if ((receivedTlv[index] & 0x80) == 0x80)
 				{
-					if ((receivedTlv[num] & 0x81) == 0x81)
+					if ((receivedTlv[index] & 0x81) == 0x81)
 					{
-						num++;
-						num2 = receivedTlv[num++];
+						index++;
+						length = receivedTlv[index++];
 					}
-					else if ((receivedTlv[num] & 0x82) == 0x82)
+					else if ((receivedTlv[index] & 0x82) == 0x82)
 					{
-						num++;
-						int num7 = receivedTlv[num++] << 8;
-						num2 = num7 + receivedTlv[num++];
+						index++;
+						length = (receivedTlv[index++] << 8) + receivedTlv[index++];
 					}
 					else
 					{
@@ -171,11 +165,11 @@ namespace com.dramemex.EcrPosDriver
 				}
 				else
 				{
-					num2 = receivedTlv[num++] & 0x7F;
+					length = receivedTlv[index++] & 0x7F;
 				}
 
-				num += num2;
-				if (num > receivedTlv.Length)
+				index += length;
+				if (index > receivedTlv.Length)
 				{
 					throw new InvalidParameterException("not enough data for the tag data");
 				}
@@ -199,78 +193,76 @@ namespace com.dramemex.EcrPosDriver
 			}
 
 			validateBlock(responseTlv);
-			int num = 0;
+			int index = 0;
 			Tag.TagId tagId = null;
-			int num2 = 0;
-			while (num < responseTlv.Length)
+			int length = 0;
+			while (index < responseTlv.Length)
 			{
-				if ((responseTlv[num] & 0x1F) == 0x1F)
+				if ((responseTlv[index] & 0x1F) == 0x1F)
 				{
-					if (num >= responseTlv.Length - 1)
+					if (index >= responseTlv.Length - 1)
 					{
 						throw new InvalidParameterException("not enough data for the tag");
 					}
 
 					tagId = new Tag.TagId(new byte[]
 					{
-						responseTlv[num], responseTlv[num + 1]
+						responseTlv[index], responseTlv[index + 1]
 					}, false);
 					if (lookup.containsKey(tagId.toString()))
 					{
 						tagId = (Tag.TagId)lookup.get(tagId.toString());
 					}
 
-					num += 2;
+					index += 2;
 				}
-				else if ((responseTlv[num] & 0x80) != 0x80 &&
-				         ((responseTlv[num] & 0x1A) == 0x1A || (responseTlv[num] & 0x1B) == 0x1B ||
-				          (responseTlv[num] & 0x1C) == 0x1C))
+				else if ((responseTlv[index] & 0x80) != 0x80 &&
+				         ((responseTlv[index] & 0x1A) == 0x1A || (responseTlv[index] & 0x1B) == 0x1B ||
+				          (responseTlv[index] & 0x1C) == 0x1C))
 				{
-					if (num >= responseTlv.Length - 1)
+					if (index >= responseTlv.Length - 1)
 					{
 						throw new InvalidParameterException("not enough data for the tag");
 					}
 
 					tagId = new Tag.TagId(new byte[]
 					{
-						responseTlv[num], responseTlv[num + 1]
+						responseTlv[index], responseTlv[index + 1]
 					}, true);
 					if (lookup.containsKey(tagId.toString()))
 					{
 						tagId = (Tag.TagId)lookup.get(tagId.toString());
 					}
-					num += 2;
+					index += 2;
 				}
 				else
 				{
 					tagId = new Tag.TagId(new byte[]
 					{
-						responseTlv[num]
+						responseTlv[index]
 					}, false);
 					if (lookup.containsKey(tagId.toString()))
 					{
 						tagId = (Tag.TagId)lookup.get(tagId.toString());
 					}
-					num++;
+					index++;
 				}
 
 				if (tagId.isLanranixTag())
 				{
-					int num4 = responseTlv[num++] << 8;
-					num2 = num4 + responseTlv[num++];
+					length = (responseTlv[index++] << 8) + responseTlv[index++];
 				}
-				else if ((responseTlv[num] & 0x80) == 0x80)
+				else if ((responseTlv[index] & 0x80) == 0x80)
 				{
-					if ((responseTlv[num] & 0x81) == 0x81)
+					if ((responseTlv[index] & 0x81) == 0x81)
 					{
-						num++;
-						num2 = responseTlv[num++];
+						index++;
+						length = responseTlv[index++];
 					}
-					else if ((responseTlv[num] & 0x82) == 0x82)
+					else if ((responseTlv[index] & 0x82) == 0x82)
 					{
-						num++;
-						int num7 = responseTlv[num++] << 8;
-						num2 = num7 + responseTlv[num++];
+						index++;
+						length = (responseTlv[index++] << 8) + responseTlv[index++];
 					}
 					else
 					{
@@ -279,26 +271,26 @@ namespace com.dramemex.EcrPosDriver
 				}
 				else
 				{
-					num2 = responseTlv[num++] & 0x7F;
+					length = responseTlv[index++] & 0x7F;
 				}
 
 				if (tagId.equals(lookupTag))
 				{
 					break;
 				}
-				num += num2;
+				index += length;
 			}
 
-			if (tagId == null || num >= responseTlv.Length)
+			if (tagId == null || index >= responseTlv.Length)
 			{
 				return null;
 			}
-			if (num + num2 > responseTlv.Length)
+			if (index + length > responseTlv.Length)
 			{
 				throw new InvalidParameterException("not enough data for the tag data");
 			}
 
-			return new Tag(tagId, Arrays.copyOfRange(responseTlv, num, num + num2));
+			return new Tag(tagId, Arrays.copyOfRange(responseTlv, index, index + length));
 		}
 	}
 }

@@ -31,11 +31,11 @@ namespace com.dramemex.EcrPosDriver
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal TrackedOperation(EcrPosPacket newPacket, EcrPosPacket newRequestPacket)
+		internal TrackedOperation(EcrPosPacket request, EcrPosPacket response)
 		{
 			this.localHistory = new LinkedList();
-			historyAdd(newPacket);
-			historyAdd(newRequestPacket);
+			historyAdd(request);
+			historyAdd(response);
 		}
 
 		[IKVM.Attributes.Signature("()Ljava/util/List<Lcom/dramemex/EcrPosDriver/EcrPosPacket;>;")]
