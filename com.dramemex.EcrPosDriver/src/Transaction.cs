@@ -156,25 +156,17 @@ namespace com.dramemex.EcrPosDriver
 		/// </summary>
 		internal virtual EcrPosDriver getBoundEcrPosDriver()
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				return this.ecrPosDriver;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void validate()
 		{
-			object syncRoot;
 			// The whole check runs under the lock, so no setter can change a field between two of
 			// the checks.
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				logger.log(global::java.util.logging.Level.INFO, "Validating transaction object...");
 				logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Transaction type: ").append(this.transactionType.name()).toString());
@@ -189,8 +181,7 @@ namespace com.dramemex.EcrPosDriver
 					// validation fails.
 					if (transactionAmount < 0)
 					{
-						global::System.String message = "Transaction amount < 0.";
-						throw new TransactionInvalidException(message);
+						throw new TransactionInvalidException("Transaction amount < 0.");
 					}
 				}
 				{
@@ -198,29 +189,25 @@ namespace com.dramemex.EcrPosDriver
 					// With an amount of 1000, a cashback of 1000 passes and 1001 throws.
 					if (cashbackAmount > transactionAmount)
 					{
-						global::System.String message = "Cashback amount > transaction amount.";
-						throw new TransactionInvalidException(message);
+						throw new TransactionInvalidException("Cashback amount > transaction amount.");
 					}
 				}
 				{
 					if (tipAmount > transactionAmount)
 					{
-						global::System.String message = "Tip amount > transaction amount.";
-						throw new TransactionInvalidException(message);
+						throw new TransactionInvalidException("Tip amount > transaction amount.");
 					}
 				}
 				{
 					if (surchargeFeeAmount > transactionAmount)
 					{
-						global::System.String message = "Surcharge fee amount > transaction amount.";
-						throw new TransactionInvalidException(message);
+						throw new TransactionInvalidException("Surcharge fee amount > transaction amount.");
 					}
 				}
 				{
 					if (foreignGoodsAmount > transactionAmount)
 					{
-						global::System.String message = "Foreign goods amount > transaction amount.";
-						throw new TransactionInvalidException(message);
+						throw new TransactionInvalidException("Foreign goods amount > transaction amount.");
 					}
 				}
 				{
@@ -231,8 +218,7 @@ namespace com.dramemex.EcrPosDriver
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Currency code: ").append(currencyCode).toString());
 						if (global::java.lang.String.instancehelper_isEmpty(currencyCode) || global::java.lang.String.instancehelper_length(currencyCode) != 3 || !Util.isNumeric(currencyCode).booleanValue())
 						{
-							global::System.String message = "Invalid currency code.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid currency code.");
 						}
 					}
 				}
@@ -245,19 +231,16 @@ namespace com.dramemex.EcrPosDriver
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Magnetic card data length: ").append(global::java.lang.String.instancehelper_length(magneticCardData)).toString());
 						if (global::java.lang.String.instancehelper_isEmpty(magneticCardData) || global::java.lang.String.instancehelper_length(magneticCardData) != 40 || !Util.isNumeric(magneticCardData).booleanValue())
 						{
-							global::System.String message = "Invalid magnetic card data.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid magnetic card data.");
 						}
 						if (this.cardType == null)
 						{
-							global::System.String message = "Invalid card type.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid card type.");
 						}
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Card type: ").append(this.cardType).toString());
 						if (cardOrderType == null || global::java.lang.String.instancehelper_isEmpty(cardOrderType) || global::java.lang.String.instancehelper_length(cardOrderType) != 3 || !Util.isAlpha(cardOrderType).booleanValue())
 						{
-							global::System.String message = "Invalid card order type.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid card order type.");
 						}
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Card order type: ").append(cardOrderType).toString());
 					}
@@ -270,8 +253,7 @@ namespace com.dramemex.EcrPosDriver
 						// characters.
 						if (global::java.lang.String.instancehelper_isEmpty(trackData) || global::java.lang.String.instancehelper_length(trackData) > 999)
 						{
-							global::System.String message = "Track data invalid.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Track data invalid.");
 						}
 					}
 				}
@@ -282,8 +264,7 @@ namespace com.dramemex.EcrPosDriver
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Commercial code: ").append(commercialCode).toString());
 						if (global::java.lang.String.instancehelper_isEmpty(commercialCode) || global::java.lang.String.instancehelper_length(commercialCode) != 3 || !Util.isNumeric(commercialCode).booleanValue())
 						{
-							global::System.String message = "Invalid commercial code.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid commercial code.");
 						}
 					}
 				}
@@ -294,8 +275,7 @@ namespace com.dramemex.EcrPosDriver
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Clerk ID: ").append(clerkId).toString());
 						if (global::java.lang.String.instancehelper_isEmpty(clerkId) || global::java.lang.String.instancehelper_length(clerkId) != 6 || !Util.isAlphanumeric(clerkId).booleanValue())
 						{
-							global::System.String message = "Invalid clerk id.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid clerk id.");
 						}
 					}
 				}
@@ -303,8 +283,7 @@ namespace com.dramemex.EcrPosDriver
 				{
 					if (merchantProfileId > 99)
 					{
-						global::System.String message = "Merchant profile ID must be between 1 and 99.";
-						throw new TransactionInvalidException(message);
+						throw new TransactionInvalidException("Merchant profile ID must be between 1 and 99.");
 					}
 				}
 				{
@@ -315,8 +294,7 @@ namespace com.dramemex.EcrPosDriver
 					{
 						if (authorizationCode == null || global::java.lang.String.instancehelper_isEmpty(authorizationCode) || global::java.lang.String.instancehelper_length(authorizationCode) != 6 || !Util.isAlphanumeric(authorizationCode).booleanValue())
 						{
-							global::System.String message = "Invalid authorization code.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid authorization code.");
 						}
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("Authorization code: ").append(authorizationCode).toString());
 					}
@@ -328,31 +306,23 @@ namespace com.dramemex.EcrPosDriver
 						logger.log(global::java.util.logging.Level.INFO, new global::java.lang.StringBuilder().append("ECR transaction id: ").append(ecrTransactionId).toString());
 						if (global::java.lang.String.instancehelper_isEmpty(ecrTransactionId) || global::java.lang.String.instancehelper_length(ecrTransactionId) < 2 || global::java.lang.String.instancehelper_length(ecrTransactionId) > 6 || !Util.isNumeric(ecrTransactionId).booleanValue())
 						{
-							global::System.String message = "Invalid ECR transaction ID.";
-							throw new TransactionInvalidException(message);
+							throw new TransactionInvalidException("Invalid ECR transaction ID.");
 						}
 					}
 				}
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		internal virtual void bindToEcrPosDriver(EcrPosDriver driver)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					// A null driver is rejected before the bound state is looked at. It therefore
 					// throws NullPointerException even on a transaction that is already bound.
 					if (driver == null)
 					{
-						global::System.String message = "Cannot bind Transaction to null EcrPosDriver.";
-						throw new global::java.lang.NullPointerException(message);
+						throw new global::java.lang.NullPointerException("Cannot bind Transaction to null EcrPosDriver.");
 					}
 				}
 				// A transaction binds to one driver only. A second bind throws, even when the same
@@ -364,21 +334,14 @@ namespace com.dramemex.EcrPosDriver
 				}
 				else
 				{
-					global::System.String message = "Transaction object already bound to EcrPosDriver instance.";
-					throw new TransactionBoundToPosException(message);
+					throw new TransactionBoundToPosException("Transaction object already bound to EcrPosDriver instance.");
 				}
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		internal virtual void dispatch()
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					// An unbound transaction is not marked, so calling dispatch before
@@ -390,10 +353,6 @@ namespace com.dramemex.EcrPosDriver
 						dispatched = global::java.lang.Boolean.valueOf(true);
 					}
 				}
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
@@ -435,23 +394,15 @@ namespace com.dramemex.EcrPosDriver
 		
 		internal virtual global::java.lang.Boolean isDispatched()
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				return dispatched;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setTransactionAmount(int amount)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					// Every setter refuses changes after dispatch with
@@ -460,344 +411,231 @@ namespace com.dramemex.EcrPosDriver
 					// set.
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.transactionAmount = amount;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setCashbackAmount(int amount)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.cashbackAmount = amount;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setTipAmount(int amount)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.tipAmount = amount;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setSurchargeFeeAmount(int amount)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.surchargeFeeAmount = amount;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setForeignGoodsAmount(int amount)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.foreignGoodsAmount = amount;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setCurrencyCode(string code)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.currencyCode = code;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setMagneticCardData(string data)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.magneticCardData = data;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setCardType(CardType type)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.cardType = type;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setCardOrderType(string type)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.cardOrderType = type;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setTrackData(string data)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.trackData = data;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setCommercialCode(string code)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.commercialCode = code;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setClerkId(string id)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.clerkId = id;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setMerchantProfileId(int id)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.merchantProfileId = id;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setMaxCashbackAmount(int amount)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.maxCashbackAmount = amount;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setAuthorizationCode(string code)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.authorizationCode = code;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setEcrTransactionId(string id)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.ecrTransactionId = id;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
 		public virtual void setNumberOfItems(int number)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				// The count is stored before the checks below, so a value of 0 or less stays as
@@ -872,10 +710,6 @@ namespace com.dramemex.EcrPosDriver
 					itemsSettlementIds.add(null);
 				}
 			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
-			}
 		}
 		
 		public virtual int getNumberOfItems()
@@ -885,17 +719,14 @@ namespace com.dramemex.EcrPosDriver
 		
 		public virtual void setItemId(int item, string id)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					// The dispatched check runs before the index checks, so a dispatched
 					// transaction throws even for an index that would otherwise be ignored.
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				{
@@ -915,10 +746,6 @@ namespace com.dramemex.EcrPosDriver
 					}
 				}
 				itemsIds.@set(item, id);
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
@@ -943,15 +770,12 @@ namespace com.dramemex.EcrPosDriver
 		
 		public virtual void setItemQuantity(int item, int quantity)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				{
@@ -967,10 +791,6 @@ namespace com.dramemex.EcrPosDriver
 					}
 				}
 				itemsQuantities.@set(item, global::java.lang.Integer.valueOf(quantity));
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
@@ -994,15 +814,12 @@ namespace com.dramemex.EcrPosDriver
 		
 		public virtual void setItemAmount(int item, int amount)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				{
@@ -1018,10 +835,6 @@ namespace com.dramemex.EcrPosDriver
 					}
 				}
 				itemsAmounts.@set(item, global::java.lang.Integer.valueOf(amount));
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
@@ -1045,15 +858,12 @@ namespace com.dramemex.EcrPosDriver
 		
 		public virtual void setItemSettlementId(int item, string settlementId)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				{
@@ -1069,10 +879,6 @@ namespace com.dramemex.EcrPosDriver
 					}
 				}
 				itemsSettlementIds.@set(item, settlementId);
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
@@ -1099,22 +905,15 @@ namespace com.dramemex.EcrPosDriver
 		/// </summary>
 		public virtual void setAuxiliaryData(object aux)
 		{
-			object syncRoot;
-			global::System.Threading.Monitor.Enter(syncRoot = this.@lock);
-			try
+			lock (this.@lock)
 			{
 				{
 					if (dispatched.booleanValue())
 					{
-						global::System.String message = "Transaction object already dispatched.";
-						throw new TransactionAlreadyDispatchedException(message);
+						throw new TransactionAlreadyDispatchedException("Transaction object already dispatched.");
 					}
 				}
 				this.auxiliaryData = aux;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(syncRoot);
 			}
 		}
 		
