@@ -312,8 +312,6 @@ namespace com.dramemex.EcrPosDriver
 			: base(name, ordinal)
 		{
 			this.asciiCode = asciiCode;
-			// Keeps the instance reachable until the constructor ends.
-			global::System.GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -324,8 +322,7 @@ namespace com.dramemex.EcrPosDriver
 		[LineNumberTable((ushort)6)]
 		public static AuthorizationResult[] values()
 		{
-			AuthorizationResult[] array = allValues;
-			return (AuthorizationResult[])array.Clone();
+			return (AuthorizationResult[])allValues.Clone();
 		}
 
 		/// <summary>
@@ -337,7 +334,7 @@ namespace com.dramemex.EcrPosDriver
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static AuthorizationResult valueOf(string name)
 		{
-			return (AuthorizationResult)(object)java.lang.Enum.valueOf(ClassLiteral<AuthorizationResult>.Value, name);
+			return (AuthorizationResult)java.lang.Enum.valueOf(ClassLiteral<AuthorizationResult>.Value, name);
 		}
 
 		/// <summary>

@@ -49,8 +49,7 @@ namespace com.dramemex.EcrPosDriver
 		[Throws(new string[] { "com.dramemex.EcrPosDriver.ResponseInvalidException" })]
 		public virtual void sendResponse()
 		{
-			string message = "Barcode scan does not support responses to the POS";
-			throw new ResponseInvalidException(message);
+			throw new ResponseInvalidException("Barcode scan does not support responses to the POS");
 		}
 
 		/// <summary>

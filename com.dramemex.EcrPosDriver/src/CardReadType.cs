@@ -208,7 +208,6 @@ namespace com.dramemex.EcrPosDriver
 			: base(name, ordinal)
 		{
 			this.asciiCode = asciiCode;
-			global::System.GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -219,8 +218,7 @@ namespace com.dramemex.EcrPosDriver
 		[LineNumberTable((ushort)6)]
 		public static CardReadType[] values()
 		{
-			CardReadType[] array = allValues;
-			return (CardReadType[])array.Clone();
+			return (CardReadType[])allValues.Clone();
 		}
 
 		/// <summary>
@@ -231,7 +229,7 @@ namespace com.dramemex.EcrPosDriver
 		[LineNumberTable((ushort)6)]
 		public static CardReadType valueOf(string name)
 		{
-			return (CardReadType)(object)java.lang.Enum.valueOf(ClassLiteral<CardReadType>.Value, name);
+			return (CardReadType)java.lang.Enum.valueOf(ClassLiteral<CardReadType>.Value, name);
 		}
 
 		/// <summary>

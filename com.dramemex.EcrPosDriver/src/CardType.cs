@@ -23,7 +23,6 @@ namespace com.dramemex.EcrPosDriver
 		private CardType(string name, int ordinal, string asciiCode) : base(name, ordinal)
 		{
 			this.asciiCode = asciiCode;
-			GC.KeepAlive(this);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

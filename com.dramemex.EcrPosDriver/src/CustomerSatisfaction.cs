@@ -25,7 +25,6 @@ namespace com.dramemex.EcrPosDriver
 		private CustomerSatisfaction(string name, int ordinal, string asciiCode) : base(name, ordinal)
 		{
 			this.asciiCode = asciiCode;
-			GC.KeepAlive(this);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -27,7 +27,6 @@ namespace com.dramemex.EcrPosDriver
 		private DisplayType(string name, int ordinal, string asciiCode) : base(name, ordinal)
 		{
 			this.asciiCode = asciiCode;
-			GC.KeepAlive(this);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -133,8 +133,7 @@ namespace com.dramemex.EcrPosDriver
 				}
 				int responseLength = java.lang.String.instancehelper_length(responseBody);
 				java.lang.StringBuilder responseBuilder = new java.lang.StringBuilder();
-				string prefix = "|2821000|";
-				responseBuilder.append(prefix);
+				responseBuilder.append("|2821000|");
 				responseBuilder.append(responseCode);
 				responseBuilder.append("|");
 				responseBuilder.append(java.lang.String.format("%03d", new object[]{java.lang.Integer.valueOf(responseLength)}));
@@ -222,11 +221,10 @@ namespace com.dramemex.EcrPosDriver
 		{
 			if (this.client.getType() == IConnection.ConnectionType.PACKET)
 			{
-				int byte06 = 6;
 				try
 				{
 					string txnId = this.transaction != null ? this.transaction.getEcrTransactionId() : null;
-					EcrPosPacket ack = new EcrPosPacket(txnId, java.lang.String.instancehelper_getBytes(java.lang.String.format("%02X", new object[]{java.lang.Byte.valueOf((byte) byte06)})));
+					EcrPosPacket ack = new EcrPosPacket(txnId, java.lang.String.instancehelper_getBytes(java.lang.String.format("%02X", new object[]{java.lang.Byte.valueOf(SerialConnection.ACK)})));
 					this.client.send(ack);
 					historyAdd(ack);
 				}
@@ -275,8 +273,7 @@ namespace com.dramemex.EcrPosDriver
 			catch (NetworkException e)
 			{
 				logger.log(java.util.logging.Level.SEVERE, java.lang.Throwable.instancehelper_getMessage(e));
-				string str = java.lang.Throwable.instancehelper_getMessage(e);
-				throw new ConnectionException(str);
+				throw new ConnectionException(java.lang.Throwable.instancehelper_getMessage(e));
 			}
 			ResetTimeout();
 			return pkt;
@@ -330,8 +327,7 @@ namespace com.dramemex.EcrPosDriver
 				catch (java.security.GeneralSecurityException e)
 				{
 					logger.log(java.util.logging.Level.SEVERE, java.lang.Throwable.instancehelper_getMessage(e));
-					string str = java.lang.Throwable.instancehelper_getMessage(e);
-					throw new java.lang.IllegalArgumentException(str);
+					throw new java.lang.IllegalArgumentException(java.lang.Throwable.instancehelper_getMessage(e));
 				}
 				java.security.SecureRandom random = new java.security.SecureRandom();
 				java.security.KeyPairGenerator generator;
@@ -342,8 +338,7 @@ namespace com.dramemex.EcrPosDriver
 				catch (java.security.NoSuchAlgorithmException e)
 				{
 					logger.log(java.util.logging.Level.SEVERE, java.lang.Throwable.instancehelper_getMessage(e));
-					string str = java.lang.Throwable.instancehelper_getMessage(e);
-					throw new java.lang.IllegalArgumentException(str);
+					throw new java.lang.IllegalArgumentException(java.lang.Throwable.instancehelper_getMessage(e));
 				}
 				generator.initialize(1024, random);
 				java.security.KeyPair keyPair = generator.generateKeyPair();
@@ -367,8 +362,7 @@ namespace com.dramemex.EcrPosDriver
 		private void testEcrHelloMessage()
 		{
 			java.lang.StringBuilder helloMessage = new java.lang.StringBuilder();
-			string prefix = "|2841011|";
-			helloMessage.append(prefix);
+			helloMessage.append("|2841011|");
 			if (this.encryptionMode != EncryptionMode.ENCRYPTION_NONE)
 			{
 				helloMessage.append("1");
@@ -597,8 +591,7 @@ namespace com.dramemex.EcrPosDriver
 				assertNoTransactionInProgress();
 				logger.log(java.util.logging.Level.INFO, new java.lang.StringBuilder().append("Requesting prompt report of type ").append(reportType.getAsciiCode()).toString());
 				java.lang.StringBuilder cmdBuilder = new java.lang.StringBuilder();
-				string prefix = "|2821211|";
-				cmdBuilder.append(prefix);
+				cmdBuilder.append("|2821211|");
 				cmdBuilder.append(reportType.getAsciiCode());
 				cmdBuilder.append("|");
 				worker.setExpectedResponse("2820200");
@@ -632,10 +625,8 @@ namespace com.dramemex.EcrPosDriver
 
 		private string buildStartExtendedFrame(Transaction transaction, bool reverse)
 		{
-			int reverseBit = reverse?1:0;
 			java.lang.StringBuilder frame = new java.lang.StringBuilder();
-			string prefix = "|2811111|";
-			frame.append(prefix);
+			frame.append("|2811111|");
 			frame.append(transaction.getTransactionType().toString());
 			frame.append("|");
 			frame.append("000");
@@ -704,7 +695,7 @@ namespace com.dramemex.EcrPosDriver
 				frame.append("|");
 			}
 			frame.append("|");
-			if (reverseBit == 1)
+			if (reverse)
 				frame.append("1");
 			else
 				frame.append("0");
@@ -914,8 +905,7 @@ namespace com.dramemex.EcrPosDriver
 				assertNoTransactionInProgress();
 				logger.log(java.util.logging.Level.INFO, "Closing buisness day...");
 				java.lang.StringBuilder cmdBuilder = new java.lang.StringBuilder();
-				string prefix = "|2881111|";
-				cmdBuilder.append(prefix);
+				cmdBuilder.append("|2881111|");
 				worker.setExpectedResponse("2880300");
 				EcrPosPacket cmdPkt = sendData(cmdBuilder.toString());
 				EcrPosPacket respPkt = waitForResponse();
@@ -962,8 +952,7 @@ namespace com.dramemex.EcrPosDriver
 				assertNoTransactionInProgress();
 				logger.log(java.util.logging.Level.INFO, "Requesting transactions report...");
 				java.lang.StringBuilder cmdBuilder = new java.lang.StringBuilder();
-				string prefix = "|2881211|";
-				cmdBuilder.append(prefix);
+				cmdBuilder.append("|2881211|");
 				worker.setExpectedResponse("2880400");
 				EcrPosPacket cmdPkt = sendData(cmdBuilder.toString());
 				EcrPosPacket respPkt = waitForResponse();
@@ -1020,8 +1009,7 @@ namespace com.dramemex.EcrPosDriver
 				assertNoTransactionInProgress();
 				logger.log(java.util.logging.Level.INFO, "Scan barcode..");
 				java.lang.StringBuilder cmdBuilder = new java.lang.StringBuilder();
-				string prefix = "|2850011|";
-				cmdBuilder.append(prefix);
+				cmdBuilder.append("|2850011|");
 				cmdBuilder.append("01");
 				cmdBuilder.append("|");
 				worker.setExpectedResponse("2851000");
@@ -1054,8 +1042,7 @@ namespace com.dramemex.EcrPosDriver
 				assertNoTransactionInProgress();
 				logger.log(java.util.logging.Level.INFO, "Starting barcode listening...");
 				java.lang.StringBuilder cmdBuilder = new java.lang.StringBuilder();
-				string prefix = "|2850011|";
-				cmdBuilder.append(prefix);
+				cmdBuilder.append("|2850011|");
 				cmdBuilder.append("02");
 				cmdBuilder.append("|");
 				sendData(cmdBuilder.toString());
@@ -1077,8 +1064,7 @@ namespace com.dramemex.EcrPosDriver
 				}
 				logger.log(java.util.logging.Level.INFO, "Finishing barcode listening...");
 				java.lang.StringBuilder cmdBuilder = new java.lang.StringBuilder();
-				string prefix = "|2850011|";
-				cmdBuilder.append(prefix);
+				cmdBuilder.append("|2850011|");
 				cmdBuilder.append("03");
 				cmdBuilder.append("|");
 				sendData(cmdBuilder.toString());
@@ -1150,8 +1136,7 @@ namespace com.dramemex.EcrPosDriver
 				}
 				logger.log(java.util.logging.Level.INFO, "Aborting current transaction in progress...");
 				java.lang.StringBuilder cmdBuilder = new java.lang.StringBuilder();
-				string prefix = "|2821000|";
-				cmdBuilder.append(prefix);
+				cmdBuilder.append("|2821000|");
 				cmdBuilder.append("99");
 				cmdBuilder.append("|");
 				cmdBuilder.append(java.lang.String.format("%03d", new object[]{java.lang.Integer.valueOf(0)}));
@@ -1240,7 +1225,7 @@ namespace com.dramemex.EcrPosDriver
 						break;
 					}
 				}
-				return new AuthorizationResponse(cardReadTypeArg, authorizationResultArg, (TlvBlock) null, reversalCmdPkt, respPkt);
+				return new AuthorizationResponse(cardReadTypeArg, authorizationResultArg, null, reversalCmdPkt, respPkt);
 			}
 		}
 
@@ -1300,12 +1285,12 @@ namespace com.dramemex.EcrPosDriver
 			{
 				this.outer = outer;
 				parent = null;
-				startTime = 0L - 1L;
+				startTime = -1L;
 				this.timeoutPkt = new EcrPosPacket(java.lang.String.instancehelper_getBytes("TIMEOUT"));
 				this.threadLock = new java.lang.Object();
 				this.expectedMessage = null;
 				this.expectedMessageResponse = null;
-				this.timeout = 0L - 1L;
+				this.timeout = -1L;
 				this.running = true;
 				this.parent = parentArg;
 			}
@@ -1325,7 +1310,7 @@ namespace com.dramemex.EcrPosDriver
 
 			protected internal virtual void  clearTimeout()
 			{
-				setTimeout(0L - 1L);
+				setTimeout(-1L);
 			}
 
 			protected internal virtual bool peekResponse()
@@ -1456,7 +1441,7 @@ namespace com.dramemex.EcrPosDriver
 							parent.sendEventToListeners(ev);
 							outer.transaction = null;
 							outer.transactionAborted = false;
-							timeout = 0L - 1L;
+							timeout = -1L;
 						}
 						else if (java.lang.String.instancehelper_equals(fields[0], "2820010"))
 						{
@@ -1505,7 +1490,7 @@ namespace com.dramemex.EcrPosDriver
 							parent.sendEventToListeners(ev);
 							outer.transaction = null;
 							outer.transactionAborted = false;
-							timeout = 0L - 1L;
+							timeout = -1L;
 						}
 					}
 					long now = java.lang.System.nanoTime();

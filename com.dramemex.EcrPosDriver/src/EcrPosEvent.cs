@@ -44,8 +44,8 @@ namespace com.dramemex.EcrPosDriver
 			this.eventType = eventType;
 			this.ecrPosDriver = ecrPosDriver;
 			this.transaction = transaction;
-			this.message = (NotificationMessage)null;
-			this.authorizationResponse = (AuthorizationResponse)null;
+			this.message = null;
+			this.authorizationResponse = null;
 			this.errorMsg = errorMsg;
 			// The timestamp records when the event object was built, not when a listener receives
 			// it.
@@ -62,7 +62,7 @@ namespace com.dramemex.EcrPosDriver
 			this.transaction = transaction;
 			this.message = notifMessage;
 			this.authorizationResponse = authorizationResponse;
-			this.errorMsg = (string)null;
+			this.errorMsg = null;
 			this.timestamp = new java.util.Date();
 		}
 

@@ -207,11 +207,11 @@ namespace com.dramemex.EcrPosDriver
 				ByteCodeHelper.arraycopy_primitive_1(this.dataField, 0, body, 0, this.dataField.Length);
 				// The end marker must be in body before the check byte is computed. The check
 				// covers payload plus end marker, not the start marker.
-				body[body.Length - 1] = 3;
+				body[body.Length - 1] = SerialConnection.ETX;
 				byte lrc = Util.calculateLRC(body);
 				// Frame layout: start marker, payload, end marker, check byte. For example, a
 				// 4-byte payload gives a 7-byte frame.
-				frame[0] = 2;
+				frame[0] = SerialConnection.STX;
 				ByteCodeHelper.arraycopy_primitive_1(body, 0, frame, 1, body.Length);
 				frame[frame.Length - 1] = lrc;
 				break;

@@ -150,8 +150,7 @@ namespace com.dramemex.EcrPosDriver
 		{
 			if (!running)
 			{
-				string by = "Connection closed.";
-				throw new NetworkException(by);
+				throw new NetworkException("Connection closed.");
 			}
 			// A null packet is ignored, but only after the closed check, so sending null on a
 			// closed link still throws.
@@ -189,8 +188,7 @@ namespace com.dramemex.EcrPosDriver
 			// only once the queue is empty. While running, an empty queue gives null.
 			if (!running && result == null)
 			{
-				string by = "Connection closed.";
-				throw new NetworkException(by);
+				throw new NetworkException("Connection closed.");
 			}
 			return result;
 		}

@@ -82,7 +82,6 @@ namespace com.dramemex.EcrPosDriver
 			: base(name, ordinal)
 		{
 			asciiCode = code;
-			GC.KeepAlive(this);
 		}
 
 		[LineNumberTable(6)]

@@ -38,8 +38,7 @@ namespace com.dramemex.EcrPosDriver
 				com.fazecast.jSerialComm.SerialPort serialPort = com.fazecast.jSerialComm.SerialPort.getCommPort(this.port);
 				if (!serialPort.openPort())
 				{
-					string s = "Cannot open the serial port.";
-					throw new IOException(s);
+					throw new IOException("Cannot open the serial port.");
 				}
 				serialPort.setComPortTimeouts(0, 0, 0);
 				serialPort.setComPortParameters(this.baudRate, this.dataBits, this.stopBits, this.parity);
@@ -58,8 +57,7 @@ namespace com.dramemex.EcrPosDriver
 			else
 			{
 				// A second connect without disconnect fails instead of replacing the open socket.
-				string s = "Cannot connect to more than one host at a time.";
-				throw new IOException(s);
+				throw new IOException("Cannot connect to more than one host at a time.");
 			}
 		}
 
@@ -91,8 +89,7 @@ namespace com.dramemex.EcrPosDriver
 			}
 			else
 			{
-				string s = "Connection closed.";
-				throw new NetworkException(s);
+				throw new NetworkException("Connection closed.");
 			}
 		}
 
@@ -102,8 +99,7 @@ namespace com.dramemex.EcrPosDriver
 			{
 				return this.socket.receive();
 			}
-			string s = "Connection closed.";
-			throw new NetworkException(s);
+			throw new NetworkException("Connection closed.");
 		}
 	}
 }

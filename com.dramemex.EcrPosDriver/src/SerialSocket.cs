@@ -33,8 +33,7 @@ namespace com.dramemex.EcrPosDriver
         {
             if (socket == null)
             {
-                string message = "Passed socket is null.";
-                throw new IOException(message);
+                throw new IOException("Passed socket is null.");
             }
             this.socket = socket;
             this.packetsIn = new ArrayDeque(8);
@@ -42,16 +41,16 @@ namespace com.dramemex.EcrPosDriver
             this.outputStream = socket.getOutputStream();
             this.outputStream.flush();
             this.inputStream = socket.getInputStream();
-            this.lockIn = (Lock)new ReentrantLock();
-            this.lockOut = (Lock)new ReentrantLock();
+            this.lockIn = new ReentrantLock();
+            this.lockOut = new ReentrantLock();
             this.socketReader = new SerialSocket.SocketReader(this);
             this.socketWriter = new SerialSocket.SocketWriter(this);
             // Must be set before the threads start, because both run loops exit as soon as they
             // see running false.
             this.running = true;
             this.forceStop = false;
-            this.threadIn = new Thread((Runnable)this.socketReader, "Socket Reader Thread");
-            this.threadOut = new Thread((Runnable)this.socketWriter, "Socket Writer Thread");
+            this.threadIn = new Thread(this.socketReader, "Socket Reader Thread");
+            this.threadOut = new Thread(this.socketWriter, "Socket Writer Thread");
             this.threadIn.start();
             this.threadOut.start();
         }
@@ -131,10 +130,10 @@ namespace com.dramemex.EcrPosDriver
             {
             }
             this.packetsOut.clear();
-            this.threadIn = (Thread)null;
-            this.threadOut = (Thread)null;
-            this.socketReader = (SerialSocket.SocketReader)null;
-            this.socketWriter = (SerialSocket.SocketWriter)null;
+            this.threadIn = null;
+            this.threadOut = null;
+            this.socketReader = null;
+            this.socketWriter = null;
         }
 
         internal virtual Boolean isRunning()
@@ -150,8 +149,7 @@ namespace com.dramemex.EcrPosDriver
             // ms. A null packet is ignored without error.
             if (!this.running)
             {
-                string message = "Connection closed.";
-                throw new NetworkException(message);
+                throw new NetworkException("Connection closed.");
             }
             if (packet == null)
             {
@@ -175,7 +173,7 @@ namespace com.dramemex.EcrPosDriver
             // Does not block and returns null if nothing has arrived yet. After the link stops,
             // packets already received are still returned, and the exception is thrown only once
             // the queue is empty.
-            EcrPosPacket ecrPosPacket = (EcrPosPacket)null;
+            EcrPosPacket ecrPosPacket = null;
             this.lockIn.@lock();
             try
             {
@@ -190,8 +188,7 @@ namespace com.dramemex.EcrPosDriver
             }
             if (!this.running && ecrPosPacket == null)
             {
-                string message = "Connection closed.";
-                throw new NetworkException(message);
+                throw new NetworkException("Connection closed.");
             }
             return ecrPosPacket;
         }
@@ -247,10 +244,10 @@ namespace com.dramemex.EcrPosDriver
                 {
                 }
                 this.serialSocket.packetsOut.clear();
-                this.serialSocket.threadIn = (Thread)null;
-                this.serialSocket.threadOut = (Thread)null;
-                this.serialSocket.socketReader = (SerialSocket.SocketReader)null;
-                this.serialSocket.socketWriter = (SerialSocket.SocketWriter)null;
+                this.serialSocket.threadIn = null;
+                this.serialSocket.threadOut = null;
+                this.serialSocket.socketReader = null;
+                this.serialSocket.socketWriter = null;
             }
         }
 
@@ -321,18 +318,17 @@ namespace com.dramemex.EcrPosDriver
                     }
                     catch (IOException ex)
                     {
-                        IOException ioException = ex;
                         // Other errors while running are logged and the loop retries. During
                         // shutdown they come from the closed streams and are not logged.
                         if (this.serialSocket.running)
-                            ioException.printStackTrace();
+                            ex.printStackTrace();
                     }
                     // The running check means only the first worker to see the lost link starts
                     // cleanup, and none starts after close.
                     if (connectionLost && this.serialSocket.running)
                     {
                         this.serialSocket.running = false;
-                        new Thread((Runnable)new SerialSocket.SocketCleanup(this.serialSocket)).start();
+                        new Thread(new SerialSocket.SocketCleanup(this.serialSocket)).start();
                         break;
                     }
                     try
@@ -405,13 +401,12 @@ namespace com.dramemex.EcrPosDriver
                         }
                         catch (SocketException ex)
                         {
-                            SocketException socketException = ex;
-                            socketException.printStackTrace();
+                            ex.printStackTrace();
                             if (this.serialSocket.running)
                             {
                                 this.serialSocket.running = false;
                                 this.packets.clear();
-                                Thread thread = new Thread((Runnable)new SerialSocket.SocketCleanup(this.serialSocket));
+                                Thread thread = new Thread(new SerialSocket.SocketCleanup(this.serialSocket));
                                 thread.start();
                                 break;
                             }
@@ -423,7 +418,6 @@ namespace com.dramemex.EcrPosDriver
                         }
                         catch (IOException ex)
                         {
-                            IOException ioException = ex;
                             if (this.serialSocket.forceStop)
                             {
                                 this.packets.clear();
@@ -431,7 +425,7 @@ namespace com.dramemex.EcrPosDriver
                             }
                             else
                             {
-                                ioException.printStackTrace();
+                                ex.printStackTrace();
                                 // Only this packet is lost, and the writer goes on to the next
                                 // one.
                                 continue;
@@ -446,9 +440,8 @@ namespace com.dramemex.EcrPosDriver
                     }
                     catch (IOException ex)
                     {
-                        IOException ioException = ex;
                         if (this.serialSocket.running)
-                            ioException.printStackTrace();
+                            ex.printStackTrace();
                     }
                     try
                     {

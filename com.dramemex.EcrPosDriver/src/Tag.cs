@@ -54,7 +54,7 @@ namespace com.dramemex.EcrPosDriver
 					// Only Java exceptions are turned into a result here. Anything else is
 					// rethrown unchanged.
 					global::java.lang.Exception error = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-					if ((object)error == null)
+					if (error == null)
 					{
 						throw;
 					}
@@ -90,7 +90,7 @@ namespace com.dramemex.EcrPosDriver
 				catch (global::System.Exception ex)
 				{
 					global::java.lang.Exception error = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-					if ((object)error == null)
+					if (error == null)
 					{
 						throw;
 					}

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using System.Threading;
 using java.util;
 
 namespace com.dramemex.EcrPosDriver
@@ -12,15 +11,9 @@ namespace com.dramemex.EcrPosDriver
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual void historyAdd(EcrPosPacket newPacket)
 		{
-			LinkedList obj;
-			Monitor.Enter(obj = this.localHistory);
-			try
+			lock (this.localHistory)
 			{
 				this.localHistory.addLast(newPacket);
-			}
-			finally
-			{
-				Monitor.Exit(obj);
 			}
 		}
 
@@ -42,10 +35,7 @@ namespace com.dramemex.EcrPosDriver
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual List getHistory()
 		{
-			LinkedList localHistory;
-			Monitor.Enter(localHistory = this.localHistory);
-			LinkedList result;
-			try
+			lock (this.localHistory)
 			{
 				LinkedList list = new LinkedList();
 				Iterator iterator = this.localHistory.iterator();
@@ -55,14 +45,8 @@ namespace com.dramemex.EcrPosDriver
 					list.addLast(new EcrPosPacket(p));
 				}
 
-				result = list;
+				return list;
 			}
-			finally
-			{
-				Monitor.Exit(localHistory);
-			}
-
-			return result;
 		}
 	}
 }

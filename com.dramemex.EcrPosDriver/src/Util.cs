@@ -184,10 +184,7 @@ namespace com.dramemex.EcrPosDriver
 				{
 					break;
 				}
-				int value = (sbyte)bytes[index];
-				object[] args = new object[1] { java.lang.Byte.valueOf((byte)value) };
-				string hex = java.lang.String.format("%02X", args);
-				builder.append(hex);
+				builder.append(java.lang.String.format("%02X", new object[1] { java.lang.Byte.valueOf(bytes[index]) }));
 				index++;
 			}
 			return builder.toString();
