@@ -85,8 +85,8 @@ namespace Costura
             // start.
             if (fullname.EndsWith(".compressed"))
             {
-                using (var gzipStream = currentAssembly.GetManifestResourceStream(fullname))
-                using (var deflateStream = new DeflateStream(gzipStream, CompressionMode.Decompress))
+                using (var compressedStream = currentAssembly.GetManifestResourceStream(fullname))
+                using (var deflateStream = new DeflateStream(compressedStream, CompressionMode.Decompress))
                 {
                     var memStream = new MemoryStream();
                     CopyTo(deflateStream, memStream);

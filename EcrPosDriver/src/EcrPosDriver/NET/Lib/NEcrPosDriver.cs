@@ -1,6 +1,4 @@
 using System;
-using System.Reflection;
-using System.Runtime.InteropServices.ComTypes;
 
 namespace EcrPosDriver.NET.Lib
 {
@@ -150,17 +148,17 @@ namespace EcrPosDriver.NET.Lib
                 throw NEcrPosException.TransactionNotExist;
             }
 
-            var t = (com.dramemex.EcrPosDriver.Transaction)_transaction.GetNativeTransation();
+            var transaction = (com.dramemex.EcrPosDriver.Transaction)_transaction.GetNativeTransation();
             // Validated before dispatch, so an invalid transaction fails here, before anything is
             // sent to the terminal.
-            t.validate();
+            transaction.validate();
 
             // The listener still holds the outcome of an earlier transaction on this driver.
             _listener.Error = null;
             _listener.IsFinished = false;
 
             //Dispatch transaction through EcrPosDriver
-            _driver.dispatchTransactionAsync(t);
+            _driver.dispatchTransactionAsync(transaction);
 
             //Wait for sysEvent or exception
             while (_driver.isProcessingTransaction() && !_listener.IsFinished)
