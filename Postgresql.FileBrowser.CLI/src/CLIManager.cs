@@ -13,20 +13,19 @@ namespace Postgresql.FileBrowser.CLI
             // GetType() reflects the runtime subclass, so verb-specific strings like LocalPath and
             // DBPath are included; non-string properties such as Pid and Run keep their parsed
             // values.
-            PropertyInfo[] allProperties = GetType().GetProperties();
-            foreach (PropertyInfo pInfo in allProperties)
+            foreach (PropertyInfo property in GetType().GetProperties())
             {
-                if (pInfo.PropertyType == typeof(string))
+                if (property.PropertyType == typeof(string))
                 {
-                    string tmp = (string)pInfo.GetValue(this);
-                    if (tmp == null)
+                    string value = (string)property.GetValue(this);
+                    if (value == null)
                         continue;
                     // Every '=' is dropped, not only a leading one. Trim runs last so spaces
                     // exposed by the removal also go: " =C:\a\b " becomes "C:/a/b".
-                    tmp = tmp.Replace("=", "");
-                    tmp = tmp.Replace("\\", "/");
-                    tmp = tmp.Trim();
-                    pInfo.SetValue(this, tmp);
+                    value = value.Replace("=", "");
+                    value = value.Replace("\\", "/");
+                    value = value.Trim();
+                    property.SetValue(this, value);
                 }
             }
         }
@@ -36,7 +35,7 @@ namespace Postgresql.FileBrowser.CLI
     {
         public static OptionsEnum Parse(string[] args, out object options)
         {
-            object tmp = null;
+            object parsed = null;
             // Parse errors, help requests and NullInstance all map to None. Each handler returns
             // its enum value as an int, which is cast back below, so the enum values must stay
             // distinct.
@@ -46,16 +45,16 @@ namespace Postgresql.FileBrowser.CLI
                                                        TryUpdateProgramOptions,
                                                        NullInstance>
                                                        (args).MapResult(
-               (UploadOptions opts) => { tmp = opts; return (int)OptionsEnum.UploadOptions; }, 
-               (DownloadOptions opts) => { tmp = opts; return (int)OptionsEnum.DownloadOptions; }, 
-               (RemoveOperations opts) => { tmp = opts; return (int)OptionsEnum.RemoveOperations; },
-               (TryUpdateProgramOptions opts) => { tmp = opts; return (int)OptionsEnum.TryUpdateProgram; },
+               (UploadOptions opts) => { parsed = opts; return (int)OptionsEnum.UploadOptions; }, 
+               (DownloadOptions opts) => { parsed = opts; return (int)OptionsEnum.DownloadOptions; }, 
+               (RemoveOperations opts) => { parsed = opts; return (int)OptionsEnum.RemoveOperations; },
+               (TryUpdateProgramOptions opts) => { parsed = opts; return (int)OptionsEnum.TryUpdateProgram; },
                (NullInstance nil) => { return (int)OptionsEnum.None; },
                errs => (int)OptionsEnum.None
                );
             // options stays null whenever None is returned, so callers must check the result
             // before casting options.
-            options = tmp;
+            options = parsed;
             return (OptionsEnum)result;
         }
     }
