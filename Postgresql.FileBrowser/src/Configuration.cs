@@ -10,7 +10,7 @@ namespace Postgresql.FileBrowser
         private readonly IniData _data;
         private const string configurePath = "Postgresql.FileBrowser.ini";
 
-        private const string GetDownloadedFileDirDefault = "tmp";
+        private const string DownloadedFileDirDefault = "tmp";
 
         public Configuration()
         {
@@ -60,7 +60,7 @@ namespace Postgresql.FileBrowser
             if( dir == null )
             {
                 // A relative value resolves against the working directory.
-                dir = GetDownloadedFileDirDefault;
+                dir = DownloadedFileDirDefault;
             }
 
             System.IO.Directory.CreateDirectory( dir );
@@ -108,9 +108,7 @@ namespace Postgresql.FileBrowser
                 string[] conElements = GetConnectionString().Trim().Split( ';' );
 
                 // This relies on Database being the last element built above.
-                var str = conElements[ conElements.Length - 1 ].Split( '=' )[ 1 ];
-
-                return str;
+                return conElements[ conElements.Length - 1 ].Split( '=' )[ 1 ];
             }
         }
 
@@ -120,9 +118,7 @@ namespace Postgresql.FileBrowser
             {
                 // This takes the second underscore part: "valdaza_o_abc" gives "valdaza_o__".
                 var suffix = DatabaseName.Split( '_' )[ 1 ];
-                var str = $"valdaza_{suffix}__";
-
-                return str;
+                return $"valdaza_{suffix}__";
             }
         }
 

@@ -65,7 +65,7 @@ namespace Postgresql.FileBrowser
             this.twDir.SelectedImageIndex = 0;
             this.twDir.Size = new System.Drawing.Size(230, 544);
             this.twDir.TabIndex = 0;
-            this.twDir.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterSelect);
+            this.twDir.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.twDir_AfterSelect);
             this.twDir.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.twDir_NodeMouseClick);
             this.twDir.KeyDown += new System.Windows.Forms.KeyEventHandler(this.twDir_KeyDown);
             // 

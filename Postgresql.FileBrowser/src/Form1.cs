@@ -117,7 +117,7 @@ namespace Postgresql.FileBrowser
             }
         }
 
-        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        private void twDir_AfterSelect(object sender, TreeViewEventArgs e)
         {
             // The list is cleared first, so a node without a tag, or a selection before the first
             // load, shows an empty list.
