@@ -64,18 +64,18 @@ namespace Postgresql.FileBrowser
                 case OptionsEnum.TryUpdateProgram:
                     try
                     {
-                        var upOpt = (TryUpdateProgramOptions)model;
-                        upOpt.PrepareProperty();
-                        var cdb = new DBContext(Configuration.CommonConnectionString);
-                        var repo = new InstRepository(cdb);
-                        if (repo.TryFindAndDownload(upOpt.Version, Configuration.DatabaseName, upOpt.InstPath))
+                        var updateOpt = (TryUpdateProgramOptions)model;
+                        updateOpt.PrepareProperty();
+                        var commonContext = new DBContext(Configuration.CommonConnectionString);
+                        var instRepository = new InstRepository(commonContext);
+                        if (instRepository.TryFindAndDownload(updateOpt.Version, Configuration.DatabaseName, updateOpt.InstPath))
                         {
-                            if (upOpt.Pid.HasValue)
+                            if (updateOpt.Pid.HasValue)
                             {
                                 // The installer runs once that program has ended. HasExited is polled
                                 // because Mono's WaitForExit does not wait for a process that is not
                                 // this one's child.
-                                using (var process = Process.GetProcessById(upOpt.Pid.Value))
+                                using (var process = Process.GetProcessById(updateOpt.Pid.Value))
                                 {
                                     while (!process.HasExited)
                                     {
@@ -83,9 +83,9 @@ namespace Postgresql.FileBrowser
                                     }
                                 }
                             }
-                            if (upOpt.Run)
+                            if (updateOpt.Run)
                             {
-                                Process.Start(upOpt.InstPath, "/wpLicenseSkip=true /wpFinishSkip=true");
+                                Process.Start(updateOpt.InstPath, "/wpLicenseSkip=true /wpFinishSkip=true");
                             }
                         }
                     }
