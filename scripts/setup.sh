@@ -42,9 +42,9 @@ create_db() {
     psql_admin "-d $db -c 'GRANT ALL ON ALL TABLES IN SCHEMA public TO varicouser; GRANT ALL ON ALL SEQUENCES IN SCHEMA public TO varicouser'"
 }
 
-create_db valdaza_o__ 005_PostgresqlFileBrowserCommon/sql/inst.sql
+create_db valdaza_o__ Postgresql.FileBrowser.Common/sql/inst.sql
 for suffix in ${@:-demo test}; do
-    create_db "valdaza_o_$suffix" 005_PostgresqlFileBrowserCommon/sql/files.sql 006_SQLNotifyApp/sql/reports.sql
+    create_db "valdaza_o_$suffix" Postgresql.FileBrowser.Common/sql/files.sql 006_SQLNotifyApp/sql/reports.sql
 done
 
 bash scripts/smtp.sh
