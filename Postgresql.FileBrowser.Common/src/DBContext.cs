@@ -34,8 +34,8 @@ namespace Postgresql.FileBrowser.Common
             return this.Execute(() =>
             {
                 var isDir = File.GetAttributes(localPath).HasFlag(FileAttributes.Directory);
-                var func = new FileCreate(dbPath, isDir);
-                var fileId = (int)this.Call(func, false);
+                var procedure = new FileCreate(dbPath, isDir);
+                var fileId = (int)this.Call(procedure, false);
                 var newFile = this.Select<Files>(fileId, false);
 
                 if (!isDir)

@@ -3,9 +3,9 @@ namespace Postgresql.FileBrowser.Common
     [StoredProcedure("file_create")]
     public class FileCreate : IStoredProcedure
     {
-        public FileCreate(string localPath, bool isDir)
+        public FileCreate(string dbPath, bool isDir)
         {
-            this.Params = new string[]{ localPath, isDir.ToString(), "true", "true" };
+            this.Params = new string[]{ dbPath, isDir.ToString(), "true", "true" };
         }
 
         public string[] Params { get; private set; }

@@ -46,7 +46,7 @@ namespace Postgresql.FileBrowser.Common
         {
             var result = Mapper.Map<List<DownloadedFile>>(this._context.SelectAll<Files>());
 
-            // dodanie katalogu głównego
+            // adds the top folder
             result.Add(new DownloadedFile { Name = "", IsDir = true, Id=0, DirId=-1, Path="/" });
 
             var current = result.Find(f => f.Path == remotePath);

@@ -18,7 +18,7 @@ namespace Postgresql.FileBrowser.Common
             this._connection = connection;
         }
 
-        protected T Execute<T>(Func<T> p, object[] args = null, bool inTransaction = true, bool closeConnectionAfter = true)
+        protected T Execute<T>(Func<T> function, object[] args = null, bool inTransaction = true, bool closeConnectionAfter = true)
         {
             this.Connect();
             T value;
@@ -28,18 +28,14 @@ namespace Postgresql.FileBrowser.Common
                 {
                     using (var transaction = this._connection.BeginTransaction())
                     {
-                        value = (T)p.DynamicInvoke(args);
+                        value = (T)function.DynamicInvoke(args);
                         transaction.Commit();
                     }
                 }
                 else
                 {
-                    value = (T)p.DynamicInvoke(args);
+                    value = (T)function.DynamicInvoke(args);
                 }
-            }
-            catch
-            {
-                throw;
             }
             finally
             {
@@ -184,8 +180,7 @@ namespace Postgresql.FileBrowser.Common
                 var columnName = this.GetColumnName(item);
                 if (columnName != null)
                 {
-                    var val = reader.Get(item.Name);
-                    item.SetValue(instance, val);
+                    item.SetValue(instance, reader.Get(item.Name));
                 }
             }
 

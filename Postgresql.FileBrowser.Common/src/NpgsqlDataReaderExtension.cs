@@ -4,9 +4,9 @@ namespace Postgresql.FileBrowser.Common
 
     internal static class NpgsqlDataReaderExtension
     {
-        public static object Get(this NpgsqlDataReader reader, string collumnName)
+        public static object Get(this NpgsqlDataReader reader, string columnName)
         {
-            return Get(reader, reader.GetOrdinal(collumnName));
+            return Get(reader, reader.GetOrdinal(columnName));
         }
 
         public static object Get(this NpgsqlDataReader reader, int ordinal)
