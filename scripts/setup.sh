@@ -44,7 +44,7 @@ create_db() {
 
 create_db valdaza_o__ Postgresql.FileBrowser.Common/sql/inst.sql
 for suffix in ${@:-demo test}; do
-    create_db "valdaza_o_$suffix" Postgresql.FileBrowser.Common/sql/files.sql 006_SQLNotifyApp/sql/reports.sql
+    create_db "valdaza_o_$suffix" Postgresql.FileBrowser.Common/sql/files.sql SQLNotify.App/sql/reports.sql
 done
 
 bash scripts/smtp.sh
