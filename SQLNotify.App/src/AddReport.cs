@@ -83,13 +83,13 @@ namespace SQLNotify.App
                 var view = source.Select(x =>
                 {
                     var row = ((Dictionary<string, object>)x);
-                    dynamic r = new ExpandoObject();
+                    dynamic expando = new ExpandoObject();
                     foreach (var key in row.Keys)
                     {
-                        ((IDictionary<String, Object>)r).Add(key, row[key]);
+                        ((IDictionary<String, Object>)expando).Add(key, row[key]);
                     }
 
-                    return r;
+                    return expando;
                 }).ToList();
 
                 // Columns come from the first row's keys, and every row is assumed to share those
@@ -97,7 +97,7 @@ namespace SQLNotify.App
                 if (source.Count > 0)
                     dataGridView1.Columns.AddRange(getDataGridViewColumns(source.First()));
 
-                _source = (List<object>)view;
+                _source = view;
                 foreach (IDictionary<String, Object> row in _source)
                     dataGridView1.Rows.Add(row.Values.ToArray());
 
@@ -112,9 +112,9 @@ namespace SQLNotify.App
 
         private DataGridViewColumn[] getDataGridViewColumns(dynamic row)
         {
-            var r = (IDictionary<String, Object>)row;
+            var fields = (IDictionary<String, Object>)row;
             var columns = new List<DataGridViewColumn>();
-            foreach (var key in r.Keys)
+            foreach (var key in fields.Keys)
             {
                 columns.Add(new DataGridViewColumn
                 {
@@ -228,15 +228,15 @@ namespace SQLNotify.App
                 _report.Active = cbActive.Checked;
                 _report.Title = tbTitle.Text;
 
-                SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-                saveFileDialog1.Filter = "json files (*.json)|*.json";
-                saveFileDialog1.FilterIndex = 2;
-                saveFileDialog1.RestoreDirectory = true;
+                SaveFileDialog saveFileDialog = new SaveFileDialog();
+                saveFileDialog.Filter = "json files (*.json)|*.json";
+                saveFileDialog.FilterIndex = 2;
+                saveFileDialog.RestoreDirectory = true;
 
-                if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     string jsonString = JsonConvert.SerializeObject(_report, Formatting.Indented);
-                    File.WriteAllText(saveFileDialog1.FileName, jsonString);
+                    File.WriteAllText(saveFileDialog.FileName, jsonString);
                 }
             }
             catch (Exception exception)

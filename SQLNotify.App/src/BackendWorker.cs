@@ -82,7 +82,7 @@ namespace SQLNotify.App
 
                 // The rendered recipient list is split on ';', each address is trimmed and empty
                 // parts (a trailing or doubled ';') are skipped.
-                IEnumerable<string> recs = recipients.Split(';').Select(t => t.Trim()).Where(t => t != "");
+                IEnumerable<string> addresses = recipients.Split(';').Select(t => t.Trim()).Where(t => t != "");
 
                 MailMessage mail = new MailMessage
                 {
@@ -92,9 +92,9 @@ namespace SQLNotify.App
                     IsBodyHtml = true
                 };
 
-                foreach (var r in recs)
+                foreach (var address in addresses)
                 {
-                    mail.To.Add(r);
+                    mail.To.Add(address);
                 }
 
                 SmtpClient smtp = new SmtpClient
