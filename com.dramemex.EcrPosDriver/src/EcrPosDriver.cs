@@ -167,7 +167,7 @@ namespace com.dramemex.EcrPosDriver
 			}
 		}
 
-		private void  ResetTimeout()
+		private void resetTimeout()
 		{
 			logger.log(java.util.logging.Level.INFO, "Resetting timeout timer...");
 			if (this.client == null)
@@ -275,7 +275,7 @@ namespace com.dramemex.EcrPosDriver
 				logger.log(java.util.logging.Level.SEVERE, java.lang.Throwable.instancehelper_getMessage(e));
 				throw new ConnectionException(java.lang.Throwable.instancehelper_getMessage(e));
 			}
-			ResetTimeout();
+			resetTimeout();
 			return pkt;
 		}
 
@@ -1460,7 +1460,7 @@ namespace com.dramemex.EcrPosDriver
 								EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_NOTIFICATION_MESSAGE, parent, outer.transaction, notificationMessageArg, null);
 								parent.sendEventToListeners(ev);
 							}
-							outer.ResetTimeout();
+							outer.resetTimeout();
 						}
 						else if (java.lang.String.instancehelper_equals(fields[0], "2820110"))
 						{
@@ -1472,7 +1472,7 @@ namespace com.dramemex.EcrPosDriver
 							NotificationMessage notificationMessageArg = NotificationMessage.createNotification(notificationType, null, displayType, 0, parent);
 							EcrPosEvent ev = new EcrPosEvent(EcrPosEventType.EVENT_NOTIFICATION_MESSAGE, parent, outer.transaction, notificationMessageArg, null);
 							parent.sendEventToListeners(ev);
-							outer.ResetTimeout();
+							outer.resetTimeout();
 						}
 						else if (java.lang.String.instancehelper_equals(fields[0], "2830110"))
 						{
