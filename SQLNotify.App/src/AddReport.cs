@@ -95,7 +95,7 @@ namespace SQLNotify.App
                 // Columns come from the first row's keys, and every row is assumed to share those
                 // keys; a query without rows leaves the grid empty.
                 if (source.Count > 0)
-                    dataGridView1.Columns.AddRange(getDataGridViewColumns(source.First()));
+                    dataGridView1.Columns.AddRange(GetDataGridViewColumns(source.First()));
 
                 _source = view;
                 foreach (IDictionary<String, Object> row in _source)
@@ -110,7 +110,7 @@ namespace SQLNotify.App
             this.Enabled = true;
         }
 
-        private DataGridViewColumn[] getDataGridViewColumns(dynamic row)
+        private DataGridViewColumn[] GetDataGridViewColumns(dynamic row)
         {
             var fields = (IDictionary<String, Object>)row;
             var columns = new List<DataGridViewColumn>();
